@@ -1089,14 +1089,14 @@ public class AchievemenInfoManager : MonoBehaviour
 			int nOffset = 0;
 			byte[ ] bytes = txt.bytes;
 
-			int nMaxUIDCount = FenneVo.SoaConverter.ByteToValue< int >( bytes , ref nOffset );
+			int nMaxUIDCount = FenneVo.LanvatiaConverter.ByteToValue< int >( bytes , ref nOffset );
 			int nUIDCount = 0;
 
 			while( nUIDCount < nMaxUIDCount )
 			{
 				// Records are read back to back from one offset. The leading count must match the
 				// number of records, or the reads run past the data or stop short.
-				FenneVo.stAchievementInfo_Client _stAchievementInfo_Client = FenneVo.SoaConverter.ByteToValue< FenneVo.stAchievementInfo_Client >( bytes , ref nOffset );
+				FenneVo.stAchievementInfo_Client _stAchievementInfo_Client = FenneVo.LanvatiaConverter.ByteToValue< FenneVo.stAchievementInfo_Client >( bytes , ref nOffset );
 
 				// The full data UID is kept as the dictionary key. The copy stored in the struct
 				// is divided by nMagnification, so for 30602 the struct holds 306, the achievement

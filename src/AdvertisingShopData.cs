@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public static class AdvertisingShopData
 {
-	private static Dictionary<int, ClientAdvertisingShop> Storage = new Dictionary<int, ClientAdvertisingShop>();
+	private static Dictionary<int, stClientAdvertisingShop> Storage = new Dictionary<int, stClientAdvertisingShop>();
 	
 	public static void ReadData()
 	{
@@ -20,7 +20,7 @@ public static class AdvertisingShopData
 		// bytes are consumed.
 		while(index < readText.bytes.Length)
 		{
-			var AdvertisingShopData = SoaConverter.ByteToValue<ClientAdvertisingShop>(readText.bytes, ref index);
+			var AdvertisingShopData = LanvatiaConverter.ByteToValue<stClientAdvertisingShop>(readText.bytes, ref index);
 			
 			if (true == Storage.ContainsKey(AdvertisingShopData.nUID)) {
 				continue;
@@ -34,7 +34,7 @@ public static class AdvertisingShopData
 		return Storage.Count;
 	}
 
-	public static bool GetData (int nUID, out ClientAdvertisingShop Data) {
+	public static bool GetData (int nUID, out stClientAdvertisingShop Data) {
 		if (Storage.TryGetValue(nUID, out Data)) {
 			return true;
 		}
@@ -68,7 +68,7 @@ public static class AdvertisingShopData
 	public static int GetIcon (int nUID)
 	{
 		if (Storage.ContainsKey(nUID)) {
-			return Storage[nUID].IconID;
+			return Storage[nUID].nIcon;
 		}
 		
 		Debug.LogError("NoCardInEffect : " + nUID);

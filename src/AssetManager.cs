@@ -213,7 +213,7 @@ public static class AssetManager
 				{
 					popup.Close();
 
-					if (eSP == E_SP.YES)
+					if (eSP == E_SP.Ok)
 						MB.StartCoroutine(DownLoadAsset());
 					else
 						GlobalController.Instance.OpenPopUp(SystemPopUp.E_Type.Info, "게임을 종료합니다.",
@@ -649,4 +649,21 @@ public static class AssetManager
             }
         }
 	}
+
+    /// <summary>
+    /// The Graphic twin of RestorShader_Sprite: each T under Obj gets its material's shader again
+    /// by name.
+    /// </summary>
+    public static void RestorShader_UI<T>(GameObject Obj) where T : UnityEngine.UI.Graphic
+    {
+        T[] arrGraphic = Obj.GetComponentsInChildren<T>(true);
+
+        for (int i = 0; i < arrGraphic.Length; ++i)
+        {
+            if (arrGraphic[i].material != null)
+            {
+                arrGraphic[i].material.shader = Shader.Find(arrGraphic[i].material.shader.name);
+            }
+        }
+    }
 }

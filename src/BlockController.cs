@@ -116,7 +116,7 @@ public class BlockController : MonoBehaviour, IDisposable
                 {
                     // SetDeath must remove the monster from MonsterList through DeathCall, or this
                     // loop never ends.
-                    MonsterList[0].HPChange(-MonsterList[0].Hp,bChangePanelHP:true);
+                    MonsterList[0].HPChange(-MonsterList[0].Hp,true);
                     MonsterList[0].SetDeath();
                 }
 

@@ -12,7 +12,7 @@ public static class BossCombatData
 	{
 		TextAsset readText = AssetManager.Load<TextAsset>("Data/ClientBossCombatData");
 
-		data = SoaConverter.ByteToStruct<stClientBossCombat>(readText.bytes);
+		data = LanvatiaConverter.ByteToStruct<stClientBossCombat>(readText.bytes);
 	}
 
 	public static string GetStageName(int stageNuber)

@@ -61,7 +61,7 @@ public static class CardData
 
 		TextAsset readText = AssetManager.Load<TextAsset>("Data/ClientCardData");
 
-		stClientCardData[] Temp = SoaConverter.ByteToStruct<stClientCardData>(readText.bytes);
+		stClientCardData[] Temp = LanvatiaConverter.ByteToStruct<stClientCardData>(readText.bytes);
 		// Duplicate card IDs keep the first row; nEndCardKey ends as the last new ID read.
 		for(int i = 0; i < Temp.Length; ++i)
 		{

@@ -36,31 +36,31 @@ public class ChapterData
         // The asset is read strictly in sequence through the shared offset, so the reads below
         // must keep this exact order: area count, then for each area its index, chapter count, and
         // for each chapter its index, stage buffer size and stage structs.
-        int AreaCount = SoaConverter.ByteToValue<int>(textAsset.bytes, ref offset);
+        int AreaCount = LanvatiaConverter.ByteToValue<int>(textAsset.bytes, ref offset);
         for (int i = 0; i < AreaCount; i++)
         {
             AreaInfo AreaData = new AreaInfo();
-            AreaData.index = SoaConverter.ToInt(textAsset.bytes, ref offset);
+            AreaData.index = LanvatiaConverter.ToInt(textAsset.bytes, ref offset);
             // A repeated area index keeps the first entry in the table, but its chapters are still
             // added to this new AreaInfo, which is not reachable by that index.
             if (areaDic.ContainsKey(AreaData.index) == false)
                 areaDic.Add(AreaData.index, AreaData);
 
-            int ChapterCount = SoaConverter.ToInt(textAsset.bytes, ref offset);
+            int ChapterCount = LanvatiaConverter.ToInt(textAsset.bytes, ref offset);
             for (int j = 0; j < ChapterCount; j++)
             {
                 ChapterInfo ChapterData = new ChapterInfo();
-                ChapterData.index = SoaConverter.ToInt(textAsset.bytes, ref offset);
+                ChapterData.index = LanvatiaConverter.ToInt(textAsset.bytes, ref offset);
                 AreaData.ChapterList.Add(ChapterData);
                 // A chapter index that repeats is still appended to the area's list but is not
                 // stored in the table, so lookups by index return the first one.
                 if (chapterDic.ContainsKey(ChapterData.index) == false)
                     chapterDic.Add(ChapterData.index, ChapterData);
 
-                int iBufferSize1 = SoaConverter.ToInt(textAsset.bytes, ref offset);
+                int iBufferSize1 = LanvatiaConverter.ToInt(textAsset.bytes, ref offset);
                 // iBufferSize1 is passed as the size argument to ByteToStruct and the offset
                 // advances past that block.
-                StageInfo[] StageData = SoaConverter.ByteToStruct<StageInfo>(textAsset.bytes, ref offset, iBufferSize1);
+                StageInfo[] StageData = LanvatiaConverter.ByteToStruct<StageInfo>(textAsset.bytes, ref offset, iBufferSize1);
                 ChapterData.stageList.AddRange(StageData);
                 for (int k = 0; k < StageData.Length; k++)
                 {

@@ -26,11 +26,11 @@ public static class CharacterData
         
         // The asset starts with exactly one common-data struct; the per-character structs follow
         // from the same offset, so this read must come first.
-        stClientCharacterCommonData[] datas = SoaConverter.ByteToStruct<stClientCharacterCommonData>(textAsset.bytes, ref offset, 1);
+        stClientCharacterCommonData[] datas = LanvatiaConverter.ByteToStruct<stClientCharacterCommonData>(textAsset.bytes, ref offset, 1);
         StorageCommon = datas[0];
 
         // A count of 0 is passed here, leaving the number of records to ByteToStruct.
-        stClientCharacterData[] Data = SoaConverter.ByteToStruct<stClientCharacterData>(textAsset.bytes, ref offset, 0);
+        stClientCharacterData[] Data = LanvatiaConverter.ByteToStruct<stClientCharacterData>(textAsset.bytes, ref offset, 0);
         for (int i = 0; i < Data.Length; i++)
         {
             if (Storage.ContainsKey(Data[i].nUID) == false)
@@ -89,7 +89,7 @@ public static class CharacterData
         int offset = 0;
 
         // Records are keyed by position, so record 0 is the cost for level 1.
-        stNeedPlayPoint[] Data = SoaConverter.ByteToStruct<stNeedPlayPoint>(textAsset.bytes, ref offset, 0);
+        stNeedPlayPoint[] Data = LanvatiaConverter.ByteToStruct<stNeedPlayPoint>(textAsset.bytes, ref offset, 0);
         for (int i = 0; i < Data.Length; i++)
         {
             if (StoragePlaypoint.ContainsKey(i) == false)

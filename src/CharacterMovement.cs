@@ -3,6 +3,7 @@ using System;
 using System.Text;
 using System.Collections;
 using System.Collections.Generic;
+using FenneVo;
 
 public class CharacterMovement : Character
 {
@@ -1390,7 +1391,7 @@ public class CharacterMovement : Character
     {
         for (int i = 0; i < 3; i++)
         {
-            cInterfaceMgr.SetCoolTime(i);
+            cInterfaceMgr.SetCoolTime(i, 0);
         }
     }
 

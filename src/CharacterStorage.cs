@@ -4,9 +4,8 @@ using System.Collections.Generic;
 using FenneVo;
 
 using com.zalronix.p2;
-using com.zalronix.p2.OneMessage;
+using static com.zalronix.p2.OneMessage;
 
-using Stores;
 
 [System.Serializable]
 public class SoaGUID {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AssetLibrary;
 using FenneVo;
 using UnityEngine;
 using com.zalronix.p2;

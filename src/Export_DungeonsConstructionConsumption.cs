@@ -101,10 +101,10 @@ public class Export_DungeonsConstructionConsumption : MonoBehaviour
 		outStream = new System.IO.FileStream(folderPath + fileName, System.IO.FileMode.Create);
 		// The file starts with the entry count as 4 bytes, followed by one serialized struct per
 		// entry.
-		outStream.Write(SoaConverter.StructureToByte((object)Dic_DungeonsConstructionConsumption.Count), 0, 4);
+		outStream.Write(LanvatiaConverter.StructureToByte((object)Dic_DungeonsConstructionConsumption.Count), 0, 4);
 		foreach (KeyValuePair<int, stDungeonsConstructionConsumptionInfo> pair in Dic_DungeonsConstructionConsumption)
 		{
-			byte[] bytes = SoaConverter.StructureToByte((object)pair.Value);
+			byte[] bytes = LanvatiaConverter.StructureToByte((object)pair.Value);
 			outStream.Write(bytes, 0, bytes.Length);
 		}
 		outStream.Close();

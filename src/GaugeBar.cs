@@ -23,7 +23,7 @@ public class GaugeBar : MonoBehaviour, IDisposable
              "GAUGEBAR_MOVE : 게이지바를 이동시킵니다.")]
     public GaugeBarMode Mode;
 
-    [Range(0f, 1f)]
+    [UnityEngine.Range(0f, 1f)]
     public float fPercent = 1f;
     /// <summary>
     /// Speed in gauge fractions per second. In MOVE mode it is in bar widths per second.

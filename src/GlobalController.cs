@@ -321,7 +321,7 @@ public class GlobalController : MonoBehaviour {
     /// </summary>
     private List<string> List_LeftString = new List<string>();
     private static Dictionary<int, ActivationEventInfo>  Dic_ActivationEventInfo = new Dictionary<int, ActivationEventInfo>();
-    private static List<EventInfo> List_EventInfo = new List<EventInfo>();
+    private static List<global::EventInfo> List_EventInfo = new List<global::EventInfo>();
     public static int[] nEventPlayPointTimeValue = new int[4];
     
     private static long gapTimeOfServer = 0;
@@ -1247,7 +1247,7 @@ public class GlobalController : MonoBehaviour {
 	                                 ,(popup, eSp)=>
 					{
 						popup.Close();
-						if(E_SP.OK == eSp)
+						if(E_SP.Ok == eSp)
 						{
 							clearRatio = 0f;
 							StageFailed();
@@ -1265,7 +1265,7 @@ public class GlobalController : MonoBehaviour {
 				, null
 				, (popup, eSP) =>
 				{
-					if (eSP == E_SP.OK)
+					if (eSP == E_SP.Ok)
 						Application.Quit();
 					else
 						popup.Close();
@@ -1379,7 +1379,7 @@ public class GlobalController : MonoBehaviour {
 	    for (int i = 0; i < List_LeftString.Count; i++)
 	    {
 	        string strData = List_LeftString[i];
-	        EventInfo EvnetInfo = new EventInfo();
+	        global::EventInfo EvnetInfo = new global::EventInfo();
 
 	        int nOffce = 0;
 	        // Each line is made of fixed-width fields, each followed by one separator character: a

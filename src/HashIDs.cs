@@ -51,6 +51,9 @@ public static class HashIDs
 
     public static int LayerMask_Wall;
 
+    // TalkBox.SetFace 얼굴 번호: 1 안내원 (레나)
+    public const int GUIDE = 1;
+
     public static void Setting()
     {
         fMoveSpeed = Animator.StringToHash("MoveSpeed");

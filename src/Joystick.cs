@@ -31,9 +31,9 @@ public class Joystick : MonoBehaviour {
 		Init();
 	}
 	
-	public void SetEnable (bool enabled)
+	public void SetEnable (bool enable)
 	{
-		touchRect.enabled = enabled;
+		touchRect.enabled = enable;
 	}
 	
 	public void SetActive (bool Active) {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.SceneManagement;
-using MiniJSON;
 
 public class LobbyLoading : MonoBehaviour {
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using MiniJSON;
 using FenneVo;
-using Analytics;
 using System;
 using System.IO;
 

@@ -148,7 +148,7 @@ public class MainScript : CObjectSound
                     {
                         popup.Close();
 
-                        if (eSp == E_SP.SP_1)
+                        if (eSp == E_SP.Ok)
                         {
 							NetworkScript.Instance.UpdateApp("market://details?id=com.velnedex.taldalio.google");
                         }
@@ -180,7 +180,7 @@ public class MainScript : CObjectSound
         {
             GlobalController.Instance.OpenPopUp(SystemPopUp.E_Type.Info, stateWWW.text, (popup, eSp) =>
             {
-                if (eSp == E_SP.SP_1)
+                if (eSp == E_SP.Ok)
                 {
                     popup.Close();
 
@@ -238,7 +238,7 @@ public class MainScript : CObjectSound
 		// 패치 경로, Load 이미지 
 		AssetManager.Init(patch);
 		
-		while (AssetManager.eManagerState == AssetManager.E_ASSET_DOWNLOAD_STATE.INIT)
+		while (AssetManager.eManagerState == AssetManager.E_ASSET_DOWNLOAD_STATE.STAND)
 		{
 			yield return null;
 		}
@@ -256,7 +256,7 @@ public class MainScript : CObjectSound
 		{
 			// The builder is cleared after each wait so every frame shows only the current
 			// figures.
-			builder.AppendFormat("{0}/{1}    ({2}/{3})", SoaConverter.GetFileSize(AssetManager.DownloadCompleteSize), SoaConverter.GetFileSize(AssetManager.DownloadFullSize), AssetManager.CompleteCount, AssetManager.DownCount);
+			builder.AppendFormat("{0}/{1}    ({2}/{3})", LanvatiaConverter.GetFileSize(AssetManager.DownloadCompleteSize), LanvatiaConverter.GetFileSize(AssetManager.DownloadFullSize), AssetManager.CompleteCount, AssetManager.DownCount);
 			Progress.text = builder.ToString();
 			// If DownloadFullSize is 0, the division gives NaN or infinity.
 			gaugeBar.SetGauge((float)AssetManager.DownloadCompleteSize / (float)AssetManager.DownloadFullSize, false, 0);

@@ -845,13 +845,13 @@ public class MonsterMovement : Monster
 			hpBar.gameObject.SetActive(false);
 		
 		// Bosses report true so listeners can treat boss deaths apart.
-		if (Data.byRating >= (int)E_Rating.BOSS)
+		if (Data.byRating >= (int)NET.NetMonster.Rating.BOSS)
 			DeathCall.Call(this, true);
 		else
 			DeathCall.Call(this, false);
 		
 		// PVP-rated monsters are not faded out and destroyed here.
-		if (Data.byRating != (int)E_Rating.PVP)
+		if (Data.byRating != (int)NET.NetMonster.Rating.PVP)
 		{
 			StartCoroutine(SetDeActiveTime());
 		}
@@ -865,18 +865,18 @@ public class MonsterMovement : Monster
 		int CoinNum = 0;
 		int CoinRange = 0;
 		
-		if(Data.byRating == (int)E_Rating.NORMAL)
+		if(Data.byRating == (int)NET.NetMonster.Rating.NORMAL)
 		{
 			CoinNum = 1;
 			InterfaceMgr.Instance.SoundPlay(1);
 		}
-		else if(Data.byRating == (int)E_Rating.ELITE)
+		else if(Data.byRating == (int)NET.NetMonster.Rating.ELITE)
 		{
 			CoinNum = 5;
 			CoinRange = 50;
 			InterfaceMgr.Instance.SoundPlay(2);
 		}
-		else if(Data.byRating >= (int)E_Rating.BOSS)
+		else if(Data.byRating >= (int)NET.NetMonster.Rating.BOSS)
 		{
 			CoinNum = 20;
 			CoinRange = 100;
@@ -1292,7 +1292,7 @@ public class MonsterMovement : Monster
 
 	protected void CheckAfterHit()
 	{
-		if (Data.byRating == (int)E_Rating.NORMAL)
+		if (Data.byRating == (int)NET.NetMonster.Rating.NORMAL)
 		{
 			AMTSetPlay(HashIDs.Damage_1);
 		}
@@ -1630,7 +1630,7 @@ public class MonsterMovement : Monster
 		}
 		else if (Data.EmotionLine[EmotionIndex].Equals(E_Emotion.ANGER_4))
 		{
-			if (Data.byRating == (int)E_Rating.NORMAL)
+			if (Data.byRating == (int)NET.NetMonster.Rating.NORMAL)
 				EffectMgr.GetStorageEffect(30090, MyTransform);
 			AddBuff(30090);
 			if (GaugeEffect != null)
@@ -2105,7 +2105,7 @@ public class MonsterMovement : Monster
 		EmotionPointChange(30);
 
 		// PVB와 ... 보스를 제외한 - 몬스터
-		if(Data.byRating <= (int)E_Rating.BOSS)
+		if(Data.byRating <= (int)NET.NetMonster.Rating.BOSS)
 		{
 			// Raid damage numbers are passed to other players instead of shown locally.
 			if(nRadeIndex.Equals(0) == true)

@@ -254,7 +254,7 @@ public class MonsterRegion : Monster
 
         switch (Col.gameObject.layer)
         {
-            case (int)E_Layer.PlayerAttack:
+            case (int)E_Layer_Index.Playerattack:
                 // 플레이어 무적 확인 // 플레이어의 동작을 판단
                 if (Mother.CheckInvincibility() || Mother.IsMotion(E_Motion.DEATH))
                 {
@@ -321,7 +321,7 @@ public class MonsterRegion : Monster
                 // radeHost is set.
                 break;
 
-            case (int)E_Layer.SkillEffect:
+            case (int)E_Layer_Index.AllyPlayerAttack:
 
                 Skill_Movement SkillData = Col.transform.root.GetComponent<Skill_Movement>();
                 stDamage SkillDamage = new stDamage();

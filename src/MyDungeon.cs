@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using FenneVo;
 using com.zalronix.p2;
-using Stores;
 
 public class MyDungeon : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using com.zalronix.p2;
 using FenneVo;
-using Stores;
 using System;
 using System.Collections;
 using UnityEngine;

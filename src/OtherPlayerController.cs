@@ -334,7 +334,7 @@ public class OtherPlayerController : MonoBehaviour
 
                     System.Action< TriggerInfo > pvpHitAction = PlayerMovement.PvpTriggerCheck( skilId );
 
-                    pvpHitAction.Call( new TriggerInfo( OtherPlayerMovement.MyTransform ) );
+                    pvpHitAction.Call( new TriggerInfo( OtherPlayerMovement.MyTransform, true ) );
 
                     // Ids of 1000 and above give no HP absorb.
                     if( skilId < 1000 )
@@ -357,7 +357,7 @@ public class OtherPlayerController : MonoBehaviour
                     }
                     else
                     {
-                        OtherPlayerMovement.ExcuteCardSkill( vPos, idx );
+                        OtherPlayerMovement.ExcuteCardSkill( vPos, idx, true );
                     }
 
                     if( message.monstercardAction.buff )

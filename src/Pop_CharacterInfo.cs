@@ -77,7 +77,7 @@ public class Pop_CharacterInfo : UI_Root
     /// </summary>
     public void Replace()
     {
-        CharacterStorage _Gamer = CharacterStorage.Current;
+        CharacterInfo _Gamer = CharacterStorage.Current;
         if (_Gamer != null)
         {
             _Gamer.CalculateFinalStat(CharacterMovement.Gamer);

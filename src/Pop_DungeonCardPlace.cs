@@ -243,15 +243,15 @@ public class Pop_DungeonCardPlace : UI_Root
 				GlobalController.Instance.OpenPopUp(SystemPopUp.E_Type.DungeonCardRuneWarning, null, delegate(SystemPopUp popup, E_SP eSP)
 				{
 					popup.Close();
-					if (eSP == E_SP.LEFT)
+					if (eSP == E_SP.Ok)
 					{
-						DungeonInfo.current.UpgradeRequest(base.OnBackPressed, SendCardInfo);
+						DungeonInfo.current.UpgradeRequest(OnBackPressed, SendCardInfo);
 					}
 				});
 			}
 			else
 			{
-				DungeonInfo.current.UpgradeRequest(base.OnBackPressed, SendCardInfo);
+				DungeonInfo.current.UpgradeRequest(OnBackPressed, SendCardInfo);
 			}
 			break;
 		}
@@ -336,7 +336,7 @@ public class Pop_DungeonCardPlace : UI_Root
 		// Title sprites are indexed by attribute. The name sheet holds six entries per dungeon
 		// type starting at type 2, offset by one: type 3 with attribute 2 gives index 1*6+2+1 = 9.
 		TitleBaseImage.sprite = TitleBaseSprite[(byte)DungeonInfo.current.Attribute];
-		int num = DungeonInfo.current.Type - 2;
+		int num = (int)DungeonInfo.current.Type - 2;
 		int num2 = num * 6 + (byte)DungeonInfo.current.Attribute + 1;
 		TitleImage.sprite = TitleNameSprite[num2];
 		TitleImage.SetNativeSize();

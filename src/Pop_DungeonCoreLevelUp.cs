@@ -200,7 +200,7 @@ public class Pop_DungeonCoreLevelUp : UI_Root
                     {
                         popup.Close();
 
-                        if (eSP == E_SP.Select)
+                        if (eSP == E_SP.Ok)
                         {
                             // The request is sent only on Select. Any other choice just closes the
                             // warning.

@@ -182,7 +182,7 @@ public class Pop_DungeonNewCreate : UI_Root
                         popup.Close();
 
                         //정상 작동
-                        if (eSP == E_SP.Select)
+                        if (eSP == E_SP.Ok)
                             CreateRequest(nBtn, newIndex, costGold, costSoul);
 
                         if (eSP == E_SP.Cancel)
@@ -208,7 +208,7 @@ public class Pop_DungeonNewCreate : UI_Root
         (popup, eSp) =>
         {
             //예
-            if (eSp == E_SP.Select)
+            if (eSp == E_SP.Ok)
             {
                 // One UUID per card entry. Piece-based entries send 0/0 so the server receives the
                 // slots in order.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using FenneVo;
 
 public class Pop_EquipItemSell : UI_Root
 {

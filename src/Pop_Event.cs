@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using FenneVo;
 
 public class Pop_Event : UI_Root
 {

@@ -48,7 +48,7 @@ public class Pop_Navigation : UI_Root
 	protected override void Awake()
 	{
 		base.Awake();
-		SetActiveObj(EXIT: true);
+		SetActiveObj(true);
 		text_MonsterName.font = GlobalController.mainFont;
 		text_MonsterPossesionCount.font = GlobalController.mainFont;
 		for (int i = 0; i < text_ScrollView.Length; i++)

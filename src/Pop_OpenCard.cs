@@ -134,7 +134,7 @@ public class Pop_OpenCard : UI_Root
 		{
 			Firework();
 		}
-		itemIcon.SetContent(content, cPopupMgr, bTouch: true);
+		itemIcon.SetContent(content, cPopupMgr, true);
 		if (ItemData.GetData(content.id, out var data))
 		{
 			txt_Name.text = data.szName;
@@ -145,7 +145,7 @@ public class Pop_OpenCard : UI_Root
 		}
 		// Rating and quality marks apply only to item kinds from WEAPON to DEVICE; other kinds
 		// hide them by clearing the color.
-		if (data.eKind >= E_ItemKind.WEAPON && data.eKind <= E_ItemKind.DEVICE)
+		if (data.eKind >= E_Item_Kind.WEAPON && data.eKind <= E_Item_Kind.DEVICE)
 		{
 			((Graphic)img_Rating).color = Color.white;
 			((Graphic)img_Quality).color = Color.white;

@@ -32,7 +32,7 @@ public class Pop_Option : UI_Root
 	protected override void Awake()
 	{
 		base.Awake();
-		SetActiveObj(EXIT: true);
+		SetActiveObj(true);
 		RadioBtn.SelectCall = TabButtonUp;
 		SetActive(bActive: true);
 	}
@@ -180,7 +180,7 @@ public class Pop_Option : UI_Root
 		{
 			if ((bool)(Component)PopupMgr.Instance)
 			{
-				GlobalController.Instance.SetLoadingProgress(bActive: true, bDim: false);
+				GlobalController.Instance.SetLoadingProgress(true, false);
 				NetworkScript.Instance.ExcuteLogin((OneMessage.InterType)Type, true);
 			}
 		};

@@ -13,9 +13,9 @@ using FenneVo;
 /// </summary>
 public class Pop_PostPopup : UI_Root
 {
-    public LanvatiaScrollView ScrollView;
+    public SoaScrollView ScrollView;
     public Transform postItem;
-    public LanvatiaItemIcon ItemIcon;
+    public SoaItemIcon ItemIcon;
     public Text ResultItemName;
     public Image ResultItemRating;
     public Image ResultItemQuality;

@@ -21,7 +21,7 @@ public class Pop_RankerInfomation : UI_Root
     /// Attack, defend and hp, in that order, as used by TextDisplay.
     /// </summary>
     private int[] nValue = new int[3];
-    public LanvatiaItemIcon[] MonsterCardIcon = new LanvatiaItemIcon[2];
+    public SoaItemIcon[] MonsterCardIcon = new SoaItemIcon[2];
 
     protected override void Awake()
     {

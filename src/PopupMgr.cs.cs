@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using com.zalronix.p2.OneMessage;
+using static com.zalronix.p2.OneMessage;
 
 using FenneVo;
 
@@ -268,7 +268,7 @@ public class PopupMgr : IconMgr {
 	/// Records the popup in the open-order list, then shows or hides it. Indexes without their own
 	/// case must already be registered with a non-null UI, or the default branch throws.
 	/// </summary>
-	public UI_Root ShowPopup(E_UI_Index Index, bool bShow) {
+	public UI_Root ShowPopup(E_UI_Index Index, bool bShow = true) {
 		// The achievement alarm is shown and hidden without entering the open list, so it never
 		// becomes FirstUI or counts in IsOpenPopup.
 		if (Index != E_UI_Index.ACHIEVEMENTALARM) {
@@ -739,7 +739,7 @@ public class PopupMgr : IconMgr {
 	/// Moves the dimming image one sibling before the subject so that it draws just behind it. A
 	/// subject at index 0 clamps to 0.
 	/// </summary>
-	public void LackBackGroundFunction(bool bShow, Transform subject = null) {
+	public void LackBackGroundFunction(bool bShow = false, Transform subject = null) {
 		LackBackGround.enabled = bShow;
 		if (subject != null) {
 			int subindex = subject.GetSiblingIndex() - 1;
@@ -881,7 +881,7 @@ public class PopupMgr : IconMgr {
 
 			stClientSkillData stdata;
 			SkillData.GetData(skillUID, out stdata);
-			cardSkill.SetSkillData(cardSkillPos, stdata, count);
+			cardSkill.SetSkillData(cardSkillPos, stdata, (int)count);
 
 			cardSkill.Init(cardSkillPos);
 

@@ -3,7 +3,6 @@ using System.Text;
 
 using UnityEngine.UI;
 using UnityEngine;
-using AssemblyCSharp;
 using System.Collections.Generic;
 
 using com.zalronix.p2;
@@ -104,7 +103,7 @@ public class PvpResultWindow : CObjectSound
                     GlobalController.Instance.OpenPopUp(SystemPopUp.E_Type.PvpWinCountOver, null,
                         (popup, eSP) => {
                             popup.Close();
-                            if ( eSP == E_SP.OK )
+                            if ( eSP == E_SP.Ok )
                             {
                                 NetworkScript.Instance.SendPVPMatching();
 

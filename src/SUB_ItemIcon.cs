@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 using System;
 using System.Text;
 using FenneVo;
-using Stores;
 
 /// <summary>
 /// Item icon whose children must be ordered rating image, icon image, level text.

@@ -1,17 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using CinemaDirector;
-
-
-public enum E_ZoomType
-{
-	ZoomIn,
-	ZoomOut,
-	ZoomInOut,
-	ZoomOutIn,
-	ZoomRestore,
-}
 
 public struct stZoomInfo
 {
@@ -23,7 +12,7 @@ public struct stZoomInfo
 	public int		Priority;
 	public ChangeTargetInfo		Target;
 
-	public stZoomInfo( E_ZoomType eType, AnimatorUpdateMode UpdateMode, float Size, float Speed, float KeepTime, int Priority, ChangeTargetInfo Target)
+	public stZoomInfo( E_ZoomType eType, AnimatorUpdateMode UpdateMode, float Size, float Speed, float KeepTime, int Priority = 0, ChangeTargetInfo Target = null)
 	{
 		this.eType		=	eType;
 		this.UpdateMode	=	UpdateMode;
@@ -46,7 +35,7 @@ public struct stShakeInfo
 	public AnimatorUpdateMode UpdateMode;
 
 	
-	public stShakeInfo( bool Vertical, AnimatorUpdateMode UpdateMode, float Speed, float Distance, float Reduce, int Count, int Priority)
+	public stShakeInfo( bool Vertical, AnimatorUpdateMode UpdateMode, float Speed, float Distance, float Reduce, int Count, int Priority = 0)
 	{
 		this.Vertical	=	Vertical;
 		this.UpdateMode	=	UpdateMode;

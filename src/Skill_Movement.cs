@@ -826,7 +826,7 @@ public class Skill_Movement : Skill_Root
     public float GetCoolTime()
     {
         // Cooldown is doubled in Achievement stages.
-        if (GlobalController.LoadStageType == E_StageType.Achievement)
+        if (GlobalController.LoadStageType == StageType.Achievement)
             return stSkillData.fCoolTime * 2;
 
         return stSkillData.fCoolTime;

@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using com.zalronix.p2.OneMessage;
+using static com.zalronix.p2.OneMessage;
 using FenneVo;
-using Stores;
 
 /// <summary>
 /// Card reveal whose animation states are named after State values.

@@ -183,7 +183,7 @@ public class SoaObject : CObjectSound
         }
     }
 
-    public void SetHitEffect( int nSkillUID, Vector2 SkiilPos, bool bCritical )
+    public void SetHitEffect( int nSkillUID, Vector2 SkiilPos, bool bCritical = false )
     {
         switch ( nSkillUID )
         {
@@ -1039,7 +1039,7 @@ public class SoaObject : CObjectSound
     /// Type 0 and 1 pick scales by hit box size; the smaller side decides, e.g. 0.8 by 3 gives 0.5
     /// for type 0.
     /// </summary>
-    public float EffectScaleFunc(int _nType)
+    public float EffectScaleFunc(int _nType = 1)
     {
         switch (_nType)
         {

@@ -2,15 +2,10 @@ using System.Collections.Generic;
 using FenneVo;
 
 //jsonreader에서 Table에 접근하기 쉽게 해주기 위한 형 재정의.
-using EffectTable		= System.Collections.Generic.Dictionary<byte	, FenneVo.stClientEffectData>;
-using MapDataTable		=	System.Collections.Generic.Dictionary<int, FenneVo.stClientMapData>;
 using MonsterDataTable	=	System.Collections.Generic.Dictionary<int, FenneVo.stClientMonsterData>;
 using LevelRangeIndex	=	System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>>;
 using MonsterTableIndex =	System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>>;
 using CardMixData = System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>>;
-using LootingDataTable	=	System.Collections.Generic.Dictionary<int, FenneVo.stClientLootingData>;
-using BossObjectsDataTable = System.Collections.Generic.Dictionary<int, FenneVo.stBossObjects>;
-using EventDataTable = System.Collections.Generic.Dictionary<int,FenneVo.stClientEventInfo>;
 using SkillData = System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>>;
 
 //던전 - 연결스테이지 - Matching 스테이지 + 네비게이션 데이터

@@ -11,6 +11,10 @@ public class TalkBox : MonoBehaviour
 		Big = 0,
 		smallMiddle,
 		SmallBottom,
+
+		// SetTalk의 기본값과 같은 큰 상자
+		NONE = Big,
+		TalkBox1 = Big,
 	}
 
 	public GameObject bigGround;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using com.zalronix.p2;
-using p2tables;
 
 public class TopPlayerInfo : UI_Root
 {

@@ -1,4 +1,3 @@
-using LinesOfCode;
 using FenneVo;
 using System;
 using System.Collections;
@@ -355,7 +354,7 @@ public partial class TutorialMgr : MonoBehaviour
 		guidLight.gameObject.SetActive(false);
 		// OnEquip_0 fills the slot highlighted as Monster_1, so the first slot is indexed from
 		// zero.
-		PopupMgr.Instance.ui_MonsterCard.ui_EquipPage.OnEquip_0();
+		PopupMgr.Instance.ui_MonsterCard.ui_EquipPage.OnEquip_0(true);
 		yield return PopupMgr.Instance.SetTalk("장착이 완료 되었어요.", TalkBox.BoxType.Big, true);
 
 		//상대속성에 맞추어 카드 착용

@@ -2,11 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using ServerUserData;
 using FenneVo;
-using FenneVo.Submapconn;
 using UnityEngine.EventSystems;
-using FenneVo.CombatFormula;
 using UnityEngine.Rendering;
 
 public partial class TutorialMgr : MonoBehaviour

@@ -196,7 +196,7 @@ public class UI_ADs : UI_Root
 
     public void SendChoice(Respond result)
     {
-        if (Respond.CONFIRM == result)
+        if (Respond.Ok == result)
         {
             // The client compares whole stars with the cost before asking the server.
             if ( nStarPoint < AdvertisingShopData.GetCost(nSelectIndex))

@@ -10,7 +10,7 @@ using FenneVo;
 public class UI_AchieveMent : UI_Root
 {
 	// 스크롤뷰
-    public LanvatiaScrollView ScrollView;
+    public SoaScrollView ScrollView;
 
 	public Image[] backgroundPiece = new Image[2];
     public Button[] btTabButton = new Button[5];

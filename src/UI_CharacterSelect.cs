@@ -434,7 +434,7 @@ public class UI_CharacterSelect : UI_Root
                     {
                         popup.Close();
 
-                        if( eSP == E_SP.P0 )
+                        if( eSP == E_SP.Ok )
                         {
                             NetworkScript.Instance.SendCharacterDelete( nSelectIndex );
                         }

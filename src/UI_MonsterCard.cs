@@ -255,7 +255,7 @@ public class Ui_MonsterCard :UI_Root
 
     private void ExcuteSell(Respond result)
     {
-        if (result == Respond.YES)
+        if (result == Respond.Ok)
         {
             NetworkScript.Instance.SendCardSell(selectCard.LIndex1, selectCard.LIndex2);
             // The result handler is registered after the request is sent; it replaces any earlier

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MiniJSON;
 using FenneVo;
 using com.zalronix.p2;
 using System;

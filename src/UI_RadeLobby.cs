@@ -172,7 +172,7 @@ public class UI_RadeLobby : UI_Root
 				{
 					popup.Close();
 
-					if(eSP == E_SP.Accept)
+					if(eSP == E_SP.Ok)
 					{
 						if(CharacterStorage.VipInfo.RadePointBuyCount == 0)
 						{
@@ -182,7 +182,7 @@ public class UI_RadeLobby : UI_Root
 								{
 									requestPopup.Close();
 									
-									if(eSP2 == E_SP.Accept)
+									if(eSP2 == E_SP.Ok)
 									{
 										OnBackPressed();
 										
@@ -204,7 +204,7 @@ public class UI_RadeLobby : UI_Root
 								{
 									requestPopup.Close();
 
-									if(eSP2 == E_SP.Accept)
+									if(eSP2 == E_SP.Ok)
 									{
 										OnBackPressed();
 
@@ -238,7 +238,7 @@ public class UI_RadeLobby : UI_Root
 								{
 									requestPopup.Close();
 									
-									if(eSP2 == E_SP.Accept)
+									if(eSP2 == E_SP.Ok)
 									{
 										OnBackPressed();
 										
@@ -260,7 +260,7 @@ public class UI_RadeLobby : UI_Root
 
 								popQuestionCash.CashQuestionFunc = (Respond result) =>
 								{
-									if(result == Respond.YES)
+									if(result == Respond.Ok)
 									{
 											NetworkScript.Instance.SendRadePointBuy();
 											NetworkScript.Instance.RegisterCallMethod(OneMessage.Type.RAID_POINT_BUY_RESULT,(OneMessage message)=>

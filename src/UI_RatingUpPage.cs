@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using FenneVo;
-using Stores;
 using com.zalronix.p2;
 
 

@@ -47,9 +47,9 @@ public abstract class UI_Root : CWindowSound
 	/// <summary>
 	/// 자신의 Transform 밑에 shadow로 ImageBG를 넣는다.
 	/// </summary>
-	public	void	ShowShadowBG( bool show)
+	public	void	ShowShadowBG( bool bShow)
 	{
-		cPopupMgr.ShowShadowBG( show, MyTransform );
+		cPopupMgr.ShowShadowBG( bShow, MyTransform );
 	}
 	
 	

@@ -3,7 +3,6 @@ using UnityEngine.Analytics;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Http;
 using FenneVo;
 using System;
 using com.zalronix.p2;
@@ -377,8 +376,8 @@ public class UI_Shop : UI_Root {
 				cPopupMgr.ItemSell.nSellMoney = (customCount == 0) ? ShopInfo[nSelectIndex].nSellMoney : 0;
 				
 				cPopupMgr.ItemSell.Replace();
-				Pop_EquipItemSell popup = (Pop_EquipItemSell)cPopupMgr.ShowPopup(E_UI_Index.EQUIPITEMINFO_SELL);
-				popup.OnResult = SendChoice;
+				Pop_EquipItemSell popup2 = (Pop_EquipItemSell)cPopupMgr.ShowPopup(E_UI_Index.EQUIPITEMINFO_SELL);
+				popup2.OnResult = SendChoice;
 			}
 			else if (ShopInfo[nSelectIndex].nSellCondition == 1)
 			{
@@ -785,7 +784,7 @@ public class UI_Shop : UI_Root {
 	public void SendChoice(Respond result)
 	{
 		// The buy is sent only on confirm. The selection frame is hidden on either answer.
-		if (result == Respond.RIGHT)
+		if (result == Respond.Ok)
 			NetworkScript.Instance.SendShopBuy((int)ShopInfo[nSelectIndex].nShopItemUID);
 		if (SelectImage.enabled)
 			SelectImage.enabled = false;
@@ -793,7 +792,7 @@ public class UI_Shop : UI_Root {
 	
 	public void SendChoice2(Respond result)
 	{
-		if (result == Respond.RIGHT)
+		if (result == Respond.Ok)
 		{
 			List<int> Element = new List<int>();
 			if (nSelectCostume[0] != -1)
@@ -810,7 +809,7 @@ public class UI_Shop : UI_Root {
 
 	public void Billing(Respond result)
 	{
-		if (result == Respond.RIGHT)
+		if (result == Respond.Ok)
 		{
 			NetworkScript.Instance.SendPayloadRequest();
 		}

@@ -626,7 +626,7 @@ public class UI_Skill : UI_Root
 
     public void SendChoice(Respond result)
 	{
-		if ( result == Respond.YES )
+		if ( result == Respond.Ok )
 		{
 			NetworkScript.Instance.SendSkillReset();
 		}

@@ -273,7 +273,7 @@ public class UI_Storage : UI_Root
 
     public void SendChoice(Respond result)
     {
-        if (result == Respond.YES)
+        if (result == Respond.Ok)
         {
             NetworkScript.Instance.SendStoragePlus();
         }

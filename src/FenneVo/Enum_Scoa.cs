@@ -117,7 +117,11 @@ namespace FenneVo
 		JUMP_ATTACK = 12,
 		FINAL_STRIKE = 13,
 		AVOID = 14,
-		NONE = 15
+		NONE = 15,
+
+		// 첫 기본 공격, 마지막 레벨이 있는 스킬 (CharacterInfo.GetMaxSkillLevel)
+		ATTACK_FIRST = ATTACK_1,
+		CLASS_LEGEND = PASSIVE
 	};
 
 	public enum E_Skill_Kind
@@ -176,7 +180,13 @@ namespace FenneVo
 		COUNTER_EXCUTE,
 		FINAL_EXCUTE,
 		ANGER_MAX = 30,
-		FALLING = 35
+		FALLING = 35,
+
+		ATTACK_FIRST = ATTACK_1,
+		/// <summary>
+		/// No skill running: below 6 lets a dodge through and is not above 6 (CharacterMovement).
+		/// </summary>
+		NONE = -1
 	}
 
 	public enum E_BuyBuff
@@ -217,10 +227,11 @@ namespace FenneVo
 	};
 
 	/// <summary>
-	/// No member is 0, so an unset E_Job field holds an unnamed value.
+	/// COMMON (0) is the achievement kind shared by every class; the classes start at 1.
 	/// </summary>
 	public enum E_Job
 	{
+		COMMON = 0,
 		GUNSWORD = 1,
 		ARCHER = 2,
 		THIEF = 3
@@ -347,7 +358,12 @@ namespace FenneVo
 		MONSTERPIECE = 16,
 		TICKET_REVIVAL = 17,
 		TICKET_CLEAR = 18,
-		POINT_PLAY = 19
+		POINT_PLAY = 19,
+
+		// 등급이 있는 장비의 범위 (WEAPON ~ RING)
+		Equip_Avatar = WEAPON,
+		Equip_Necklace = RING,
+		DEVICE = RING
 	};
 
 	public enum E_KindDiv
@@ -382,7 +398,8 @@ namespace FenneVo
 		MonsterHit = 23,
         OtherPlayerBody = 24,
         MonsterWall = 25,
-        CharacterWall = 26
+        CharacterWall = 26,
+        PLAYER_PARTY_BLOCK = 27
 	};
 
 

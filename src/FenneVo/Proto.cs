@@ -86,6 +86,7 @@ using global::ProtoBuf.Meta;
         General = 1,
         Tutorial = 10000,
         PVB = 10001,
+        Achievement = 10002,
     }
 
     public enum MonsterAction : int
@@ -218,7 +219,8 @@ using global::ProtoBuf.Meta;
         public int nCost;
 
         [ProtoMember(6)]
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 0)]
+        // .NET cannot marshal an array of size 0, so the record keeps one unused slot.
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)]
         public AdvertisingShop[] post;
     };
     
@@ -489,7 +491,8 @@ using global::ProtoBuf.Meta;
         public string content;
 
         [ProtoMember(4)]
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 0)]
+        // .NET cannot marshal an array of size 0, so the record keeps one unused slot.
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)]
         public ClientPost[] post;
     };
 

@@ -1,6 +1,5 @@
 namespace GooglePlayGames
 {
-    using BasicApi = GooglePlayGames.BasicApi;
     using System;
     using GooglePlayGames.Native;
     using GooglePlayGames.Native.PInvoke;

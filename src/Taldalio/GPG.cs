@@ -4,9 +4,7 @@ namespace Taldalio
     using UnityEngine.UI;
     using UnityEngine.SceneManagement;
     using System.Security.Cryptography;
-    using JsonTable;
     using LitJson;
-    using Fabric.Answers;
 
     using GooglePlayGames;
     using GooglePlayGames.BasicApi;

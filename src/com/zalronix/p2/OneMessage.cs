@@ -253,6 +253,8 @@ namespace com.zalronix.p2
 		[global::ProtoBuf.ProtoContract(Name = @"ItemType")]
 		public enum ItemType
 		{
+			[global::ProtoBuf.ProtoEnum(Name = @"NONE", Value = 0)]
+			NONE = 0,
 
 			[global::ProtoBuf.ProtoEnum(Name = @"ATT_INCREASE", Value = 1)]
 			ATT_INCREASE = 1,

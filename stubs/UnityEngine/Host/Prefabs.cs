@@ -1,0 +1,409 @@
+// Part of the Unity engine stand-in: prefabs, Object.Instantiate and serialised fields, standing in for the
+// prefab and scene content that Unity deserialises.
+//
+// A prefab `Resources/<path>` is the list `<ResourcesRoot>/<path>.prefab` if it exists: one component type a
+// line (the simple or full type name, looked up in every loaded assembly), `Child/Path: Type` for a component
+// of a child (`Child/Path:` alone makes the child), `Field[n]` lines giving the length of the arrays and lists
+// named Field, `Child/Path.onClick -> Type.Method(arg)` for a persistent event call (see Wire), blank and
+// `#` lines ignored. Otherwise it is a blank GameObject named
+// after the last path segment. Prefabs are cached per path. Asking a prefab, a copy of it or a child made for
+// a field for a component it lacks adds that component.
+//
+// Serialised fields: when a component is added to a prefab, to an object that a scene builder made (after the
+// builder returns) or to a child made for a field, each of its null public or [SerializeField] fields (not
+// [HideInInspector], not static) of type GameObject or a Component type gets a child object named after the
+// field carrying that component (GameObject: the child itself, Transform/RectTransform: its transform); a
+// child of that name that is already there (made by a builder or a `Child:` line) is used.
+// Arrays and lists of them: null elements get children named field + index (Btn_Tab0, Btn_Tab1 ...); a null
+// array or list gets the length the prefab list gives (`Btn_Tab[4]`), else it is empty. Fields of abstract
+// types stay null. Children made for fields have their own fields filled down to MaxDepth levels. As Unity
+// never leaves a serialised string, array or list null, null ones become "" or empty (HideInInspector too).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.Events;
+using Object = UnityEngine.Object;
+
+namespace UnityHost
+{
+    internal static class Prefabs
+    {
+        internal const int MaxDepth = 3;
+        const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        internal sealed class Sizes : Dictionary<string, int>
+        {
+        }
+
+        internal struct Place
+        {
+            public Vector3 position;
+            public Quaternion rotation;
+        }
+
+        static readonly Dictionary<string, GameObject> cache = new Dictionary<string, GameObject>();
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+        internal static void Clear() => cache.Clear();
+
+        internal static GameObject Load(string path)
+        {
+            if (cache.TryGetValue(path, out GameObject go) && !go.destroyed)
+                return go;
+            go = Runtime.NewObject(Path.GetFileName(path), true);
+            go.autoAdd = true;
+            go.fill = true;
+            go.sizes = new Sizes();
+            cache[path] = go;
+            string file = Path.Combine(Engine.ResourcesRoot, path + ".prefab");
+            if (!File.Exists(file))
+                return go;
+            List<(GameObject, Type)> list = new List<(GameObject, Type)>();
+            List<string> wires = new List<string>();
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#"))
+                    continue;
+                if (line.Contains("->"))
+                {
+                    wires.Add(line);
+                    continue;
+                }
+                int b = line.IndexOf('['), colon = line.IndexOf(':');
+                GameObject owner = colon < 0 ? go : Child(go, line.Substring(0, colon).Trim());
+                string type = line.Substring(colon + 1).Trim();
+                if (b > 0 && line.EndsWith("]") && int.TryParse(line.Substring(b + 1, line.Length - b - 2), out int n))
+                    go.sizes[line.Substring(0, b)] = n;
+                else if (type.Length > 0 && FindType(type) is Type t)
+                    list.Add((owner, t));
+                else if (type.Length > 0)
+                    Debug.LogError("Prefab " + path + ": no component type " + type);
+            }
+            foreach (var (owner, t) in list)
+                if (owner.Find(t) == null)
+                    Runtime.AddComponent(owner, t);
+            foreach (string line in wires)
+                if (!Wire(go, line))
+                    Debug.LogError("Prefab " + path + ": cannot wire " + line);
+            return go;
+        }
+
+        // `Child/Path.onClick -> Type.Method(arg)`: a persistent call of the event onClick of a component on
+        // that child to Method of the first Type component in the prefab; arg is a number, true/false or text.
+        static bool Wire(GameObject go, string line)
+        {
+            string[] sides = line.Split(new[] { "->" }, 2, StringSplitOptions.None);
+            string left = sides[0].Trim(), right = sides[1].Trim();
+            int dot = left.LastIndexOf('.'), rdot = right.IndexOf('.'), paren = right.IndexOf('(');
+            if (dot < 0 || rdot < 0)
+                return false;
+            GameObject owner = dot == 0 ? go : Child(go, left.Substring(0, dot));
+            string member = left.Substring(dot + 1);
+            IUnityEvent ev = null;
+            foreach (Component c in owner.components)
+            {
+                Type t = c.GetType();
+                object v = t.GetProperty(member)?.GetValue(c) ?? t.GetField(member)?.GetValue(c);
+                if ((ev = v as IUnityEvent) != null)
+                    break;
+            }
+            Type type = FindType(right.Substring(0, rdot));
+            List<Component> targets = new List<Component>();
+            if (type != null)
+                Runtime.AllInChildren(go, targets, true);
+            Component target = targets.Find(c => type.IsInstanceOfType(c));
+            if (ev == null || target == null)
+                return false;
+            string method = paren < 0 ? right.Substring(rdot + 1) : right.Substring(rdot + 1, paren - rdot - 1);
+            string arg = paren < 0 ? null : right.Substring(paren + 1).TrimEnd(')').Trim().Trim('"');
+            object value = arg == null || arg.Length == 0 ? null
+                : int.TryParse(arg, out int i) ? i
+                : float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f
+                : bool.TryParse(arg, out bool b) ? b : (object)arg;
+            ev.Persistent.Add(new PersistentCall { target = target, method = method.Trim(), argument = value });
+            return true;
+        }
+
+        // The child at that path under a prefab, made blank where missing.
+        static GameObject Child(GameObject go, string path)
+        {
+            foreach (string part in path.Split('/'))
+            {
+                Transform t = go.tr.Find(part);
+                if (t == null)
+                {
+                    GameObject child = Runtime.NewObject(part, true);
+                    child.autoAdd = child.fill = true;
+                    child.sizes = go.sizes;
+                    child.tr.parentTr = go.tr;
+                    go.tr.children.Add(child.tr);
+                    t = child.tr;
+                }
+                go = t.go;
+            }
+            return go;
+        }
+
+        static Type FindType(string name)
+        {
+            if (types.TryGetValue(name, out Type found))
+                return found;
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] all;
+                try
+                {
+                    all = a.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    all = e.Types;
+                }
+                foreach (Type t in all)
+                    if (t != null && (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t))
+                        found = t;
+                if (found != null)
+                    break;
+            }
+            return types[name] = found;
+        }
+
+        static bool IsObjectType(Type t) => t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
+
+        static bool IsSerialized(FieldInfo f) =>
+            !f.IsStatic && !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
+
+        static bool IsEngineType(Type t) => t.Assembly == typeof(Object).Assembly;
+
+        internal static void FillFields(Component c)
+        {
+            GameObject go = c.go;
+            List<Type> chain = new List<Type>();
+            for (Type t = c.GetType(); t != null && !IsEngineType(t); t = t.BaseType)
+                chain.Insert(0, t);
+            foreach (Type t in chain)
+                foreach (FieldInfo f in t.GetFields(Declared))
+                {
+                    if (!IsSerialized(f))
+                        continue;
+                    Type ft = f.FieldType;
+                    bool make = go.depth < MaxDepth && !f.IsDefined(typeof(HideInInspector), false);
+                    int n = go.sizes != null && go.sizes.TryGetValue(f.Name, out int size) ? size : 0;
+                    object v = f.GetValue(c);
+                    if (ft == typeof(string))
+                        f.SetValue(c, v ?? "");
+                    else if (IsObjectType(ft))
+                    {
+                        if (v == null && make)
+                            f.SetValue(c, MakeChild(go, f.Name, ft));
+                    }
+                    else if (ft.IsArray && ft.GetArrayRank() == 1)
+                    {
+                        Type et = ft.GetElementType();
+                        Array a = (Array)v ?? Array.CreateInstance(et, 0);
+                        if (make && IsObjectType(et) && a.Length < n)
+                        {
+                            Array longer = Array.CreateInstance(et, n);
+                            a.CopyTo(longer, 0);
+                            a = longer;
+                        }
+                        for (int i = 0; make && IsObjectType(et) && i < a.Length; i++)
+                            if (a.GetValue(i) == null)
+                                a.SetValue(MakeChild(go, f.Name + i, et), i);
+                        f.SetValue(c, a);
+                    }
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                    {
+                        Type et = ft.GetGenericArguments()[0];
+                        IList list = (IList)v ?? (IList)Activator.CreateInstance(ft);
+                        for (int i = 0; make && IsObjectType(et) && i < Math.Max(n, list.Count); i++)
+                            if (i == list.Count)
+                                list.Add(MakeChild(go, f.Name + i, et));
+                            else if (list[i] == null)
+                                list[i] = MakeChild(go, f.Name + i, et);
+                        f.SetValue(c, list);
+                    }
+                }
+        }
+
+        // A child named for a field, carrying the field's component; null for abstract types.
+        static object MakeChild(GameObject owner, string name, Type type)
+        {
+            type = Runtime.Concrete(type);
+            if (type != typeof(GameObject) && (type.IsAbstract || type.IsInterface))
+                return null;
+            Transform made = owner.tr.Find(name);
+            if (made != null && !name.Contains("/"))
+                return type == typeof(GameObject) ? made.go : made.go.Find(type) ?? Runtime.AddComponent(made.go, type, true);
+            GameObject child = Runtime.NewObject(name, owner.asset);
+            child.autoAdd = true;
+            child.fill = true;
+            child.depth = owner.depth + 1;
+            child.sizes = owner.sizes;
+            child.layerIndex = owner.layerIndex;
+            child.tr.parentTr = owner.tr;
+            owner.tr.children.Add(child.tr);
+            if (!owner.asset)
+                Runtime.MoveToScene(child, owner.scene);
+            if (type == typeof(GameObject))
+                return child;
+            if (typeof(Transform).IsAssignableFrom(type))
+                return child.tr;
+            return Runtime.AddComponent(child, type, true);
+        }
+
+        internal static Object Instantiate(Object original, Place? place)
+        {
+            if (original is null)
+                throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject src = original as GameObject ?? (original as Component)?.go;
+            if (src == null)
+            {
+                Object copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+                copy.id = Object.NextId();
+                copy.objName = original.objName + "(Clone)";
+                return copy;
+            }
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+            List<(Component from, Component to)> pairs = new List<(Component, Component)>();
+            GameObject root = Copy(src, map, pairs);
+            foreach (var (from, to) in pairs)
+                CopyFields(from, to, map);
+            root.objName = src.objName + "(Clone)";
+            root.tr.localRot = place?.rotation ?? src.tr.rotation;
+            root.tr.position = place?.position ?? src.tr.position;
+            Runtime.AddCopy(root);
+            return map[original];
+        }
+
+        static GameObject Copy(GameObject src, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
+        {
+            GameObject dst = Runtime.NewObject(src.objName, true);
+            map[src] = dst;
+            map[src.tr] = dst.tr;
+            dst.active = src.active;
+            dst.tagName = src.tagName;
+            dst.layerIndex = src.layerIndex;
+            dst.autoAdd = src.autoAdd;
+            dst.fill = src.fill;
+            dst.depth = src.depth;
+            dst.sizes = src.sizes;
+            Transform s = src.tr, d = dst.tr;
+            d.anchoredPos = s.anchoredPos;
+            d.posZ = s.posZ;
+            d.localRot = s.localRot;
+            d.scale = s.scale;
+            d.anchorMinV = s.anchorMinV;
+            d.anchorMaxV = s.anchorMaxV;
+            d.pivotV = s.pivotV;
+            d.size = s.size;
+            foreach (Component c in src.components)
+            {
+                if (c is Transform || c.destroyed)
+                    continue;
+                Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+                n.go = dst;
+                if (c is Behaviour b)
+                    ((Behaviour)n).enabledFlag = b.enabledFlag;
+                dst.components.Add(n);
+                map[c] = n;
+                pairs.Add((c, n));
+            }
+            foreach (Transform child in src.tr.children)
+            {
+                if (child.go.destroyed)
+                    continue;
+                GameObject cc = Copy(child.go, map, pairs);
+                cc.tr.parentTr = d;
+                d.children.Add(cc.tr);
+            }
+            return dst;
+        }
+
+        static readonly Dictionary<Type, FieldInfo[]> copyFields = new Dictionary<Type, FieldInfo[]>();
+
+        // The fields Instantiate copies: Unity's serialised fields of a script; all fields of an engine class
+        // below Component/Behaviour/MonoBehaviour; never readonly or [NonSerialized] ones.
+        static FieldInfo[] CopiedFields(Type type)
+        {
+            if (copyFields.TryGetValue(type, out FieldInfo[] found))
+                return found;
+            List<FieldInfo> list = new List<FieldInfo>();
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(Declared))
+                    if (IsEngineType(t) ? !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsStatic : IsSerialized(f))
+                        list.Add(f);
+            return copyFields[type] = list.ToArray();
+        }
+
+        static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth = 0)
+        {
+            foreach (FieldInfo f in CopiedFields(from.GetType()))
+            {
+                object v = f.GetValue(from);
+                if (CopyValue(v, f.FieldType, map, depth, out object copy))
+                    f.SetValue(to, copy);
+            }
+        }
+
+        // The copy of a field's value; false when the field keeps the value the new object was made with.
+        static bool CopyValue(object v, Type type, Dictionary<Object, Object> map, int depth, out object copy)
+        {
+            copy = v;
+            if (v == null)
+                return typeof(Object).IsAssignableFrom(type) || type == typeof(string);
+            Type vt = v.GetType();
+            if (v is Object o)
+            {
+                if (map.TryGetValue(o, out Object m))
+                    copy = m;
+                return true;
+            }
+            if (vt.IsPrimitive || vt.IsEnum || v is string)
+                return true;
+            if (vt.IsValueType)
+                return true;
+            if (v is IUnityEvent ev)
+            {
+                IUnityEvent ne = (IUnityEvent)Activator.CreateInstance(vt, true);
+                foreach (PersistentCall call in ev.Persistent)
+                    ne.Persistent.Add(new PersistentCall { target = call.target != null && map.TryGetValue(call.target, out Object t) ? t : call.target, method = call.method, argument = call.argument });
+                copy = ne;
+                return true;
+            }
+            if (v is Array a && a.Rank == 1)
+            {
+                Array na = Array.CreateInstance(vt.GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++)
+                    if (CopyValue(a.GetValue(i), vt.GetElementType(), map, depth + 1, out object e))
+                        na.SetValue(e, i);
+                copy = na;
+                return true;
+            }
+            if (vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList l = (IList)v, nl = (IList)Activator.CreateInstance(vt);
+                Type et = vt.GetGenericArguments()[0];
+                foreach (object item in l)
+                    nl.Add(CopyValue(item, et, map, depth + 1, out object e) ? e : null);
+                copy = nl;
+                return true;
+            }
+            if (vt.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(vt) && depth < 7)
+            {
+                object n = vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(vt, true)
+                    : RuntimeHelpers.GetUninitializedObject(vt);
+                CopyFields(v, n, map, depth + 1);
+                copy = n;
+                return true;
+            }
+            return false;
+        }
+    }
+}
