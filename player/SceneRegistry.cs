@@ -436,9 +436,19 @@ namespace Player
             Toggle auto = Off(Obj("AutoBtnToggle", ui, typeof(Image), typeof(Toggle))).GetComponent<Toggle>();
             Label("Text", auto.transform, "Auto");
 
+            PopupIngameCommon common = Add<PopupIngameCommon>("PopupIngameCommon", ui);   // opened by CommonPopupOpen
+            common.BtnOk = Btn("BtnOk", common.transform, "OK", () => common.OnButtonUp((int)FenneVo.E_MB.Ok));
+            common.BtnCancel = Btn("BtnCancel", common.transform, "Cancel", () => common.OnButtonUp((int)FenneVo.E_MB.Cancel));
+            Btn("BtnAds", common.transform, "Ad", () => common.OnButtonUp((int)FenneVo.E_MB.Ads));
+            Off(common.gameObject);
+            SpriteFont combo = Add<SpriteFont>("ComboFont", ui, typeof(Animator));
+            combo.HighLight = Resources.Load<Material>("Material/SpriteFontHighLight");
+
             root.AddComponent<StageLoading>();
             InterfaceMgr mgr = root.AddComponent<InterfaceMgr>();
             mgr.audioClip = new AudioClip[0];
+            mgr.ui_IngameCommon = common;
+            mgr.ComboFont = combo;
             mgr.CardBtn = cards;
             mgr.CardIcon = cardIcons;
             mgr.SkillBtn = new InGameBtn[3];

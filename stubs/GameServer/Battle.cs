@@ -320,8 +320,13 @@ namespace GameServer
             Hero h = s.Hero;
             if (h.RaidTicket <= 0)
                 return Fail(R.RESULT_MISMATCH_POINT);
-            if (raids.ContainsKey(s))
-                return Fail(R.RESULT_ALREADY_PROCESSED);
+            Party old;
+            if (raids.TryGetValue(s, out old))
+            {
+                if (!old.Ended)
+                    return Fail(R.RESULT_ALREADY_PROCESSED);
+                raids.Remove(s);
+            }
             int stage = m.pveJoin.stage, level = m.pveJoin.level;
             if (stage < 0 || level < 0 || level > 2)
                 return Fail(R.RESULT_MISMATCH_VAL);

@@ -255,18 +255,9 @@ namespace GameServer
                 return Fail(R.RESULT_MISMATCH_STATE);
             Func<string, string> field = name => Regex.Match(p.receipt, "\"" + name + "\":\"([^\"]*)\"").Groups[1].Value;
             string payload = field("payload");
-            stClientExportShopInfo product = new stClientExportShopInfo();
             stClientExportShopInfo[] rows;
             ShopData.GetData(6, out rows);
-            bool known = false;
-            foreach (stClientExportShopInfo row in rows)
-            {
-                if (row.nSellCondition == 2 && row.ProductID == p.productId)
-                {
-                    product = row;
-                    known = true;
-                }
-            }
+            bool known = rows.Any(row => row.nSellCondition == 2 && row.ProductID == p.productId);
             Match digits = Regex.Match(p.productId ?? string.Empty, "[0-9]+$");
             if (!known || !digits.Success || field("orderId") != p.orderId || field("productId") != p.productId || a.Orders.Contains(p.orderId) || !a.Payloads.Remove(payload))
                 return Fail(R.RESULT_MISMATCH_VAL);

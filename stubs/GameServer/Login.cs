@@ -46,7 +46,7 @@ namespace GameServer
                     return Fail(R.RESULT_VERSION_MISMATCH);
             }
             M reply = Push(T.VERSION_CHECK_RESULT);
-            reply.versionCheckResult = new M.VersionCheckResult { decodeKey = NewKey(s) };
+            reply.versionCheckResult = new M.VersionCheckResult { decodeKey = NewKey() };
             s.Send(reply);
             s.Key = reply.versionCheckResult.decodeKey;
             s.Secure = true;

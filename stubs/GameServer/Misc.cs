@@ -80,7 +80,8 @@ namespace GameServer
 
         /// <summary>
         /// The day's first select of a character: the next of seven attendance days, the daily (and on
-        /// Thursdays the weekly) achievements start over, and the VIP level goes with it.
+        /// Thursdays the weekly) achievements start over, and the VIP level goes with it (no timed VIP
+        /// presents: vip1-3 stay 0).
         /// </summary>
         void Attendance(Session s, Hero h)
         {
@@ -92,7 +93,7 @@ namespace GameServer
             foreach (M.Achieve achieve in h.Account.Achieve.Values.Where(x => x.id / 100 == 7 || weekly && x.id / 100 == 8))
                 achieve.count = achieve.compensationCount = 0;
             M push = Push(T.ATTENDANCE_RESULT);
-            push.attendanceResult = new M.AttendanceResult { isAttendance = true, attendance = h.Attendance, vipRate = h.Account.VipLevel, vip3 = h.Account.VipLevel };
+            push.attendanceResult = new M.AttendanceResult { isAttendance = true, attendance = h.Attendance, vipRate = h.Account.VipLevel };
             s.Send(push);
         }
 

@@ -255,7 +255,7 @@ namespace GameServer
         }
 
         /// <summary> A fresh 32-character key for the VERSION_CHECK_RESULT of one connection. </summary>
-        string NewKey(Session s)
+        string NewKey()
         {
             const string letters = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
             char[] key = new char[32];

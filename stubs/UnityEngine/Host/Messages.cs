@@ -281,8 +281,12 @@ namespace UnityHost
                     e.time += e.rate;
                 else
                     all.Remove(e);
-                if (!e.owner.destroyed)
+                if (e.owner.destroyed)
+                    continue;
+                if (Messages.Has(e.owner.GetType(), e.name))
                     Messages.Call(e.owner, e.name);
+                else
+                    Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.name + " couldn't be called.");
             }
         }
     }
