@@ -178,9 +178,10 @@ namespace Player
             return sb.ToString();
         }
 
+        // A control, or a text that shows something, here or below.
         static bool HasUI(Transform t)
         {
-            return t.GetComponentsInChildren<Text>().Length + t.GetComponentsInChildren<Selectable>().Length > 0;
+            return t.GetComponentsInChildren<Selectable>().Length > 0 || t.GetComponentsInChildren<Text>().Any(x => !string.IsNullOrEmpty(x.text));
         }
 
         static void Print(Transform t, int depth, StringBuilder sb, HashSet<GameObject> closed)

@@ -41,15 +41,26 @@ namespace Player
             if (parent != null)
                 go.transform.SetParent(parent);
             foreach (Type t in types)
-                if (go.AddComponent(t) is CObjectSound sound && sound.audioClip == null)
-                    sound.audioClip = new AudioClip[0];   // a serialised array is never null in Unity
+                Script(go, t);
             return go;
         }
+
+        static Component Script(GameObject go, Type type)
+        {
+            Component c = go.AddComponent(type);
+            if (c is CObjectSound sound && sound.audioClip == null)
+                sound.audioClip = new AudioClip[0];   // a serialised array is never null in Unity
+            return c;
+        }
+
+        // A window's script goes on after the children the builder made, so that they wake first, as Unity wakes
+        // the active objects of a loaded scene before a window's Awake hides it.
+        static T Script<T>(GameObject go) where T : Component => (T)Script(go, typeof(T));
 
         static T Add<T>(string name, Transform parent, params Type[] more) where T : Component
         {
             GameObject go = Obj(name, parent, more);
-            return go.GetComponent<T>() ?? go.AddComponent<T>();
+            return go.GetComponent<T>() ?? Script<T>(go);
         }
 
         static GameObject Off(GameObject go)
@@ -57,8 +68,6 @@ namespace Player
             go.SetActive(false);
             return go;
         }
-
-        static Transform T(GameObject go) => go.transform;
 
         // Blank objects along a path under root (made where missing), the last one carrying the given behaviours.
         static GameObject At(Transform root, string path, params Type[] types)
@@ -90,18 +99,20 @@ namespace Player
         // The icon SUB_ItemIcon and SoaItemIcon read by child index: rating image, icon image, level text (then extras).
         static GameObject Icon(string name, Transform parent, Type script, int extra = 0)
         {
-            GameObject go = Obj(name, parent, typeof(Image), typeof(Button));
+            GameObject go = Obj(name, parent, typeof(Image));
+            if (script == typeof(SUB_ItemIcon))   // it switches its button on and off
+                go.AddComponent<Button>();
             Obj("Rating", go.transform, typeof(Image));
             Obj("Icon", go.transform, typeof(Image));
             Obj("Level", go.transform, typeof(Text));
             for (int i = 0; i < extra; i++)
                 Obj("Mark" + i, go.transform, typeof(Image));
-            go.AddComponent(script);
+            Script(go, script);
             return go;
         }
 
         // The OK (0) and cancel (1) buttons of a popup, wired to its handler.
-        static Button[] Answer(Component popup, Action<int> onButtonUp)
+        static Button[] Answer(GameObject popup, Action<int> onButtonUp)
         {
             return new[] { Btn("Btn_Ok", popup.transform, "OK", () => onButtonUp(0)), Btn("Btn_Cancel", popup.transform, "Cancel", () => onButtonUp(1)) };
         }
@@ -218,6 +229,28 @@ namespace Player
 
         #region Lobby
 
+        static SUB_RatingStar Stars(string name, Transform parent)
+        {
+            return Script<SUB_RatingStar>(Row(name, parent, 5, (i, r) => Obj("Star" + i, r, typeof(Image))).gameObject);
+        }
+
+        // A card slot as SUB_MonsterBottom reads it: its image, a level text and five rating stars.
+        static SUB_MonsterBottom Bottom(string name, Transform parent)
+        {
+            GameObject go = Obj(name, parent, typeof(Image));
+            Obj("Level", go.transform, typeof(Text));
+            Stars("Star", go.transform);
+            return Script<SUB_MonsterBottom>(go);
+        }
+
+        static SUB_MonsterBottom[] Bottoms(string name, Transform parent, int count)
+        {
+            SUB_MonsterBottom[] list = new SUB_MonsterBottom[count];
+            for (int i = 0; i < count; i++)
+                list[i] = Bottom(name + (i + 1), parent);
+            return list;
+        }
+
         // Wake order is creation order: the event system and cameras, PopupMgr (it finds the windows by name),
         // the popups, then the windows, UI_CharacterSelect last (its Awake opens the first window).
         static void Lobby()
@@ -230,179 +263,287 @@ namespace Player
             Transform pop = popUp.transform;
             PopupMgr mgr = popUp.GetComponent<PopupMgr>();
             GameObject window = Obj("Window", null, typeof(Canvas), typeof(GraphicRaycaster));
-            mgr.Window = window.transform;
+            Transform win = window.transform;
+            mgr.Window = win;
             mgr.MonsterCard = new Transform[4];   // MonsterSummons walks four view slots
 
             mgr.puTopPlayerInfo = Add<TopPlayerInfo>("TopPlayerInfo", pop);
-            mgr.CharacterSlotBuyPopup = Add<Pop_CharacterSlotBuy>("Pop_CharacterSlotBuy", pop);
-            Answer(mgr.CharacterSlotBuyPopup, mgr.CharacterSlotBuyPopup.OnButtonUp);
+            GameObject go = Obj("Pop_CharacterSlotBuy", pop);
+            Answer(go, n => mgr.CharacterSlotBuyPopup.OnButtonUp(n));
+            mgr.CharacterSlotBuyPopup = Script<Pop_CharacterSlotBuy>(go);
             mgr.CharacterInfo = Add<Pop_CharacterInfo>("Pop_CharacterInfo", pop);
-            mgr.EquipItemInfo = Add<Pop_EquipItemInfo>("Pop_EquipItemInfo", pop);
-            At(mgr.EquipItemInfo.transform, "ButtonGround/LevelUpBtn", typeof(Image), typeof(Button));
-            At(mgr.EquipItemInfo.transform, "ButtonGround/UpGradeBtn", typeof(Image), typeof(Button));
-            mgr.InvanItemInfo = Add<Pop_InvanItemInfo>("Pop_InvanItemInfo", pop);
-            Transform buttons = Obj("ButtonGround", mgr.InvanItemInfo.transform).transform;   // equip, upgrade, sell: Awake takes child 2
-            mgr.InvanItemInfo.EquipBtnImg = Add<Image>("EquipBtn", buttons, typeof(Button));
-            mgr.InvanItemInfo.UpGradeBtnImg = Add<Image>("UpGradeBtn", buttons, typeof(Button));
+            go = Obj("Pop_EquipItemInfo", pop);
+            At(go.transform, "ButtonGround/LevelUpBtn", typeof(Image), typeof(Button));
+            At(go.transform, "ButtonGround/UpGradeBtn", typeof(Image), typeof(Button));
+            mgr.EquipItemInfo = Script<Pop_EquipItemInfo>(go);
+            go = Obj("Pop_InvanItemInfo", pop);
+            Transform buttons = Obj("ButtonGround", go.transform).transform;   // equip, upgrade, sell: Awake takes child 2
+            Image equipImg = Add<Image>("EquipBtn", buttons, typeof(Button));
+            Image upgradeImg = Add<Image>("UpGradeBtn", buttons, typeof(Button));
             Obj("SellBtn", buttons, typeof(Image), typeof(Button));
-            mgr.InvanItemInfo.LevelUpBtnImg = Add<Image>("LevelUpBtn", buttons, typeof(Button));
+            Image levelUpImg = Add<Image>("LevelUpBtn", buttons, typeof(Button));
+            mgr.InvanItemInfo = Script<Pop_InvanItemInfo>(go);
+            mgr.InvanItemInfo.EquipBtnImg = equipImg;
+            mgr.InvanItemInfo.UpGradeBtnImg = upgradeImg;
+            mgr.InvanItemInfo.LevelUpBtnImg = levelUpImg;
             mgr.ItemSell = Add<Pop_EquipItemSell>("Pop_EquipItemSell", pop);
 
-            Pop_ItemLevelUp levelUp = Add<Pop_ItemLevelUp>("Pop_ItemLevelUp", pop, typeof(Animator));
-            levelUp.ItemCollect = Row("ItemCollect", levelUp.transform, 5, (i, r) => Icon("Item" + i, r, typeof(SUB_ItemIcon)));
-            levelUp.InchantItemCollect = Row("InchantItemCollect", levelUp.transform, 2, (i, r) => Icon("Item" + i, r, typeof(SUB_ItemIcon)));
-            At(levelUp.transform, "LevelUpBtn", typeof(Image), typeof(Button));
-            At(levelUp.transform, "CancelBtn", typeof(Image), typeof(Button));
-            mgr.puItemLevelUp = levelUp;
+            go = Obj("Pop_ItemLevelUp", pop, typeof(Animator));
+            Transform items = Row("ItemCollect", go.transform, 5, (i, r) => Icon("Item" + i, r, typeof(SUB_ItemIcon)));
+            Transform enchant = Row("InchantItemCollect", go.transform, 2, (i, r) => Icon("Item" + i, r, typeof(SUB_ItemIcon)));
+            At(go.transform, "LevelUpBtn", typeof(Image), typeof(Button));
+            At(go.transform, "CancelBtn", typeof(Image), typeof(Button));
+            mgr.puItemLevelUp = Script<Pop_ItemLevelUp>(go);
+            mgr.puItemLevelUp.ItemCollect = items;
+            mgr.puItemLevelUp.InchantItemCollect = enchant;
 
-            Pop_MonsterSelect select = Add<Pop_MonsterSelect>("Pop_MonsterSelect", pop);
-            select.TransSelectImage = Row("SelectImage", select.transform, 2, (i, r) => Obj("Select" + i, r, typeof(Image)));
-            select.ScrollView = Add<SoaScrollView>("ScrollView", select.transform, typeof(EventTrigger));
-            for (int i = 0; i < 35; i++)
-                Obj("Monster" + i, select.ScrollView.transform, typeof(Image), typeof(SUB_MonsterBottom));
-            select.TransRuneIcon = Row("RuneIcon", select.transform, 4, (i, r) => ImgText("Rune" + i, r));
+            go = Obj("Pop_MonsterSelect", pop);
+            Transform selectImage = Row("SelectImage", go.transform, 2, (i, r) => Obj("Select" + i, r, typeof(Image)));
+            GameObject scroll = Obj("ScrollView", go.transform, typeof(EventTrigger));
+            Bottoms("Monster", scroll.transform, 35);
+            Transform runes = Row("RuneIcon", go.transform, 4, (i, r) => ImgText("Rune" + i, r));
+            Pop_MonsterSelect select = Script<Pop_MonsterSelect>(go);
+            select.TransSelectImage = selectImage;
+            select.ScrollView = Script<SoaScrollView>(scroll);
+            select.TransRuneIcon = runes;
             mgr.puMonsterSelect = select;
 
-            mgr.puMonsterRuneEquip = Add<Pop_MonsterRuneEquip>("Pop_MonsterRuneEquip", pop);
-            mgr.puMonsterRuneEquip.equipBtn = Add<Button>("EquipBtn", mgr.puMonsterRuneEquip.transform, typeof(Image), typeof(Button));
-            mgr.puCommonSelectWin = Add<Pop_CommonSelectWin>("Pop_CommonSelectWin", pop);
-            Answer(mgr.puCommonSelectWin, mgr.puCommonSelectWin.OnButtonUp);
-            mgr.puQuestionCash = Add<Pop_QuestionCash>("Pop_QuestionCash", pop);
-            mgr.puQuestionCash.trfOKBtn = Answer(mgr.puQuestionCash, mgr.puQuestionCash.OnButtonUp)[0].transform;
-            Pop_CommonWarning warning = Add<Pop_CommonWarning>("Pop_CommonWarning", pop);
-            Button[] answer = Answer(warning, warning.OnButtonUp);
-            warning.Btn_Ok = answer[0];
-            warning.Btn_Cancle = answer[1];
-            mgr.puCommonWarning = warning;
+            go = Obj("Pop_MonsterRuneEquip", pop);
+            Button equipBtn = Btn("EquipBtn", go.transform, null, null);
+            mgr.puMonsterRuneEquip = Script<Pop_MonsterRuneEquip>(go);
+            mgr.puMonsterRuneEquip.equipBtn = equipBtn;
+            go = Obj("Pop_CommonSelectWin", pop);
+            Answer(go, n => mgr.puCommonSelectWin.OnButtonUp(n));
+            mgr.puCommonSelectWin = Script<Pop_CommonSelectWin>(go);
+            go = Obj("Pop_QuestionCash", pop);
+            Transform ok = Answer(go, n => mgr.puQuestionCash.OnButtonUp(n))[0].transform;
+            mgr.puQuestionCash = Script<Pop_QuestionCash>(go);
+            mgr.puQuestionCash.trfOKBtn = ok;
+            go = Obj("Pop_CommonWarning", pop);
+            Button[] answer = Answer(go, n => mgr.puCommonWarning.OnButtonUp(n));
+            mgr.puCommonWarning = Script<Pop_CommonWarning>(go);
+            mgr.puCommonWarning.Btn_Ok = answer[0];
+            mgr.puCommonWarning.Btn_Cancle = answer[1];
+            answer[0].image.enabled = answer[1].image.enabled = false;   // Replace shows the ones a warning uses
 
-            Pop_SoulShop soul = Add<Pop_SoulShop>("Pop_SoulShop", pop);
-            soul.ScrollView = Add<SoaScrollView>("SellItemScroll", soul.transform, typeof(EventTrigger));
-            soul.ItemIcon = Icons<SUB_ItemIcon>("SellItem_", Obj("SellItemBtn", soul.ScrollView.transform).transform, 5);
-            soul.TransBuyPopup = Obj("BuyWindow", soul.transform).transform;
-            Obj("BuyBtn", soul.TransBuyPopup, typeof(Image), typeof(Button));
-            soul.PopupItemIcon = Icon("PopupItemIcon", soul.TransBuyPopup, typeof(SUB_ItemIcon)).GetComponent<SUB_ItemIcon>();
-            soul.ResultItemIcon = Icon("ResultItemIcon", soul.transform, typeof(SUB_ItemIcon)).GetComponent<SUB_ItemIcon>();
+            go = Obj("Pop_SoulShop", pop);
+            scroll = Obj("SellItemScroll", go.transform, typeof(EventTrigger));
+            Transform sell = Obj("SellItemBtn", scroll.transform).transform;
+            SUB_ItemIcon[] itemIcons = Icons<SUB_ItemIcon>("SellItem_", sell, 5);
+            SUB_MonsterBottom[] monsterIcons = Bottoms("SellMonster_", sell, 5);
+            Transform buy = Obj("BuyWindow", go.transform).transform;
+            Btn("BuyBtn", buy, null, null);
+            SUB_ItemIcon popupItem = Icon("PopupItemIcon", buy, typeof(SUB_ItemIcon)).GetComponent<SUB_ItemIcon>();
+            SUB_MonsterBottom popupMonster = Bottom("PopupMonsterIcon", buy);
+            SUB_ItemIcon resultItem = Icon("ResultItemIcon", go.transform, typeof(SUB_ItemIcon)).GetComponent<SUB_ItemIcon>();
+            SUB_MonsterBottom resultMonster = Bottom("ResultMonsterIcon", go.transform);
+            Pop_SoulShop soul = Script<Pop_SoulShop>(go);
+            soul.ScrollView = Script<SoaScrollView>(scroll);
+            soul.ItemIcon = itemIcons;
+            soul.MonsterIcon = monsterIcons;
+            soul.TransBuyPopup = buy;
+            soul.PopupItemIcon = popupItem;
+            soul.PopupMonsterIcon = popupMonster;
+            soul.ResultItemIcon = resultItem;
+            soul.ResultMonsterIcon = resultMonster;
             mgr.puSoulShop = soul;
 
-            Pop_AchievementAlarm alarm = Add<Pop_AchievementAlarm>("Pop_AchievementAlarm", pop);
+            go = Obj("Pop_AchievementAlarm", pop);
             for (int i = 0; i < 3; i++)   // the first three children are the alarm cards, each with its title first
-                Obj("Title", Obj("Alarm" + i, alarm.transform, typeof(Image)).transform, typeof(Text));
-            mgr.puAchievementAlarm = alarm;
-            mgr.puOpenCard = Add<Pop_OpenCard>("Pop_OpenCard", pop);
+                Obj("Title", Obj("Alarm" + i, go.transform, typeof(Image)).transform, typeof(Text));
+            mgr.puAchievementAlarm = Script<Pop_AchievementAlarm>(go);
+            go = Obj("Pop_OpenCard", pop);
+            SoaItemIcon cardIcon = Icon("itemIcon", go.transform, typeof(SoaItemIcon)).GetComponent<SoaItemIcon>();
+            mgr.puOpenCard = Script<Pop_OpenCard>(go);
+            mgr.puOpenCard.itemIcon = cardIcon;
             mgr.puOpenCard.itemRatings = new Sprite[5];
             ShadowBackGround shadow = Add<ShadowBackGround>("ShadowBackGround", pop, typeof(Image));
             shadow.BackGround = shadow.GetComponent<Image>();
             shadow.BackGround.enabled = false;
             Obj("LackBackGround", pop, typeof(Image));
 
-            Transform win = window.transform;
-            UI_Lobby lobby = Add<UI_Lobby>("UI_Lobby", win);
+            go = Obj("UI_Lobby", win);
+            SUB_MonsterBottom[] deck = Bottoms("MonsterBottom", go.transform, 2);
+            Button mine = Btn("MineBtn", go.transform, null, null);
+            UI_Lobby lobby = Script<UI_Lobby>(go);
+            lobby.sub_MonsterBottom = deck;
             lobby.MonsterPos = new Transform[4];
-            Btn("MineBtn", lobby.transform, null, () => lobby.OnButtonUp(14));
+            mine.onClick.AddListener(() => lobby.OnButtonUp(14));
 
-            GameObject equipment = Obj("UI_Equipment", win);   // its Awake uses the icons, so they wake first
-            Transform equipItem = Obj("EquipItem", equipment.transform).transform;
+            go = Obj("UI_Equipment", win);
+            Transform equipItem = Obj("EquipItem", go.transform).transform;
             foreach (string slot in new[] { "WeaponBtn", "HelmetBtn", "ArmorBtn", "GlovesBtn", "ShoesBtn", "NecklaceBtn", "RingBtn" })
                 Icon(slot, equipItem, typeof(SUB_ItemIcon));
-            Transform costume = Row("CostumeItem", equipment.transform, 2, (i, r) => Icon("Costume" + i, r, typeof(SUB_ItemIcon)));
-            Transform invan = Row("InvanItem", equipment.transform, 24, (i, r) => Icon("Invan" + i, r, typeof(SUB_ItemIcon)));
-            At(equipment.transform, "BackBtn", typeof(Image), typeof(Button));
-            UI_Equipment equip = equipment.AddComponent<UI_Equipment>();
+            Transform costume = Row("CostumeItem", go.transform, 2, (i, r) => Icon("Costume" + i, r, typeof(SUB_ItemIcon)));
+            Transform invan = Row("InvanItem", go.transform, 24, (i, r) => Icon("Invan" + i, r, typeof(SUB_ItemIcon)));
+            At(go.transform, "BackBtn", typeof(Image), typeof(Button));
+            UI_Equipment equip = Script<UI_Equipment>(go);
             equip.EquipItemCollect = equipItem;
             equip.CostumeItemCollect = costume;
             equip.InvanItemCollect = invan;
 
-            UI_Storage storage = Add<UI_Storage>("UI_Storage", win);
-            storage.StorageItemCollect = Row("StorageItem", storage.transform, 25, (i, r) => Icon("Storage" + i, r, typeof(SUB_ItemIcon)));
+            go = Obj("UI_Storage", win);
+            Transform stored = Row("StorageItem", go.transform, 25, (i, r) => Icon("Storage" + i, r, typeof(SUB_ItemIcon)));
+            Script<UI_Storage>(go).StorageItemCollect = stored;
 
-            Ui_MonsterCard card = Add<Ui_MonsterCard>("UI_MonsterCard", win);
-            Transform pages = Obj("ChoicePage", card.transform).transform;
-            card.ui_StatPage = Add<UI_MonsterStatPage>("StatPage", pages);
-            card.ui_StatPage.TransRuneIcon = Row("RuneIcon", card.ui_StatPage.transform, 4, (i, r) => Obj("Text", ImgText("Rune" + i, r).transform, typeof(Image)));
-            card.ui_EquipPage = Add<UI_MonsterEquipPage>("EquipPage", pages);
-            card.ui_EquipPage.TransRuneIcon = new Transform[2];
+            Lobby_MonsterCard(win);
+            Lobby_Shop(win);
+
+            go = Obj("UI_AchieveMent", win);
+            scroll = Obj("ScrollView", go.transform, typeof(EventTrigger));
+            for (int i = 0; i < 5; i++)   // each row: reward button (count text), title, text, gauge (fill), gauge text, x2, highlight, done
+            {
+                Transform row = Obj("Row" + i, scroll.transform, typeof(Image)).transform;
+                Obj("Text", Obj("Reward", row, typeof(Image), typeof(Button)).transform, typeof(Text));
+                Obj("Title", row, typeof(Text));
+                Obj("Explication", row, typeof(Text));
+                GameObject gauge = Obj("Gauge", row);
+                Obj("Fill", gauge.transform, typeof(Image));
+                Script<GaugeBar>(gauge).Bar_Rect = (RectTransform)gauge.transform.GetChild(0);
+                Obj("GaugeText", row, typeof(Text));
+                Obj("RewardX2", row, typeof(Image));
+                Obj("HighLight", row, typeof(Image));
+                Obj("Completion", row, typeof(Image));
+            }
+            UI_AchieveMent achieve = Script<UI_AchieveMent>(go);
+            achieve.ImgNewAchieveMent = new Image[5];
+            achieve.ScrollView = Script<SoaScrollView>(scroll);
+
+            go = Obj("UI_CharacterSelect", win);
+            RectTransform slide = (RectTransform)Obj("SlideView", go.transform).transform;
+            UI_CharacterSelect characters = null;
+            for (int i = 0; i < 6; i++)
+            {
+                int slot = i;
+                Btn("Slot" + i, slide, "", () => characters.OnSelectUp(slot));
+            }
+            string[] names = { "Btn_Create", "Btn_Delete", "Btn_Left", "Btn_Right", "Btn_Start" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                int n = i;
+                Btn(names[i], go.transform, names[i].Substring(4), () => characters.OnButtonUp(n));
+            }
+            characters = Script<UI_CharacterSelect>(go);
+            characters.SlideView = slide;
+        }
+
+        // The card window: its pages and the child layouts their Awake reads.
+        static void Lobby_MonsterCard(Transform win)
+        {
+            GameObject go = Obj("UI_MonsterCard", win);
+            Transform pages = Obj("ChoicePage", go.transform).transform;
+
+            GameObject page = Obj("StatPage", pages);
+            Transform statRunes = Row("RuneIcon", page.transform, 4, (i, r) =>
+            {
+                Transform slot = Obj("Rune" + i, r).transform;   // the icon first, then the count
+                Obj("Icon", slot, typeof(Image));
+                Obj("Count", slot, typeof(Text));
+            });
+            UI_MonsterStatPage stat = Script<UI_MonsterStatPage>(page);
+            stat.TransRuneIcon = statRunes;
+
+            page = Obj("EquipPage", pages);
+            Transform[] equipRunes = new Transform[2];
             for (int k = 0; k < 2; k++)
-                card.ui_EquipPage.TransRuneIcon[k] = Row("RuneIcon" + k, card.ui_EquipPage.transform, 4, (i, r) => ImgText("Rune" + i, r));
-            At(card.ui_EquipPage.transform, "EquipBtn/Monster_1", typeof(Image), typeof(Button));
-            card.ui_RunePage = Add<UI_MonsterRunePage>("RunePage", pages);
-            card.ui_RunePage.EquipRuneCollet = Row("EquipBtn", card.ui_RunePage.transform, 4, (i, r) =>
+                equipRunes[k] = Row("RuneIcon" + k, page.transform, 4, (i, r) => ImgText("Rune" + i, r));
+            SUB_MonsterBottom[] equipped = Bottoms("Monster_", Obj("EquipBtn", page.transform).transform, 2);
+            UI_MonsterEquipPage equip = Script<UI_MonsterEquipPage>(page);
+            equip.TransRuneIcon = equipRunes;
+            equip.sub_MonsterBottom = equipped;
+
+            page = Obj("RunePage", pages);
+            Transform equipRune = Row("EquipBtn", page.transform, 4, (i, r) =>
             {
                 Transform slot = Obj("Equip_" + (i + 1), r, typeof(Image), typeof(Button)).transform;
                 Obj("Icon", slot, typeof(Image));
                 Obj("HighLight", slot, typeof(Image));
                 ImgText("Count", slot);
             });
-            card.ui_RunePage.InvanRuneCollect = Row("InvanBtn", card.ui_RunePage.transform, 10, (i, r) => ImgText("Arr_" + (i + 1), r));
-            card.ui_LevelUpPage = Add<UI_MonsterLevelPage>("LevelUpPage", pages, typeof(Animator));
-            card.ui_CombinationPage = Add<UI_MonsterCombinationPage>("CombinationPage", pages, typeof(Animator));
-            card.ui_RatingPage = Add<UI_RatingUpPage>("RatingPage", pages);
-            card.ui_MackingPage = Add<UI_MakingPage>("MakingPage", pages);
-            foreach (string b in new[] { "StatBtn", "EquipBtn", "LevelUpBtn", "CombinationBtn", "RuneBtn" })
-                At(card.transform, "ChoiceBtn/" + b, typeof(Image), typeof(Button));
-            card.sub_MonsterBottom = new SUB_MonsterBottom[8];
-            for (int i = 0; i < 8; i++)
-                card.sub_MonsterBottom[i] = At(card.transform, "BottomImage/BottomMonsterIcon/Icon_" + (i + 1), typeof(Image), typeof(SUB_MonsterBottom)).GetComponent<SUB_MonsterBottom>();
-            card.MonsterPos = Obj("MonsterPosition", card.transform).transform;
-            At(card.transform, "BackBtn", typeof(Image), typeof(Button));
+            Transform invanRune = Row("InvanBtn", page.transform, 10, (i, r) => ImgText("Arr_" + (i + 1), r));
+            UI_MonsterRunePage rune = Script<UI_MonsterRunePage>(page);
+            rune.EquipRuneCollet = equipRune;
+            rune.InvanRuneCollect = invanRune;
 
-            UI_Shop shop = Add<UI_Shop>("UI_Shop", win);
-            shop.ShopItemTrans = new Transform[5];
+            page = Obj("RatingPage", pages);
+            SoaItemIcon piece = Icon("pieceIcon", page.transform, typeof(SoaItemIcon)).GetComponent<SoaItemIcon>();
+            SoaItemIcon soul = Icon("soulIcon", page.transform, typeof(SoaItemIcon)).GetComponent<SoaItemIcon>();
+            UI_RatingUpPage rating = Script<UI_RatingUpPage>(page);
+            rating.pieceIcon = piece;
+            rating.soulIcon = soul;
+
+            page = Obj("LevelUpPage", pages, typeof(Animator));
+            SUB_MonsterBottom[] material = Bottoms("Material", page.transform, 5);
+            SUB_MonsterBottom[] target = Bottoms("Target", page.transform, 2);
+            UI_MonsterLevelPage levelUp = Script<UI_MonsterLevelPage>(page);
+            levelUp.material = material;
+            levelUp.levelUpTarget = target;
+
+            page = Obj("CombinationPage", pages, typeof(Animator));
+            SUB_RatingStar[] stars = { Stars("BeforeRating", page.transform), Stars("AfterRating", page.transform), Stars("ratingSubject1", page.transform), Stars("ratingSubject2", page.transform) };
+            UI_MonsterCombinationPage combination = Script<UI_MonsterCombinationPage>(page);
+            combination.BeforeRating = stars[0];
+            combination.AfterRating = stars[1];
+            combination.ratingSubject1 = stars[2];
+            combination.ratingSubject2 = stars[3];
+
+            page = Obj("MakingPage", pages);
+            SUB_MonsterBottom makingTarget = Bottom("targetIcon", page.transform);
+            UI_MakingPage making = Script<UI_MakingPage>(page);
+            making.targetIcon = makingTarget;
+            foreach (string b in new[] { "StatBtn", "EquipBtn", "LevelUpBtn", "CombinationBtn", "RuneBtn" })
+                At(go.transform, "ChoiceBtn/" + b, typeof(Image), typeof(Button));
+            SUB_MonsterBottom[] bottoms = Bottoms("Icon_", At(go.transform, "BottomImage/BottomMonsterIcon").transform, 8);
+            Transform monsterPos = Obj("MonsterPosition", go.transform).transform;
+            At(go.transform, "BackBtn", typeof(Image), typeof(Button));
+
+            Ui_MonsterCard card = Script<Ui_MonsterCard>(go);
+            card.ui_StatPage = stat;
+            card.ui_EquipPage = equip;
+            card.ui_RunePage = rune;
+            card.ui_RatingPage = rating;
+            card.ui_LevelUpPage = levelUp;
+            card.ui_CombinationPage = combination;
+            card.ui_MackingPage = making;
+            card.sub_MonsterBottom = bottoms;
+            card.MonsterPos = monsterPos;
+        }
+
+        // The shop window: item rows (icon, free badge), costume rows (icon, name, price) and the tab group.
+        static void Lobby_Shop(Transform win)
+        {
+            GameObject go = Obj("UI_Shop", win);
+            Transform[] shopItems = new Transform[5];
             for (int i = 0; i < 5; i++)
             {
-                Transform item = Obj("ShopItem" + i, shop.transform, typeof(Image), typeof(Button)).transform;
+                Transform item = Obj("ShopItem" + i, go.transform, typeof(Image), typeof(Button)).transform;
                 Obj("Icon", item, typeof(Image));
                 ImgText("Free", item);
-                shop.ShopItemTrans[i] = item;
+                shopItems[i] = item;
             }
-            shop.TransSellCostume = Obj("SellCostume", shop.transform).transform;
-            Row("Costumes", shop.TransSellCostume, 12, (i, r) =>
+            Transform sellCostume = Obj("SellCostume", go.transform).transform;
+            Row("Costumes", sellCostume, 12, (i, r) =>
             {
                 Transform icon = Obj("Costume" + i, r, typeof(Image), typeof(Button)).transform;
                 Obj("Icon", icon, typeof(Image));
                 Obj("Name", icon, typeof(Text));
                 ImgText("Money", icon);
             });
-            shop.TransCostumeCharacter = Obj("CostumeCharacter", shop.transform).transform;
-            Obj("BackGround", shop.TransCostumeCharacter, typeof(Image));
-            Obj("CharacterPos", shop.TransCostumeCharacter);
-            Obj("Frame", shop.TransCostumeCharacter, typeof(Image));
-            Row("Option", shop.TransCostumeCharacter, 2, (i, r) => Obj("Text" + i, r, typeof(Text)));
-            GameObject radio = Obj("RadioBtn", shop.transform);   // the buttons wake before their group selects one
+            Transform character = Obj("CostumeCharacter", go.transform).transform;
+            Obj("BackGround", character, typeof(Image));
+            Obj("CharacterPos", character);
+            Obj("Frame", character, typeof(Image));
+            Row("Option", character, 2, (i, r) => Obj("Text" + i, r, typeof(Text)));
+            GameObject radio = Obj("RadioBtn", go.transform);
             foreach (string tab in new[] { "Gold", "Gem", "Rune", "Costume", "Vip" })
-                Obj(tab, radio.transform, typeof(Image), typeof(EventTrigger), typeof(Radio_Button));
-            shop.RadioBtn = radio.AddComponent<Radio_Group>();
+                Script<Radio_Button>(Obj(tab, radio.transform, typeof(Image), typeof(EventTrigger)));
+            Radio_Group group = Script<Radio_Group>(radio);
 
-            UI_AchieveMent achieve = Add<UI_AchieveMent>("UI_AchieveMent", win);
-            achieve.ImgNewAchieveMent = new Image[5];
-            achieve.ScrollView = Add<SoaScrollView>("ScrollView", achieve.transform, typeof(EventTrigger));
-            for (int i = 0; i < 5; i++)   // each row: reward button (count text), title, text, gauge (fill), gauge text, x2, highlight, done
-            {
-                Transform row = Obj("Row" + i, achieve.ScrollView.transform, typeof(Image)).transform;
-                Obj("Text", Obj("Reward", row, typeof(Image), typeof(Button)).transform, typeof(Text));
-                Obj("Title", row, typeof(Text));
-                Obj("Explication", row, typeof(Text));
-                GameObject gauge = Obj("Gauge", row);
-                Obj("Fill", gauge.transform, typeof(Image));
-                gauge.AddComponent<GaugeBar>().Bar_Rect = (RectTransform)gauge.transform.GetChild(0);
-                Obj("GaugeText", row, typeof(Text));
-                Obj("RewardX2", row, typeof(Image));
-                Obj("HighLight", row, typeof(Image));
-                Obj("Completion", row, typeof(Image));
-            }
-
-            UI_CharacterSelect characters = Add<UI_CharacterSelect>("UI_CharacterSelect", win);
-            characters.SlideView = (RectTransform)Obj("SlideView", characters.transform).transform;
-            for (int i = 0; i < 6; i++)
-            {
-                int slot = i;
-                Btn("Slot" + i, characters.SlideView, "", () => characters.OnSelectUp(slot));
-            }
-            string[] names = { "Btn_Create", "Btn_Delete", "Btn_Left", "Btn_Right", "Btn_Start" };
-            for (int i = 0; i < names.Length; i++)
-            {
-                int n = i;
-                Btn(names[i], characters.transform, names[i].Substring(4), () => characters.OnButtonUp(n));
-            }
+            UI_Shop shop = Script<UI_Shop>(go);
+            shop.ShopItemTrans = shopItems;
+            shop.TransSellCostume = sellCostume;
+            shop.TransCostumeCharacter = character;
+            shop.RadioBtn = group;
         }
 
         #endregion
@@ -423,7 +564,7 @@ namespace Player
                 GameObject b = Icon("CardBtn" + i, ui, typeof(SoaItemIcon), 2);
                 cardIcons[i] = b.GetComponent<SoaItemIcon>();
                 cardIcons[i].IconType = SoaItemIcon.E_Icon_Type.INGAME_MONSTERCARD;
-                cards[i] = b.AddComponent<InGameBtn>();
+                cards[i] = Script<InGameBtn>(b);
             }
             GameObject counter = Obj("Counter", ui);
             Off(Obj("RadeTimeCount", counter.transform));
@@ -444,9 +585,8 @@ namespace Player
             SpriteFont combo = Add<SpriteFont>("ComboFont", ui, typeof(Animator));
             combo.HighLight = Resources.Load<Material>("Material/SpriteFontHighLight");
 
-            root.AddComponent<StageLoading>();
-            InterfaceMgr mgr = root.AddComponent<InterfaceMgr>();
-            mgr.audioClip = new AudioClip[0];
+            Script<StageLoading>(root);
+            InterfaceMgr mgr = Script<InterfaceMgr>(root);
             mgr.ui_IngameCommon = common;
             mgr.ComboFont = combo;
             mgr.CardBtn = cards;
@@ -537,7 +677,7 @@ namespace Player
             GameObject rade = Obj("BtnBackGroundRade", back);
             Obj("ImgStamp", canvas, typeof(Image));
 
-            ClearWindow clear = root.AddComponent<ClearWindow>();
+            ClearWindow clear = Script<ClearWindow>(root);
             clear.CardCollection = cards;
             clear.ObtainIcon = obtain;
             clear.BtnCollectNomal = normal;
@@ -560,8 +700,7 @@ namespace Player
             Events();
             Cam("Main Camera", true);
             GameObject root = Obj("PvpResult", null, typeof(Canvas), typeof(GraphicRaycaster));
-            PvpResultWindow result = root.AddComponent<PvpResultWindow>();
-            result.audioClip = new AudioClip[0];
+            PvpResultWindow result = Script<PvpResultWindow>(root);
             result.backGroundPiece = new Image[2];
             result.TransText = Row("ResultText", root.transform, 5, (i, r) => Obj("Text" + i, r, typeof(Text)));
             result.btn_FriendADD = Btn("Btn_FriendAdd", root.transform, "Add friend", () => result.OnButtonUp(0));
@@ -579,7 +718,7 @@ namespace Player
             Events();
             Cam("Main Camera", true);
             GameObject root = Obj("Mini", null, typeof(Canvas), typeof(GraphicRaycaster));
-            Mini mini = root.AddComponent<Mini>();
+            Mini mini = Script<Mini>(root);
             mini.character = Resources.Load<GameObject>("PrefabCharacter/Character_Archer");
             mini.rectTwig = (RectTransform)Obj("Twig", root.transform, typeof(Image)).transform;
             mini.objStart = Obj("Start", root.transform);
@@ -593,21 +732,22 @@ namespace Player
             Events();
             Cam("Main Camera", true);
             GameObject root = Obj("GoogleTest", null, typeof(Canvas), typeof(GraphicRaycaster));
-            GoogleTest test = root.AddComponent<GoogleTest>();
+            GoogleTest test = Script<GoogleTest>(root);
             test.text = new Text[3];
             test.dynamicText = new Text[5];
-            string[] labels = { "SignOut", "Authenticate", "GetUserEmail", "GetServerAuthCode", "-", "GetAccessToken" };
+            string[] labels = { "SignOut", "Authenticate", "GetUserEmail", "GetServerAuthCode", null, "GetAccessToken" };
             for (int i = 0; i < labels.Length; i++)
             {
                 int n = i;
-                Btn("Btn_" + labels[i], root.transform, labels[i], () => test.OnButton(n));
+                if (labels[i] != null)
+                    Btn("Btn_" + labels[i], root.transform, labels[i], () => test.OnButton(n));
             }
         }
 
         // A test stage: TestController wakes the monsters placed under it.
         static void TestController()
         {
-            StageCamera(-10, 30);
+            Cam("Main Camera", true);
             Land(-20, 40);
             GameObject root = Obj("TestController", null);
             for (int i = 0; i < 2; i++)
@@ -616,7 +756,7 @@ namespace Player
                 mon.transform.SetParent(root.transform);
                 mon.transform.position = new Vector3(4 + 3 * i, 0, 0);
             }
-            root.AddComponent<TestController>();
+            Script<TestController>(root);
         }
 
         #endregion

@@ -69,6 +69,7 @@ public class NetworkTests
             NetworkScript network = NetworkScript.Instance;
             Connector connector = network.Connect(NetworkScript.E_ConnectPath.LoginServer);
             using Socket server = listener.AcceptSocket();
+            server.ReceiveTimeout = 5000; // a frame the test can't parse fails instead of hanging
             Assert.True(connector.IsConnect());
 
             // As the title screen does: the version check's reply carries the key.

@@ -8,17 +8,18 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    // A call wired in the prefab: target.method(argument).
+    // A call wired in the prefab: target.method(argument), or target.method(the event's value) when dynamic.
     internal sealed class PersistentCall
     {
         public Object target;
         public string method;
         public object argument;
+        public bool dynamic;
 
-        public void Invoke()
+        public void Invoke(object value)
         {
             if (target != null)
-                Messages.CallOn(target, method, argument);
+                Messages.CallOn(target, method, dynamic ? value : argument);
         }
     }
 
@@ -42,7 +43,7 @@ namespace UnityEngine.Events
         public void Invoke()
         {
             foreach (PersistentCall call in persistent.ToArray())
-                call.Invoke();
+                call.Invoke(null);
             foreach (UnityAction call in calls.ToArray())
                 call();
         }
@@ -62,7 +63,7 @@ namespace UnityEngine.Events
         public void Invoke(T0 arg0)
         {
             foreach (PersistentCall call in persistent.ToArray())
-                call.Invoke();
+                call.Invoke(arg0);
             foreach (UnityAction<T0> call in calls.ToArray())
                 call(arg0);
         }

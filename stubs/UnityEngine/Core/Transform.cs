@@ -130,8 +130,11 @@ namespace UnityEngine
 
         public int childCount => children.Count;
 
+        // A prefab-made or field-made object makes blank children up to the index asked for (see Prefabs.cs).
         public Transform GetChild(int index)
         {
+            while (go.autoAdd && !go.destroyed && index >= children.Count)
+                Prefabs.NewChild(go, "Child" + children.Count, go.depth + 1);
             if (index < 0 || index >= children.Count)
                 throw new UnityException("Transform child out of bounds");
             return children[index];

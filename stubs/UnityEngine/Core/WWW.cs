@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public class WWW : IDisposable, IAwaitable
     {
-        static readonly HttpClient client = new HttpClient();
+        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Task<(byte[] data, string error)> task;
 
         public WWW(string url)

@@ -12,14 +12,20 @@
 //
 // Hooks into the UI/physics part (same assembly):
 //   - Physics2D: the UI part declares `public partial class Physics2D` and implements
-//     `static partial void SimulateStep(float dt);` (the 2D physics step); Step() calls Physics2D.__Step.
+//     `static partial void SimulateStep(float dt)` (the 2D physics step, called by Step() after FixedUpdate)
+//     and `static partial void ResetState()` (its statics, called by Reset()).
 //   - UnityHost.Input.KeyUp(key) calls `UnityEngine.Input.PressKeyUp(key)` (internal): GetKeyUp(key) is then
 //     true during the next frame.
-//   - Messages.Send(go, name, value) (internal) delivers trigger/collision messages and SendMessage by name.
-//   - Engine.Reset() calls `static partial void ResetState()` in Physics2D for the UI part's statics.
-//   Object.Instantiate copies the fields of engine components (private too, except readonly and
-//   [NonSerialized] ones): UnityEngine.Object references into the copied hierarchy are remapped, arrays and
-//   List<> are copied, UnityEvents are new and empty, [Serializable] classes copied, other objects skipped.
+//   - Messages.Send(go, name, value) (internal) delivers trigger/collision messages (SendMessage rules);
+//     Runtime.components lists the live components in creation order; Engine.Report(e) logs a caught
+//     script exception.
+//   - Life cycle messages go to every component class that declares them, engine ones too.
+//   - Object.Instantiate copies the fields of engine components (private too, except readonly and
+//     [NonSerialized] ones) and the serialised fields of scripts: UnityEngine.Object references into the
+//     copied hierarchy are remapped, arrays and List<> are copied, UnityEvents are new with only their
+//     persistent calls, [Serializable] classes are copied, other objects keep what the new one was made with.
+//   - A Graphic asked of a prefab-made object (or a field of type Graphic) is an Image (Runtime.Concrete).
+// Every GameObject carries a RectTransform (default anchors and pivot centred, sizeDelta 100 x 100).
 using System;
 using System.Collections.Generic;
 using System.IO;

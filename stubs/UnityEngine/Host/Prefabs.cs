@@ -74,15 +74,24 @@ namespace UnityHost
                     wires.Add(line);
                     continue;
                 }
-                int b = line.IndexOf('['), colon = line.IndexOf(':');
-                GameObject owner = colon < 0 ? go : Child(go, line.Substring(0, colon).Trim());
-                string type = line.Substring(colon + 1).Trim();
-                if (b > 0 && line.EndsWith("]") && int.TryParse(line.Substring(b + 1, line.Length - b - 2), out int n))
-                    go.sizes[line.Substring(0, b)] = n;
-                else if (type.Length > 0 && FindType(type) is Type t)
-                    list.Add((owner, t));
-                else if (type.Length > 0)
+                int colon = line.IndexOf(':');
+                string left = colon < 0 ? line : line.Substring(0, colon).Trim(), type = line.Substring(colon + 1).Trim();
+                int b = left.IndexOf('['), n = 1;
+                bool counted = b > 0 && left.EndsWith("]") && int.TryParse(left.Substring(b + 1, left.Length - b - 2), out n);
+                if (counted && colon < 0)
+                {
+                    go.sizes[left.Substring(0, b)] = n;
+                    continue;
+                }
+                Type t = type.Length > 0 ? FindType(type) : null;
+                if (type.Length > 0 && t == null)
                     Debug.LogError("Prefab " + path + ": no component type " + type);
+                for (int i = 0; i < n; i++)
+                {
+                    GameObject owner = colon < 0 ? go : Child(go, counted ? left.Substring(0, b) + i : left);
+                    if (t != null)
+                        list.Add((owner, t));
+                }
             }
             foreach (var (owner, t) in list)
                 if (owner.Find(t) == null)
@@ -95,6 +104,7 @@ namespace UnityHost
 
         // `Child/Path.onClick -> Type.Method(arg)`: a persistent call of the event onClick of a component on
         // that child to Method of the first Type component in the prefab; arg is a number, true/false or text.
+        // Without parentheses the call is dynamic: Method gets the event's value (a toggle's bool, a field's text).
         static bool Wire(GameObject go, string line)
         {
             string[] sides = line.Split(new[] { "->" }, 2, StringSplitOptions.None);
@@ -125,7 +135,7 @@ namespace UnityHost
                 : int.TryParse(arg, out int i) ? i
                 : float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f
                 : bool.TryParse(arg, out bool b) ? b : (object)arg;
-            ev.Persistent.Add(new PersistentCall { target = target, method = method.Trim(), argument = value });
+            ev.Persistent.Add(new PersistentCall { target = target, method = method.Trim(), argument = value, dynamic = paren < 0 });
             return true;
         }
 
@@ -133,20 +143,24 @@ namespace UnityHost
         static GameObject Child(GameObject go, string path)
         {
             foreach (string part in path.Split('/'))
-            {
-                Transform t = go.tr.Find(part);
-                if (t == null)
-                {
-                    GameObject child = Runtime.NewObject(part, true);
-                    child.autoAdd = child.fill = true;
-                    child.sizes = go.sizes;
-                    child.tr.parentTr = go.tr;
-                    go.tr.children.Add(child.tr);
-                    t = child.tr;
-                }
-                go = t.go;
-            }
+                go = go.tr.Find(part)?.go ?? NewChild(go, part, 0);
             return go;
+        }
+
+        // A blank child that adds what it is asked for, in its owner's scene (or asset).
+        internal static GameObject NewChild(GameObject owner, string name, int depth)
+        {
+            GameObject child = Runtime.NewObject(name, owner.asset);
+            child.autoAdd = true;
+            child.fill = true;
+            child.depth = depth;
+            child.sizes = owner.sizes;
+            child.layerIndex = owner.layerIndex;
+            child.tr.parentTr = owner.tr;
+            owner.tr.children.Add(child.tr);
+            if (!owner.asset)
+                Runtime.MoveToScene(child, owner.scene);
+            return child;
         }
 
         static Type FindType(string name)
@@ -240,16 +254,7 @@ namespace UnityHost
             Transform made = owner.tr.Find(name);
             if (made != null && !name.Contains("/"))
                 return type == typeof(GameObject) ? made.go : made.go.Find(type) ?? Runtime.AddComponent(made.go, type, true);
-            GameObject child = Runtime.NewObject(name, owner.asset);
-            child.autoAdd = true;
-            child.fill = true;
-            child.depth = owner.depth + 1;
-            child.sizes = owner.sizes;
-            child.layerIndex = owner.layerIndex;
-            child.tr.parentTr = owner.tr;
-            owner.tr.children.Add(child.tr);
-            if (!owner.asset)
-                Runtime.MoveToScene(child, owner.scene);
+            GameObject child = NewChild(owner, name, owner.depth + 1);
             if (type == typeof(GameObject))
                 return child;
             if (typeof(Transform).IsAssignableFrom(type))
@@ -372,7 +377,7 @@ namespace UnityHost
             {
                 IUnityEvent ne = (IUnityEvent)Activator.CreateInstance(vt, true);
                 foreach (PersistentCall call in ev.Persistent)
-                    ne.Persistent.Add(new PersistentCall { target = call.target != null && map.TryGetValue(call.target, out Object t) ? t : call.target, method = call.method, argument = call.argument });
+                    ne.Persistent.Add(new PersistentCall { target = call.target != null && map.TryGetValue(call.target, out Object t) ? t : call.target, method = call.method, argument = call.argument, dynamic = call.dynamic });
                 copy = ne;
                 return true;
             }

@@ -1,0 +1,98 @@
+using System.Diagnostics;
+using Player;
+using UnityEngine.SceneManagement;
+using UnityHost;
+using Object = UnityEngine.Object;
+
+// Starts the game server stand-in in-process on free loopback ports and boots the engine stand-in with the
+// player's scene registry, as the player program joins them; a test then drives the game with the player's
+// own commands (press, click, type, key) and checks what the screen and the server hold.
+sealed class GameSession : IDisposable
+{
+    public readonly GameServer.Server Server = new GameServer.Server();
+    public readonly string Data = Directory.CreateTempSubdirectory("gamedata-").FullName;
+
+    public GameSession()
+    {
+        Server.Start(0, 0);
+    }
+
+    // Boots the client from its first scene (again), with its PlayerPrefs kept in Data.
+    public void Boot(string scene = "Splash")
+    {
+        Engine.PersistentDataPath = Data;
+        Engine.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
+        Engine.Reset();
+        CharacterStorage.MyCharacter.Clear();
+        CharacterStorage.Current = null;
+        SceneRegistry.Register("http://127.0.0.1:" + Server.HttpPort + "/");
+        SceneManager.LoadScene(scene);
+    }
+
+    // One player command, then a few frames, as the player runs them.
+    public string Run(string command)
+    {
+        string output = Commands.Run(command);
+        for (int i = 0; i < 3; i++)
+            Engine.Step();
+        return output;
+    }
+
+    // Runs frames in real time (the server answers on its own threads) until done() or the time is up.
+    public bool WaitUntil(Func<bool> done, double seconds = 20)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done())
+        {
+            if (clock.Elapsed.TotalSeconds > seconds)
+                return false;
+            Engine.Step();
+            Thread.Sleep(1);
+        }
+        return true;
+    }
+
+    public void Wait(double seconds) => WaitUntil(() => false, seconds);
+
+    public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
+
+    public static bool Shown(string name) => UnityEngine.GameObject.Find(name) != null;
+
+    public string Screen => Commands.Screen();
+
+    // A new guest with one character of the given job whose tutorials are done, standing in the lobby.
+    public void ToLobby(int job = 1, string name = "Tester")
+    {
+        Boot();
+        Assert.True(WaitUntil(() => Shown("CollectLoginBtn")), "login buttons\n" + Screen);
+        Run("press MainScript.SelectLoginType 1");
+        Assert.True(WaitUntil(() => Shown("ServerSelect")), "server panel\n" + Screen);
+        Run("press MainScript.OnButtonUp 0");
+        Assert.True(WaitUntil(() => Find<UI_CharacterSelect>() != null), "character select\n" + Screen);
+        Run("press UI_CharacterSelect.OnSelectUp 0");
+        Assert.True(WaitUntil(() => Find<UI_CharacterCreate>() != null), "character create\n" + Screen);
+        Run("press UI_CharacterCreate.OnCharacterRadioUp " + (job - 1));
+        Run("press UI_CharacterCreate.EditChange " + name);
+        Run("press UI_CharacterCreate.OnButtonUp 1");
+        Assert.True(WaitUntil(() => CharacterStorage.MyCharacter.Count > 0), "character created\n" + Screen);
+        lock (Server.Sync)
+            foreach (GameServer.Account account in Server.Accounts.Values)
+                account.Tutorial = -1L;
+        Boot();
+        Assert.True(WaitUntil(() => Shown("ServerSelect")), "auto login\n" + Screen);
+        Run("press MainScript.OnButtonUp 0");
+        Assert.True(WaitUntil(() => Find<UI_CharacterSelect>() != null && CharacterStorage.MyCharacter.Count > 0), "character list\n" + Screen);
+        Run("press UI_CharacterSelect.OnButtonUp 4");
+        Assert.True(WaitUntil(() => CharacterStorage.Current != null && Find<UI_Lobby>() != null && Find<UI_Lobby>().isActiveAndEnabled), "lobby\n" + Screen);
+    }
+
+    public void Dispose()
+    {
+        Server.Stop();
+    }
+}
+
+[CollectionDefinition("engine", DisableParallelization = true)]
+public class EngineCollection
+{
+}
