@@ -1,4 +1,4 @@
-// Stands in for the game server: `dotnet run --project stubs/GameServer -- --port P --http H`; standard input takes `notice TEXT`, `public TEXT` and `quit`.
+// Stands in for the game server: `dotnet run --project stubs/GameServer -- --port P --http H [--files DIR]` (DIR: files served over HTTP as they are); standard input takes `notice TEXT`, `public TEXT` and `quit`.
 using System;
 using System.Threading;
 
@@ -9,19 +9,22 @@ namespace GameServer
         static int Main(string[] args)
         {
             int port = 25251, http = 8080;
+            string files = null;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port")
                     port = int.Parse(args[i + 1]);
                 else if (args[i] == "--http")
                     http = int.Parse(args[i + 1]);
+                else if (args[i] == "--files")
+                    files = args[i + 1];
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer --port P --http H");
+                    Console.Error.WriteLine("usage: GameServer --port P --http H [--files DIR]");
                     return 1;
                 }
             }
-            Server server = new Server();
+            Server server = new Server { Files = files };
             server.Start(port, http);
             Console.WriteLine("GameServer: 127.0.0.1:{0}, patch files at http://127.0.0.1:{1}/", server.Port, server.HttpPort);
             string line;

@@ -26,6 +26,8 @@ namespace GameServer
         public string MinAppVersion = "1.0.0.b1";
         /// <summary> Every HTTP GET other than the patch files (the bug report ...), path and query. </summary>
         public readonly List<string> HttpRequests = new List<string>();
+        /// <summary> A folder whose files the HTTP side serves as they are (bundles, a Patch.txt that lists them). </summary>
+        public string Files;
         public readonly object Sync = new object();
 
         TcpListener listener;
@@ -298,7 +300,7 @@ namespace GameServer
             }
         }
 
-        /// <summary> Patch.txt points the login server here and lists no bundles; State.txt is empty. </summary>
+        /// <summary> A file in Files, else: Patch.txt points the login server here and lists no bundles; State.txt is empty. </summary>
         void Serve()
         {
             while (running)
@@ -313,13 +315,14 @@ namespace GameServer
                     return;
                 }
                 string path = context.Request.Url.AbsolutePath.TrimStart('/');
+                string file = Files != null ? Path.Combine(Files, path) : null;
                 string text = string.Empty;
                 if (path == "Patch.txt")
                     text = string.Format("Patch http://127.0.0.1:{0}/ 127.0.0.1 {1} {2}\r\n", HttpPort, Port, MinAppVersion);
                 else if (path != "State.txt")
                     lock (Sync)
                         HttpRequests.Add(context.Request.Url.PathAndQuery);
-                byte[] bytes = Encoding.UTF8.GetBytes(text);
+                byte[] bytes = file != null && File.Exists(file) ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes(text);
                 context.Response.StatusCode = 200;
                 context.Response.ContentLength64 = bytes.Length;
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);

@@ -25,9 +25,10 @@ namespace UnityEngine
                 T one = Load<T>(path);
                 return one == null ? new T[0] : new[] { one };
             }
-            // A sprite sheet: callers index it by number, so it has plenty of blank sprites.
-            string name = Path.GetFileName(path);
-            T[] sheet = new T[100];
+            // A sprite sheet: callers index it by number, so it has plenty of blank sprites, or the count that
+            // the file <path>.sheet gives (callers that need an exact count).
+            string name = Path.GetFileName(path), file = Path.Combine(Engine.ResourcesRoot, path + ".sheet");
+            T[] sheet = new T[File.Exists(file) ? int.Parse(File.ReadAllText(file).Trim()) : 100];
             for (int i = 0; i < sheet.Length; i++)
                 sheet[i] = (T)Placeholder(path + "_" + i, name + "_" + i, typeof(Sprite));
             return sheet;

@@ -28,6 +28,8 @@ namespace UnityEngine
         {
             get
             {
+                if (parentTr == null && go.Find(typeof(Canvas)) is Canvas c && c.renderMode != RenderMode.WorldSpace)
+                    return new Vector2(Screen.width, Screen.height);   // a root canvas covers the screen
                 Vector2 p = parentTr == null ? Vector2.zero : parentTr.RectSize;
                 return new Vector2(p.x * (anchorMaxV.x - anchorMinV.x) + size.x, p.y * (anchorMaxV.y - anchorMinV.y) + size.y);
             }

@@ -18,6 +18,7 @@ namespace UnityEngine
         internal int yieldFrame;     // frame in which it yielded
         internal float until;        // for WaitForSeconds
         internal bool done;
+        internal bool failed;        // ended by an exception: as in Unity, a routine yielding it never resumes
 
         internal Coroutine()
         {

@@ -157,7 +157,7 @@ namespace UnityHost
             co.done = true;
             all.Remove(co);
             foreach (Coroutine other in all.ToArray())
-                if (other.waitOn == co && !other.done)
+                if (other.waitOn == co && !other.done && !co.failed)
                     Advance(other);
         }
 
@@ -180,6 +180,7 @@ namespace UnityHost
                 catch (Exception e)
                 {
                     Engine.Report(e);
+                    co.failed = true;
                     Finish(co);
                     return;
                 }
@@ -198,7 +199,7 @@ namespace UnityHost
                     co.stack.Push(nested);
                     continue;
                 }
-                if (y is Coroutine other && other.done)
+                if (y is Coroutine other && other.done && !other.failed)
                     continue;
                 co.waitOn = y;
                 co.yieldFrame = Time.frame;
@@ -228,7 +229,7 @@ namespace UnityHost
                     if (y is WaitForFixedUpdate || y is WaitForEndOfFrame)
                         return false;
                     if (y is Coroutine other)
-                        return other.done;
+                        return other.done && !other.failed;
                     if (Time.frame <= co.yieldFrame)
                         return false;
                     if (y is WaitForSeconds)

@@ -1,23 +1,37 @@
 // Part of the Unity engine stand-in: prefabs, Object.Instantiate and serialised fields, standing in for the
 // prefab and scene content that Unity deserialises.
 //
-// A prefab `Resources/<path>` is the list `<ResourcesRoot>/<path>.prefab` if it exists: one component type a
-// line (the simple or full type name, looked up in every loaded assembly), `Child/Path: Type` for a component
-// of a child (`Child/Path:` alone makes the child), `Field[n]` lines giving the length of the arrays and lists
-// named Field, `Child/Path.onClick -> Type.Method(arg)` for a persistent event call (see Wire), blank and
-// `#` lines ignored. Otherwise it is a blank GameObject named
-// after the last path segment. Prefabs are cached per path. Asking a prefab, a copy of it or a child made for
-// a field for a component it lacks adds that component.
+// A prefab `Resources/<path>` is the list `<ResourcesRoot>/<path>.prefab` if it exists, one entry a line:
+//   Type                        a component of the prefab's root (the simple or full type name, looked up in
+//                               every loaded assembly)
+//   Child/Path: Type            a component of a child (`Child/Path:` alone makes the child); children are made
+//                               in the order of their first line, so that line order is child index order
+//   Child/Name[n]: Type         n children Name0 .. Name(n-1) under Child, each with that component (or blank);
+//                               `Row[n]/Icon: Image` gives each of Row0 .. Row(n-1) an Icon child
+//   Field = Child/Path          fields named Field (of any component in the prefab) refer to that child (its
+//                               component of the field's type, added if missing) instead of a child of their own
+//   Field[n]                    the length of the arrays and lists named Field (see below)
+//   Child/Path.event -> Type.Method(arg)   a persistent call (see Wire): arg a number, true/false or text;
+//                               `-> Type.Method` without parentheses passes the event's own value (dynamic)
+//   blank and `#` lines are ignored.
+// Otherwise it is a blank GameObject named after the last path segment. Prefabs are cached per path. Asking a
+// prefab, a copy of it or a child made for a field for a component it lacks adds that component, and asking
+// it for a child index it lacks (transform.GetChild(i)) makes blank children Child<k> up to i, which add
+// what they are asked for too; childCount counts only the children there are.
 //
 // Serialised fields: when a component is added to a prefab, to an object that a scene builder made (after the
 // builder returns) or to a child made for a field, each of its null public or [SerializeField] fields (not
 // [HideInInspector], not static) of type GameObject or a Component type gets a child object named after the
 // field carrying that component (GameObject: the child itself, Transform/RectTransform: its transform); a
-// child of that name that is already there (made by a builder or a `Child:` line) is used.
+// child of that name that is already there (made by a builder or a `Child:` line) is used. A type that can't
+// stand alone gets a concrete one (Runtime.Concrete: Graphic -> Image, Collider2D -> BoxCollider2D, a trigger
+// when the script has OnTriggerEnter2D, Renderer -> SpriteRenderer, Selectable -> Button).
 // Arrays and lists of them: null elements get children named field + index (Btn_Tab0, Btn_Tab1 ...); a null
-// array or list gets the length the prefab list gives (`Btn_Tab[4]`), else it is empty. Fields of abstract
-// types stay null. Children made for fields have their own fields filled down to MaxDepth levels. As Unity
-// never leaves a serialised string, array or list null, null ones become "" or empty (HideInInspector too).
+// array or list gets the length the prefab list gives (`Btn_Tab[4]`), else it is empty. Arrays and lists of
+// assets (Sprite, AudioClip, Material, RuntimeAnimatorController ...) get that length of blank placeholders.
+// Children made for fields have their own fields filled down to MaxDepth levels. As Unity never leaves a
+// serialised string, array, list, event or [Serializable] class null, null ones become "", empty or new
+// (HideInInspector too).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,8 +49,10 @@ namespace UnityHost
         internal const int MaxDepth = 3;
         const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
+        // What a prefab list says about fields: array lengths, and the objects that fields named so refer to.
         internal sealed class Sizes : Dictionary<string, int>
         {
+            internal readonly Dictionary<string, string> refs = new Dictionary<string, string>();
         }
 
         internal struct Place
@@ -74,10 +90,15 @@ namespace UnityHost
                     wires.Add(line);
                     continue;
                 }
-                int colon = line.IndexOf(':');
+                int colon = line.IndexOf(':'), eq = line.IndexOf('=');
+                if (eq > 0 && colon < 0)
+                {
+                    Child(go, go.sizes.refs[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim());
+                    continue;
+                }
                 string left = colon < 0 ? line : line.Substring(0, colon).Trim(), type = line.Substring(colon + 1).Trim();
-                int b = left.IndexOf('['), n = 1;
-                bool counted = b > 0 && left.EndsWith("]") && int.TryParse(left.Substring(b + 1, left.Length - b - 2), out n);
+                int b = left.IndexOf('['), e = left.IndexOf(']'), n = 1;
+                bool counted = b > 0 && e > b && int.TryParse(left.Substring(b + 1, e - b - 1), out n);
                 if (counted && colon < 0)
                 {
                     go.sizes[left.Substring(0, b)] = n;
@@ -88,7 +109,7 @@ namespace UnityHost
                     Debug.LogError("Prefab " + path + ": no component type " + type);
                 for (int i = 0; i < n; i++)
                 {
-                    GameObject owner = colon < 0 ? go : Child(go, counted ? left.Substring(0, b) + i : left);
+                    GameObject owner = colon < 0 ? go : Child(go, counted ? left.Substring(0, b) + i + left.Substring(e + 1) : left);
                     if (t != null)
                         list.Add((owner, t));
                 }
@@ -147,6 +168,14 @@ namespace UnityHost
             return go;
         }
 
+        // The top of the prefab (or copy) that go belongs to.
+        static GameObject Root(GameObject go)
+        {
+            while (go.tr.parentTr != null && go.tr.parentTr.go.sizes == go.sizes)
+                go = go.tr.parentTr.go;
+            return go;
+        }
+
         // A blank child that adds what it is asked for, in its owner's scene (or asset).
         internal static GameObject NewChild(GameObject owner, string name, int depth)
         {
@@ -194,6 +223,12 @@ namespace UnityHost
 
         static bool IsEngineType(Type t) => t.Assembly == typeof(Object).Assembly;
 
+        // A class Unity serialises by value (an event, a [Serializable] class): never null in a loaded object.
+        static bool IsSerializedClass(Type t) =>
+            t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && !t.IsArray && !t.IsGenericType
+            && (typeof(IUnityEvent).IsAssignableFrom(t) || t.IsDefined(typeof(SerializableAttribute), false))
+            && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+
         internal static void FillFields(Component c)
         {
             GameObject go = c.go;
@@ -211,39 +246,53 @@ namespace UnityHost
                     object v = f.GetValue(c);
                     if (ft == typeof(string))
                         f.SetValue(c, v ?? "");
+                    else if (v == null && IsSerializedClass(ft))
+                        f.SetValue(c, Activator.CreateInstance(ft, true));
                     else if (IsObjectType(ft))
                     {
                         if (v == null && make)
-                            f.SetValue(c, MakeChild(go, f.Name, ft));
+                        {
+                            object made = MakeChild(go, f.Name, ft);
+                            if (made is Collider2D col && ft == typeof(Collider2D) && Messages.Has(c.GetType(), "OnTriggerEnter2D"))
+                                col.isTrigger = true;   // the script takes its hits as triggers
+                            f.SetValue(c, made);
+                        }
                     }
                     else if (ft.IsArray && ft.GetArrayRank() == 1)
                     {
                         Type et = ft.GetElementType();
                         Array a = (Array)v ?? Array.CreateInstance(et, 0);
-                        if (make && IsObjectType(et) && a.Length < n)
+                        bool fills = make && (IsObjectType(et) || IsAsset(et));
+                        if (fills && a.Length < n)
                         {
                             Array longer = Array.CreateInstance(et, n);
                             a.CopyTo(longer, 0);
                             a = longer;
                         }
-                        for (int i = 0; make && IsObjectType(et) && i < a.Length; i++)
+                        for (int i = 0; fills && i < a.Length; i++)
                             if (a.GetValue(i) == null)
-                                a.SetValue(MakeChild(go, f.Name + i, et), i);
+                                a.SetValue(Element(go, f.Name + i, et), i);
                         f.SetValue(c, a);
                     }
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
                     {
                         Type et = ft.GetGenericArguments()[0];
                         IList list = (IList)v ?? (IList)Activator.CreateInstance(ft);
-                        for (int i = 0; make && IsObjectType(et) && i < Math.Max(n, list.Count); i++)
+                        for (int i = 0; make && (IsObjectType(et) || IsAsset(et)) && i < Math.Max(n, list.Count); i++)
                             if (i == list.Count)
-                                list.Add(MakeChild(go, f.Name + i, et));
+                                list.Add(Element(go, f.Name + i, et));
                             else if (list[i] == null)
-                                list[i] = MakeChild(go, f.Name + i, et);
+                                list[i] = Element(go, f.Name + i, et);
                         f.SetValue(c, list);
                     }
                 }
         }
+
+        // Art and other assets (Sprite, AudioClip, Material ...): an array element is a blank placeholder.
+        static bool IsAsset(Type t) => typeof(Object).IsAssignableFrom(t) && t != typeof(Object) && !IsObjectType(t);
+
+        static object Element(GameObject owner, string name, Type type) =>
+            IsAsset(type) ? Resources.LoadOf(name, type) : MakeChild(owner, name, type);
 
         // A child named for a field, carrying the field's component; null for abstract types.
         static object MakeChild(GameObject owner, string name, Type type)
@@ -251,7 +300,7 @@ namespace UnityHost
             type = Runtime.Concrete(type);
             if (type != typeof(GameObject) && (type.IsAbstract || type.IsInterface))
                 return null;
-            Transform made = owner.tr.Find(name);
+            Transform made = owner.sizes != null && owner.sizes.refs.TryGetValue(name, out string at) ? Child(Root(owner), at).tr : owner.tr.Find(name);
             if (made != null && !name.Contains("/"))
                 return type == typeof(GameObject) ? made.go : made.go.Find(type) ?? Runtime.AddComponent(made.go, type, true);
             GameObject child = NewChild(owner, name, owner.depth + 1);

@@ -89,9 +89,13 @@ namespace UnityHost
                 MoveToScene(go.tr.root.go, kept);
         }
 
-        // What is added when an abstract type is asked for: a Graphic is an Image.
+        // What is added when a type that can't stand alone is asked for: a Graphic is an Image, a Collider2D a
+        // BoxCollider2D, a Renderer a SpriteRenderer, a Selectable a Button.
         internal static Type Concrete(Type type) =>
-            type.IsAbstract && typeof(UnityEngine.UI.Graphic).IsAssignableFrom(type) ? typeof(UnityEngine.UI.Image) : type;
+            type.IsAbstract && typeof(UnityEngine.UI.Graphic).IsAssignableFrom(type) ? typeof(UnityEngine.UI.Image)
+            : type == typeof(Collider2D) ? typeof(BoxCollider2D)
+            : type == typeof(Renderer) ? typeof(SpriteRenderer)
+            : type == typeof(UnityEngine.UI.Selectable) ? typeof(UnityEngine.UI.Button) : type;
 
         internal static bool CanAdd(Type type) =>
             typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !typeof(Transform).IsAssignableFrom(type);
@@ -187,18 +191,20 @@ namespace UnityHost
                 WakeAll(list);
         }
 
+        // Unity leaves the order of Awake within a copy open; the scripts rely on children first (a Radio_Group
+        // reads its buttons, a list its rows, in their Awake).
         static void AddCopy(GameObject go, SceneInfo scene, List<Component> list)
         {
             go.asset = false;
             go.scene = scene;
             objects.Add(go);
+            foreach (Transform t in go.tr.children)
+                AddCopy(t.go, scene, list);
             foreach (Component c in go.components)
             {
                 components.Add(c);
                 list.Add(c);
             }
-            foreach (Transform t in go.tr.children)
-                AddCopy(t.go, scene, list);
         }
 
         // go.SetActive or a new parent changed whether go is active in the hierarchy.
