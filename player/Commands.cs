@@ -1,5 +1,5 @@
 // The host's part of Unity for this game (the start): the typed commands a person gives the running game
-// (screen, click, press, type, key, wait, quit), through UnityHost.Input as a touch would.
+// (screen, click, down, up, press, type, key, wait, quit), through UnityHost.Input as a touch would.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,13 +56,21 @@ namespace Player
                 }
                 case "press":
                     return Press(arg);
+                case "down":   // a touch held on PATH (the stick, an in-game button), X Y from its centre
+                {
+                    string[] q = arg.Split(' ');
+                    Vector2 at = q.Length > 2 ? new Vector2(float.Parse(q[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(q[2], System.Globalization.CultureInfo.InvariantCulture)) : Vector2.zero;
+                    return Found(q[0], go => Touch(() => UnityHost.Input.PointerDown(go, (Vector2)go.transform.position + at)));
+                }
+                case "up":   // the touch on PATH lifts
+                    return Found(arg, go => Touch(() => UnityHost.Input.PointerUp(go, go.transform.position)));
                 case "key":
                     if (!Enum.TryParse(arg, true, out KeyCode key))
                         return "no key " + arg + "\n";
                     UnityHost.Input.KeyUp(key);
                     return "";
                 default:
-                    return "commands: screen | click PATH | press Class.Method [ARG] | type PATH TEXT | key escape | wait S | quit\n";
+                    return "commands: screen | click PATH | down PATH [X Y] | up PATH | press Class.Method [ARG] | type PATH TEXT | key escape | wait S | quit\n";
             }
         }
 
@@ -82,6 +90,12 @@ namespace Player
                 : hits.Count == 0 ? "no active object " + path + "\n"
                 : "which one?\n" + string.Concat(hits.Select(h => "  " + PathOf(h) + "\n"));
             return hits.Count == 1 ? hits[0] : null;
+        }
+
+        static string Touch(Action touch)
+        {
+            touch();
+            return "";
         }
 
         static string Found(string path, Func<GameObject, string> act)
@@ -178,10 +192,10 @@ namespace Player
             return sb.ToString();
         }
 
-        // A control, or a text that shows something, here or below.
+        // A control, a touch target, or a text that shows something, here or below.
         static bool HasUI(Transform t)
         {
-            return t.GetComponentsInChildren<Selectable>().Length > 0 || t.GetComponentsInChildren<Text>().Any(x => !string.IsNullOrEmpty(x.text));
+            return t.GetComponentsInChildren<Selectable>().Length > 0 || t.GetComponentsInChildren<EventTrigger>().Length > 0 || t.GetComponentsInChildren<Text>().Any(x => !string.IsNullOrEmpty(x.text));
         }
 
         static void Print(Transform t, int depth, StringBuilder sb, HashSet<GameObject> closed)
@@ -199,6 +213,8 @@ namespace Player
                     sb.Append(button.image != null && !button.image.enabled ? " [button hidden]" : button.interactable ? " [button]" : " [button off]");
                 else if (b is Toggle toggle)
                     sb.Append(toggle.isOn ? " [toggle on]" : " [toggle off]");
+                else if (b is EventTrigger)   // a touch target whose listeners the code adds (radio buttons, drag views)
+                    sb.Append(" [touch]");
                 else if (b is InputField field)
                     sb.Append(" [input \"").Append(field.text).Append("\"]");
                 else if (b is Text text && !string.IsNullOrEmpty(text.text))

@@ -4,9 +4,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using FenneVo;
@@ -48,7 +45,7 @@ namespace Player
             Engine.PersistentDataPath = Path.GetFullPath(data);
             Directory.CreateDirectory(Engine.PersistentDataPath);
             Engine.Log = Commands.Log;
-            RelayReports(reportUrl ?? "http://127.0.0.1:" + http + "/report");
+            Define.bugReportUrl = reportUrl ?? "http://127.0.0.1:" + http + "/report";   // GlobalController.SendBugReport
             SceneRegistry.Register("http://127.0.0.1:" + http + "/");
             if (!Scenes.Has(scene))
             {
@@ -110,36 +107,6 @@ namespace Player
                 Console.WriteLine("(the game called Application.Quit)");
             PlayerPrefsSave();
             return 0;
-        }
-
-        // The bug report goes to an address the code fixes (GlobalController.SendBugReport). As a device's proxy
-        // setting would, every HTTP request for an address outside this machine goes to a relay here, which
-        // hands its query to --report-url.
-        static void RelayReports(string reportUrl)
-        {
-            TcpListener relay = new TcpListener(IPAddress.Loopback, 0);
-            relay.Start();
-            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)relay.LocalEndpoint).Port, true);
-            HttpClient direct = new HttpClient(new HttpClientHandler { UseProxy = false });
-            new Thread(() =>
-            {
-                while (true)
-                    using (TcpClient client = relay.AcceptTcpClient())
-                    {
-                        NetworkStream stream = client.GetStream();
-                        string target = new StreamReader(stream).ReadLine()?.Split(' ')[1] ?? "";
-                        int query = target.IndexOf('?');
-                        try
-                        {
-                            direct.GetAsync(reportUrl + (query < 0 ? "" : target.Substring(query))).Wait();
-                        }
-                        catch (Exception)
-                        {
-                        }
-                        byte[] ok = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
-                        stream.Write(ok, 0, ok.Length);
-                    }
-            }) { IsBackground = true }.Start();
         }
 
         static void Step(int frames)

@@ -31,6 +31,23 @@ namespace Player
             Scenes.Register("Mini", s => Mini());
             Scenes.Register("GoogleTest", s => GoogleTest());
             Scenes.Register("TestController", s => TestController());
+            Layers();
+        }
+
+        // The project's Physics 2D layer collision matrix: feet land on the ground, the player's body opens blocks
+        // (their trigger boxes are on Default), each side's attacks hit the other side's hit boxes (and the ground).
+        static void Layers()
+        {
+            const int Ground = 8, MGround = 9, Bot = 14, Player = 15, Body = 16, Attack = 17, Hit = 18, Other = 19, Monster = 20, MonsterBody = 21, MonsterAttack = 22, MonsterHit = 23;
+            LayerMatrix.Only(Player, Ground, MGround);
+            LayerMatrix.Only(Monster, Ground, MGround);
+            LayerMatrix.Only(Body, 0, MonsterBody);
+            LayerMatrix.Only(Attack, Ground, MGround, MonsterHit, Hit);
+            LayerMatrix.Only(Other, Ground, MGround, Hit);
+            LayerMatrix.Only(Bot, Ground, MGround, MonsterHit);
+            LayerMatrix.Only(MonsterAttack, Ground, MGround, Hit);
+            LayerMatrix.Only(Hit, Attack, Other, MonsterAttack);
+            LayerMatrix.Only(MonsterHit, Attack, Bot);
         }
 
         #region Building blocks
@@ -115,6 +132,30 @@ namespace Player
         static Button[] Answer(GameObject popup, Action<int> onButtonUp)
         {
             return new[] { Btn("Btn_Ok", popup.transform, "OK", () => onButtonUp(0)), Btn("Btn_Cancel", popup.transform, "Cancel", () => onButtonUp(1)) };
+        }
+
+        // A scroll view showing rows (or cells) of 100 units, that many at a time.
+        static SoaScrollView Scroll(GameObject go, int rows)
+        {
+            SoaScrollView view = Script<SoaScrollView>(go);
+            view.ItemSize = 100f;
+            view.ViewSize = rows * 100f;
+            return view;
+        }
+
+        // An animation clip's event on an animator the object carries (ClipEvent).
+        static void Clip(GameObject go, string trigger, string method)
+        {
+            ClipEvent clip = go.AddComponent<ClipEvent>();
+            clip.Trigger = trigger;
+            clip.onEnd.AddListener(() => go.SendMessage(method, null));
+        }
+
+        static void Entry(EventTrigger trigger, EventTriggerType id, UnityAction<BaseEventData> call)
+        {
+            EventTrigger.Entry entry = new EventTrigger.Entry { eventID = id };
+            entry.callback.AddListener(call);
+            trigger.triggers.Add(entry);
         }
 
         static Transform Row(string name, Transform parent, int count, Action<int, Transform> item)
@@ -258,6 +299,7 @@ namespace Player
             Events();
             Cam("Main Camera", true);
             Cam("GUI Camera", false);
+            Obj("EffectManager", null, typeof(EffectManager));   // the card skills' and the monster book's effects
 
             GameObject popUp = Obj("PopUp", null, typeof(Canvas), typeof(GraphicRaycaster), typeof(PopupMgr));
             Transform pop = popUp.transform;
@@ -298,13 +340,13 @@ namespace Player
             mgr.puItemLevelUp.InchantItemCollect = enchant;
 
             go = Obj("Pop_MonsterSelect", pop);
-            Transform selectImage = Row("SelectImage", go.transform, 2, (i, r) => Obj("Select" + i, r, typeof(Image)));
+            Transform selectImage = Row("SelectImage", go.transform, 6, (i, r) => Obj("Select" + i, r, typeof(Image)));   // five picks and the newest
             GameObject scroll = Obj("ScrollView", go.transform, typeof(EventTrigger));
             Bottoms("Monster", scroll.transform, 35);
             Transform runes = Row("RuneIcon", go.transform, 4, (i, r) => ImgText("Rune" + i, r));
             Pop_MonsterSelect select = Script<Pop_MonsterSelect>(go);
             select.TransSelectImage = selectImage;
-            select.ScrollView = Script<SoaScrollView>(scroll);
+            select.ScrollView = Scroll(scroll, 5);
             select.TransRuneIcon = runes;
             mgr.puMonsterSelect = select;
 
@@ -352,6 +394,11 @@ namespace Player
             for (int i = 0; i < 3; i++)   // the first three children are the alarm cards, each with its title first
                 Obj("Title", Obj("Alarm" + i, go.transform, typeof(Image)).transform, typeof(Text));
             mgr.puAchievementAlarm = Script<Pop_AchievementAlarm>(go);
+            mgr.puAchievementAlarm.nImageWidth = 300;   // a card slides in 300 px, stays 2 s, slides out
+            mgr.puAchievementAlarm.nImageHeight = 80;
+            mgr.puAchievementAlarm.fMoveSpeed = 1f;
+            mgr.puAchievementAlarm.fActionTime = 2f;
+            mgr.puAchievementAlarm.nInsertDelayTime = 0.5f;
             go = Obj("Pop_OpenCard", pop);
             SoaItemIcon cardIcon = Icon("itemIcon", go.transform, typeof(SoaItemIcon)).GetComponent<SoaItemIcon>();
             mgr.puOpenCard = Script<Pop_OpenCard>(go);
@@ -384,7 +431,9 @@ namespace Player
 
             go = Obj("UI_Storage", win);
             Transform stored = Row("StorageItem", go.transform, 25, (i, r) => Icon("Storage" + i, r, typeof(SUB_ItemIcon)));
-            Script<UI_Storage>(go).StorageItemCollect = stored;
+            UI_Storage storage = Script<UI_Storage>(go);
+            storage.StorageItemCollect = stored;
+            storage.InvanItemCollect = invan;   // the one inventory grid, moved to the open window
 
             Lobby_MonsterCard(win);
             Lobby_Shop(win);
@@ -408,6 +457,13 @@ namespace Player
             UI_AchieveMent achieve = Script<UI_AchieveMent>(go);
             achieve.ImgNewAchieveMent = new Image[5];
             achieve.ScrollView = Script<SoaScrollView>(scroll);
+            for (int i = 0; i < 5; i++)   // the rows' reward buttons claim, the tabs: daily, weekly, then data display kinds 0-2
+            {
+                int n = i;
+                scroll.transform.GetChild(i).GetChild(0).GetComponent<Button>().onClick.AddListener(() => achieve.OnButtonUp(n));
+                achieve.btTabButton[i] = Btn("Tab" + i, go.transform, null, () => achieve.OnTapButtonUp(n));
+            }
+            Btn("Btn_Back", go.transform, "Back", achieve.OnBackButton);
 
             go = Obj("UI_CharacterSelect", win);
             RectTransform slide = (RectTransform)Obj("SlideView", go.transform).transform;
@@ -440,8 +496,10 @@ namespace Player
                 Obj("Icon", slot, typeof(Image));
                 Obj("Count", slot, typeof(Text));
             });
+            SUB_MonsterBottom statIcon = Bottom("MonsterIcon", page.transform);
             UI_MonsterStatPage stat = Script<UI_MonsterStatPage>(page);
             stat.TransRuneIcon = statRunes;
+            stat.sub_MonsterBottom = statIcon;
 
             page = Obj("EquipPage", pages);
             Transform[] equipRunes = new Transform[2];
@@ -468,7 +526,9 @@ namespace Player
             page = Obj("RatingPage", pages);
             SoaItemIcon piece = Icon("pieceIcon", page.transform, typeof(SoaItemIcon)).GetComponent<SoaItemIcon>();
             SoaItemIcon soul = Icon("soulIcon", page.transform, typeof(SoaItemIcon)).GetComponent<SoaItemIcon>();
+            SUB_MonsterBottom ratingTarget = Bottom("targetIcon", page.transform);
             UI_RatingUpPage rating = Script<UI_RatingUpPage>(page);
+            rating.targetIcon = ratingTarget;
             rating.pieceIcon = piece;
             rating.soulIcon = soul;
 
@@ -476,12 +536,14 @@ namespace Player
             SUB_MonsterBottom[] material = Bottoms("Material", page.transform, 5);
             SUB_MonsterBottom[] target = Bottoms("Target", page.transform, 2);
             UI_MonsterLevelPage levelUp = Script<UI_MonsterLevelPage>(page);
+            Clip(page, "Action", "EndAnimation");
             levelUp.material = material;
             levelUp.levelUpTarget = target;
 
             page = Obj("CombinationPage", pages, typeof(Animator));
             SUB_RatingStar[] stars = { Stars("BeforeRating", page.transform), Stars("AfterRating", page.transform), Stars("ratingSubject1", page.transform), Stars("ratingSubject2", page.transform) };
             UI_MonsterCombinationPage combination = Script<UI_MonsterCombinationPage>(page);
+            Clip(page, "Action", "EndAnimation");
             combination.BeforeRating = stars[0];
             combination.AfterRating = stars[1];
             combination.ratingSubject1 = stars[2];
@@ -489,7 +551,11 @@ namespace Player
 
             page = Obj("MakingPage", pages);
             SUB_MonsterBottom makingTarget = Bottom("targetIcon", page.transform);
+            GameObject pieceScroll = Obj("scrollPiece", page.transform, typeof(EventTrigger));
+            for (int i = 0; i < 10; i++)   // the soul, then the pieces, five a row: child 4 is the blind, its child the plus
+                Obj("Plus", Icon("Piece" + i, pieceScroll.transform, typeof(SoaItemIcon), 2).transform.GetChild(4), typeof(Image));
             UI_MakingPage making = Script<UI_MakingPage>(page);
+            making.scrollPiece = Scroll(pieceScroll, 1);
             making.targetIcon = makingTarget;
             foreach (string b in new[] { "StatBtn", "EquipBtn", "LevelUpBtn", "CombinationBtn", "RuneBtn" })
                 At(go.transform, "ChoiceBtn/" + b, typeof(Image), typeof(Button));
@@ -507,6 +573,9 @@ namespace Player
             card.ui_MackingPage = making;
             card.sub_MonsterBottom = bottoms;
             card.MonsterPos = monsterPos;
+            card.ScrollView = Scroll(Obj("ScrollView", go.transform, typeof(EventTrigger)), 6);
+            foreach (Transform p in pages)   // each page's SetActive shows it
+                p.gameObject.SetActive(false);
         }
 
         // The shop window: item rows (icon, free badge), costume rows (icon, name, price) and the tab group.
@@ -535,7 +604,7 @@ namespace Player
             Obj("Frame", character, typeof(Image));
             Row("Option", character, 2, (i, r) => Obj("Text" + i, r, typeof(Text)));
             GameObject radio = Obj("RadioBtn", go.transform);
-            foreach (string tab in new[] { "Gold", "Gem", "Rune", "Costume", "Vip" })
+            foreach (string tab in Enum.GetNames(typeof(UI_Shop.Tab)))
                 Script<Radio_Button>(Obj(tab, radio.transform, typeof(Image), typeof(EventTrigger)));
             Radio_Group group = Script<Radio_Group>(radio);
 
@@ -554,9 +623,19 @@ namespace Player
         {
             Events();
             Cam("GUI Camera", false);
+            Obj("EffectManager", null, typeof(EffectManager));   // the characters' skills, cards and hit effects
             GameObject root = Obj("InGameUI", null, typeof(Canvas), typeof(GraphicRaycaster));
             Transform ui = root.transform;
-            Obj("Joystick", ui, typeof(Image), typeof(Joystick));
+            // The stick's touch area, with the scene's EventTrigger entries: touch, drag and release move it, a swipe down drops.
+            GameObject stick = Obj("Joystick", ui);
+            EventTrigger touch = Add<EventTrigger>("touchRect", stick.transform, typeof(Image));
+            Joystick joystick = Script<Joystick>(stick);
+            Entry(touch, EventTriggerType.PointerDown, joystick.TouchDown);
+            Entry(touch, EventTriggerType.Drag, joystick.TouchDrag);
+            Entry(touch, EventTriggerType.EndDrag, joystick.TouchEndDrag);
+            Entry(touch, EventTriggerType.PointerUp, joystick.TouchUp);
+            Entry(touch, EventTriggerType.BeginDrag, joystick.SlideBeginDrag);
+            Entry(touch, EventTriggerType.Drag, joystick.SlideDrag);
             InGameBtn[] cards = new InGameBtn[2];
             SoaItemIcon[] cardIcons = new SoaItemIcon[2];
             for (int i = 0; i < 2; i++)   // the card button's fifth child is its "ready" mark
@@ -585,13 +664,34 @@ namespace Player
             SpriteFont combo = Add<SpriteFont>("ComboFont", ui, typeof(Animator));
             combo.HighLight = Resources.Load<Material>("Material/SpriteFontHighLight");
 
+            // Each control under the base the tutorial hides and shows.
+            InGameBtn[] Pad(string name, int count)
+            {
+                Transform pad = Obj(name + "Base", ui).transform;
+                InGameBtn[] list = new InGameBtn[count];
+                for (int i = 0; i < count; i++)
+                    list[i] = Add<InGameBtn>(count == 1 ? name : name + i, pad, typeof(Image), typeof(EventTrigger));
+                return list;
+            }
+            InGameBtn[] skills = Pad("SkillBtn", 3);
+            InGameBtn attack = Pad("AttackBtn", 1)[0], jump = Pad("JumpBtn", 1)[0], downJump = Pad("DownJumpBtn", 1)[0], avoid = Pad("AvoidBtn", 1)[0];
+
             Script<StageLoading>(root);
             InterfaceMgr mgr = Script<InterfaceMgr>(root);
+            mgr.SkillBtnBase = skills[0].transform.parent.gameObject;
+            mgr.AttackBtn = attack;
+            mgr.AttackBtnBase = attack.transform.parent.gameObject;
+            mgr.JumpBtn = jump;
+            mgr.JumpBtnBase = jump.transform.parent.gameObject;
+            mgr.DownJumpBtn = downJump;
+            mgr.DownJumpBtnBase = downJump.transform.parent.gameObject;
+            mgr.AvoidBtn = avoid;
+            mgr.AvoidBtnBase = avoid.transform.parent.gameObject;
             mgr.ui_IngameCommon = common;
             mgr.ComboFont = combo;
             mgr.CardBtn = cards;
             mgr.CardIcon = cardIcons;
-            mgr.SkillBtn = new InGameBtn[3];
+            mgr.SkillBtn = skills;
             mgr.ProgressSkill = new Image[4];
             mgr.DotStand = new Transform[4];
             mgr.ProgressCard = new Image[2];
@@ -619,13 +719,13 @@ namespace Player
                 BlockController block = Add<BlockController>(layout[i].name, null, typeof(Rigidbody2D));
                 block.tag = "BlockController";
                 block.GetComponent<Rigidbody2D>().gravityScale = 0;
-                block.transform.position = new Vector3(10 + 20 * i, 0, 0);
                 block.GameCtrl = game;
                 block.eProcceedType = BlockController.E_ProceedType.Trigger;
                 // The layout's trigger box replaces this one; a disabled trigger stands in until then.
                 block.Trigger = Add<BoxCollider2D>("Trigger", Obj("Wall", block.transform).transform);
                 block.Trigger.isTrigger = true;
                 block.Trigger.enabled = false;
+                block.transform.position = new Vector3(10 + 20 * i, 0, 0);   // its children move with it
                 if (prev != null)
                     prev.NextBlock = block;
                 prev = block;

@@ -1120,7 +1120,8 @@ public class AchievemenInfoManager : MonoBehaviour
 
 	public void Set_EventCompensation_2X( int nDisplayKind , bool bFlag )
 	{
-		foreach( KeyValuePair<int , FenneVo.stAchievementInfo_Client > m_KeyValue in Dic_AllAchievementsData )
+		// A copy is walked: writing an entry back changes the dictionary's version, which ends its enumerator.
+		foreach( KeyValuePair<int , FenneVo.stAchievementInfo_Client > m_KeyValue in new List< KeyValuePair<int , FenneVo.stAchievementInfo_Client > >( Dic_AllAchievementsData ) )
 		{
 			if( m_KeyValue.Value.nDisplayKind == nDisplayKind )
 			{

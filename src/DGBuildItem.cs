@@ -229,9 +229,8 @@ public class DGBuildItem : MonoBehaviour
                     upgradeCardInfo.CardInfo = useAbleCard[i][0];
                     SendCardInfo.Add(upgradeCardInfo);
                 }
-
-                // The piece lookup runs even when a matching card was found, so a slot can end up
-                // showing pieces and add a second entry to SendCardInfo.
+                else
+                {
                 IngameMPData mpData = CharacterStorage.Current.MonsterPieceData.Find(delegate(IngameMPData piece)
                 {
                     return piece.GetMakeCardID() == nNeedUID;
@@ -267,11 +266,11 @@ public class DGBuildItem : MonoBehaviour
                 }
                 else // 아예 보유하지 않았으면
                 {
-                    // With no card and no piece this slot blocks the build; any card found above
-                    // still stays in SendCardInfo.
+                    // With no card and no piece this slot blocks the build.
                     monsterIcon[i].SetIconType(SoaItemIcon.E_Icon_Type.MONSTERCARD);
                     monsterIcon[i].SetItemIcon(null, null, 0, E_Rating.D, null);
                     createAble = false;
+                }
                 }
             }
             

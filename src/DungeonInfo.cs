@@ -404,8 +404,8 @@ public class DungeonInfo
             SetEndTime(0);
         }
 
-		// Appends one empty slot only while the last entry in DungeonData is not the core.
-		if (CharacterStorage.Current.DungeonData[CharacterStorage.Current.DungeonData.Count - 1].type != DungeonType.Core)
+		// Appends one empty slot only while the last entry in DungeonData is not an empty slot.
+		if (CharacterStorage.Current.DungeonData[CharacterStorage.Current.DungeonData.Count - 1].type != DungeonType.None)
 		{
 			CharacterStorage.Current.AddEmptyDungeon();
 			var popDungeon = PopupMgr.Instance.GetUI<UI_DungeonViewer>(E_UI_Index.DUNGEONVIEWER);

@@ -1468,7 +1468,7 @@ public class GlobalController : MonoBehaviour {
         string connectID = string.Empty;
         if (NetworkScript.Instance.connectID != null) connectID = NetworkScript.Instance.connectID;
 
-        sb.Append("http://203.0.113.10?");
+        sb.Append(Define.bugReportUrl + "?");
         sb.AppendFormat("deviceModel={0}&", deviceModel);
         sb.AppendFormat("phoneNumber={0}&", phoneNum);
         sb.AppendFormat("dateTime={0}&", DateTime.Now.ToString("yyyyMMddHHmmss"));

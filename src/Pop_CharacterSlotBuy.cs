@@ -45,7 +45,7 @@ public class Pop_CharacterSlotBuy : UI_Root
 
     public override void OnBackPressed()
     {
-        cPopupMgr.ShowPopup(E_UI_Index.CHARACTERSLOTBUY);
+        cPopupMgr.ShowPopup(E_UI_Index.CHARACTERSLOTBUY, false);
         
     }
     #endregion

@@ -55,7 +55,7 @@ public class Pop_Chating : UI_Root
 
     public override void OnBackPressed()
     {
-        cPopupMgr.ShowPopup(E_UI_Index.CHATING);
+        cPopupMgr.ShowPopup(E_UI_Index.CHATING, false);
     }
     #endregion
 

@@ -43,7 +43,7 @@ public class Pop_CommonSelectWin : UI_Root
 
     public override void OnBackPressed()
     {
-        cPopupMgr.ShowPopup(E_UI_Index.COMMONSELECT);
+        cPopupMgr.ShowPopup(E_UI_Index.COMMONSELECT, false);
     }
     #endregion
 

@@ -154,7 +154,7 @@ public class Pop_MonsterSelect : UI_Root
         if (eMode == Mode.Combine)
             cPopupMgr.ui_MonsterCard.ui_CombinationPage.ReturnCalculate();
 
-        cPopupMgr.ShowPopup(E_UI_Index.MONSTERSELECT, false);
+        cPopupMgr.ShowPopup(eMode == Mode.Combine ? E_UI_Index.MONSTERSELECT_COM : E_UI_Index.MONSTERSELECT, false);
     }
 
     public void OnButtonUpMonsterCard(int nBtn)
@@ -237,7 +237,7 @@ public class Pop_MonsterSelect : UI_Root
                     if (eMode == Mode.Combine)
                         cPopupMgr.ui_MonsterCard.ui_CombinationPage.ReturnCalculate();
 
-                    cPopupMgr.ShowPopup(E_UI_Index.MONSTERSELECT, false);
+                    cPopupMgr.ShowPopup(eMode == Mode.Combine ? E_UI_Index.MONSTERSELECT_COM : E_UI_Index.MONSTERSELECT, false);
                 }
                 break;
             case 1: OnBackPressed(); break;

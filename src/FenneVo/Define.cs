@@ -89,6 +89,7 @@ namespace FenneVo
         public static int PortVerCheck = 25251;
         public static string changeInGameIP = string.Empty;
         public static string bundleUrl = "http://203.0.113.10/testuser/soamobile/";
+        public static string bugReportUrl = "http://203.0.113.10";
 
         public static float musicVolume = 1.0f;
         public static float sfxVolume = 1.0f;

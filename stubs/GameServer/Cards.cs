@@ -23,6 +23,14 @@ namespace GameServer
             On(T.RUNE_EQUIP, T.RUNE_EQUIP_RESULT, RuneEquip);
         }
 
+        /// <summary> Standard input's `grant`: a content of id (a card of the rating) to the characters of that name. </summary>
+        public void Give(string name, int id, int value, int rating)
+        {
+            lock (Sync)
+                foreach (Hero h in Heroes.Where(x => x.Name == name).ToList())
+                    Grant(h, Content(id, value, rating));
+        }
+
         /// <summary>
         /// UI_MakingPage and UI_RatingUpPage: the pieces of the card (id + 30000) count up to
         /// CMonsterCardPiece's need for the rating, 300 soul stands in for each missing one, and at

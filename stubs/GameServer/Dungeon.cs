@@ -18,6 +18,14 @@ namespace GameServer
             On(T.MINE_COMPENSATION, T.MINE_COMPENSATION_RESULT, MineReward);
         }
 
+        /// <summary> Standard input's `level`: the characters of that name get the experience of level n (the dungeon opens at 15). </summary>
+        public void SetLevel(string name, int n)
+        {
+            lock (Sync)
+                foreach (Hero h in Heroes.Where(x => x.Name == name))
+                    h.Exp = n > 1 ? CharacterData.levelupExp[n - 2] : 0;
+        }
+
         static DungeonType TypeOf(int uid)
         {
             return (DungeonType)(uid / 10 % 10);

@@ -34,7 +34,10 @@ namespace GameServer
             On(T.SKILL_RESET, T.SKILL_RESET_RESULT, SkillReset);
         }
 
-        /// <summary> Worn replaces the worn item of the same kind, which goes back to the inventory. </summary>
+        /// <summary>
+        /// Worn replaces the worn item of the same kind, which goes back to the inventory; a worn costume
+        /// is shown (its CostumeView bit), as UI_Equipment shows it.
+        /// </summary>
         M ItemEquip(Session s, M m)
         {
             Hero h = s.Hero;
@@ -46,6 +49,8 @@ namespace GameServer
                 foreach (M.Item worn in h.Items.Where(i => i.partNum == (int)E_Item_Part.EQUIP && Tables.Kind(i.id) == Tables.Kind(item.id)))
                     worn.partNum = (int)E_Item_Part.INVAN;
                 item.partNum = (int)E_Item_Part.EQUIP;
+                if (Tables.IsCostume(item.id))
+                    h.CosView |= 1 << (Tables.Kind(item.id) - E_Item_Kind.COSTUME_WEAPON);
             }
             return Ok();
         }
@@ -65,13 +70,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// One rating up for stIngameItemData.UpgradeCosts soul (halved in event 5-3), enhance level 0,
+        /// At enhance level 5, one rating up for stIngameItemData.UpgradeCosts soul (halved in event 5-3), enhance level 0,
         /// and the new rating's ability and options. free: the tutorial's upgrade.
         /// </summary>
         internal M ItemUpgrade(Hero h, M.UUID uid, bool free)
         {
             M.Item item = uid == null ? null : FindItem(h, uid.uid1, uid.uid2);
-            if (item == null || Tables.IsCostume(item.id) || item.@class >= (int)E_Rating.S)
+            if (item == null || Tables.IsCostume(item.id) || item.@class >= (int)E_Rating.S || item.lv < 5)
                 return Fail(R.RESULT_MISMATCH_STATE);
             int cost = free ? 0 : new[] { 10, 20, 30, 50, 50 }[item.@class] / (Tables.Event(5, 3) ? 2 : 1);
             if (h.Account.Soul < cost)
@@ -281,7 +286,7 @@ namespace GameServer
             }
         }
 
-        /// <summary> A star is five ad points; the row's icon is the reward, so many a star. </summary>
+        /// <summary> A star is five ad points; the row's icon is the reward, so many a star (the rows' 5000 gold, 100 soul, 10 gems). </summary>
         M StarBoxBuy(Session s, M m)
         {
             Hero h = s.Hero;
@@ -293,7 +298,7 @@ namespace GameServer
                 return Fail(R.RESULT_MISMATCH_POINT);
             int icon = AdvertisingShopData.GetIcon(index);
             E_Item_Kind kind = Tables.Kind(icon);
-            M.CommenContent content = Content(icon, stars * (kind == E_Item_Kind.GOLD ? 2000 : kind == E_Item_Kind.SOUL ? 20 : kind == E_Item_Kind.GEM ? 5 : 1));
+            M.CommenContent content = Content(icon, stars * (kind == E_Item_Kind.GOLD ? 5000 : kind == E_Item_Kind.SOUL ? 50 : kind == E_Item_Kind.GEM ? 2 : 1));
             h.Account.AdPoint -= stars * 5;
             Grant(h, content);
             M reply = Ok();

@@ -11,6 +11,9 @@ namespace GameServer
 {
     public partial class Server
     {
+        /// <summary> This server's state in the list (Pop_ServerSelect.State: 3 is maintenance) and how many accounts it takes. </summary>
+        public int Status = 1, Capacity = int.MaxValue;
+
         void InitLogin()
         {
             On(T.VERSION_CHECK, T.VERSION_CHECK_RESULT, VersionCheck, false);
@@ -103,17 +106,19 @@ namespace GameServer
             reply.serverListResult = new M.ServerListResult { maxNumber = 1 };
             if (s.Account != null && s.Account.LastServer > 0)
                 reply.serverListResult.latest.Add(s.Account.LastServer);
-            reply.serverListResult.server.Add(new M.Server { num = 1, status = 1 });
+            reply.serverListResult.server.Add(new M.Server { num = 1, status = Status });
             return reply;
         }
 
-        /// <summary> One server, this one: the same port serves the game protocol. </summary>
+        /// <summary> One server, this one: the same port serves the game protocol; closed in maintenance, full at Capacity accounts. </summary>
         M ServerSelect(Session s, M m)
         {
             if (s.Account == null)
                 return Fail(R.RESULT_MISMATCH_STATE);
-            if (m.serverSelect == null || m.serverSelect.number != 1)
+            if (m.serverSelect == null || m.serverSelect.number != 1 || Status == 3)
                 return Fail(R.RESULT_CLOSING);
+            if (s.Account.LastServer != 1 && Accounts.Values.Count(x => x.LastServer == 1) >= Capacity)
+                return Fail(R.RESULT_EXCESS);
             s.Account.LastServer = 1;
             M reply = Ok();
             reply.serverSelectResult = new M.ServerSelectResult { ip = "127.0.0.1", port = Port };

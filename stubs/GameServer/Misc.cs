@@ -60,7 +60,11 @@ namespace GameServer
             return reply;
         }
 
-        /// <summary> A reached step, claimed in order; its reward post comes by mail. </summary>
+        /// <summary>
+        /// A reached step not claimed yet (compensationCount is the mask of claimed steps, bit n for step
+        /// n, as AchievemenInfoManager reads it); its reward post comes by mail, the event post while event
+        /// 0/d runs for data display kind d (0 or 1), as AchievemenInfoManager.Set_EventCompensation_2X.
+        /// </summary>
         M AchieveCompensation(Session s, M m)
         {
             int step = m.achieveCompensation.subId;
@@ -69,19 +73,21 @@ namespace GameServer
                 return Fail(R.RESULT_MISMATCH_NULL);
             M.Achieve achieve = Achieve(s.Account, m.achieveCompensation.id);
             int need = steps[step].nFinishedCount;
-            if (achieve.compensationCount != step || (achieve.id == 306 ? achieve.count > need : achieve.count < need))
+            if ((achieve.compensationCount >> step & 1) != 0 || (achieve.id == 306 ? achieve.count > need : achieve.count < need))
                 return Fail(R.RESULT_MISMATCH_STATE);
-            achieve.compensationCount = step + 1;
-            SendMail(s.Hero, steps[step].nPostUID, Post(steps[step].nPostUID));
+            achieve.compensationCount |= 1 << step;
+            stAchievementInfo_Client row = steps[step];
+            int post = row.nDisplayKind <= 1 && Tables.Event(0, row.nDisplayKind) ? row.nEvent_PostUID : row.nPostUID;
+            SendMail(s.Hero, post, Post(post));
             M reply = Ok();
-            reply.achieveCompensationResult = new M.AchieveCompensationResult { id = achieve.id, subId = step, compensationResult = step + 1 };
+            reply.achieveCompensationResult = new M.AchieveCompensationResult { id = achieve.id, subId = step, compensationResult = achieve.compensationCount };
             return reply;
         }
 
         /// <summary>
         /// The day's first select of a character: the next of seven attendance days, the daily (and on
-        /// Thursdays the weekly) achievements start over, and the VIP level goes with it (no timed VIP
-        /// presents: vip1-3 stay 0).
+        /// Thursdays by the clock, as GlobalController.ReceiveAttendance reads it, the weekly)
+        /// achievements start over, and the VIP level goes with it (no timed VIP presents: vip1-3 stay 0).
         /// </summary>
         void Attendance(Session s, Hero h)
         {
@@ -89,7 +95,7 @@ namespace GameServer
                 return;
             h.AttendDay = Today;
             h.Attendance = h.Attendance % 7 + 1;
-            bool weekly = DateTime.Now.AddHours(-5).DayOfWeek == DayOfWeek.Thursday;
+            bool weekly = DateTime.Now.DayOfWeek == DayOfWeek.Thursday;
             foreach (M.Achieve achieve in h.Account.Achieve.Values.Where(x => x.id / 100 == 7 || weekly && x.id / 100 == 8))
                 achieve.count = achieve.compensationCount = 0;
             M push = Push(T.ATTENDANCE_RESULT);

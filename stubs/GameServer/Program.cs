@@ -1,4 +1,4 @@
-// Stands in for the game server: `dotnet run --project stubs/GameServer -- --port P --http H [--files DIR]` (DIR: files served over HTTP as they are); standard input takes `notice TEXT`, `public TEXT` and `quit`.
+// Stands in for the game server: `dotnet run --project stubs/GameServer -- --port P --http H [--files DIR]` (DIR: files served over HTTP as they are); standard input takes `notice TEXT`, `public TEXT`, `tutorials` (every account's tutorials done), `mail NAME POST` (a RewardPostData post to that character), `grant NAME ID VALUE [RATING]` (gold, soul, gems, a card, pieces or runes to that character), `level NAME N`, `cleared NAME CHAPTER N` (the chapter's progress: absolute stage N cleared), `status N` (the server's list state, 3: maintenance), `capacity N` (accounts it takes), `requests` (the HTTP GETs other than the patch files: bug reports) and `quit`.
 using System;
 using System.Threading;
 
@@ -39,6 +39,38 @@ namespace GameServer
                     server.Notice(line.Substring(7), 3);
                 else if (line.StartsWith("public "))
                     server.PublicNotice(line.Substring(7));
+                else if (line.StartsWith("mail "))
+                {
+                    string[] p = line.Split(' ');
+                    server.Mail(p[1], int.Parse(p[2]));
+                }
+                else if (line.StartsWith("grant "))
+                {
+                    string[] p = line.Split(' ');
+                    server.Give(p[1], int.Parse(p[2]), int.Parse(p[3]), p.Length > 4 ? int.Parse(p[4]) : 0);
+                }
+                else if (line.StartsWith("level "))
+                {
+                    string[] p = line.Split(' ');
+                    server.SetLevel(p[1], int.Parse(p[2]));
+                }
+                else if (line.StartsWith("cleared "))
+                {
+                    string[] p = line.Split(' ');
+                    server.SetCleared(p[1], int.Parse(p[2]), int.Parse(p[3]));
+                }
+                else if (line == "requests")
+                    lock (server.Sync)
+                        foreach (string request in server.HttpRequests)
+                            Console.WriteLine(request);
+                else if (line.StartsWith("status "))
+                    server.Status = int.Parse(line.Substring(7));
+                else if (line.StartsWith("capacity "))
+                    server.Capacity = int.Parse(line.Substring(9));
+                else if (line == "tutorials")
+                    lock (server.Sync)
+                        foreach (Account a in server.Accounts.Values)
+                            a.Tutorial = -1L;
             }
             Thread.Sleep(Timeout.Infinite);
             return 0;

@@ -300,7 +300,18 @@ namespace GameServer
             }
         }
 
-        /// <summary> A file in Files, else: Patch.txt points the login server here and lists no bundles; State.txt is empty. </summary>
+        /// <summary> The effect bundles Pop_OpenCard and Pop_PostPopup open by name (PrefabSkill/UI/...): no art, an empty file each. </summary>
+        static readonly string[] Effects = { "ui_effect_shop_ray", "ui_effect_draw", "ui_effect_upgrade_firework" };
+
+        /// <summary> The chapters' stage maps, which UI_WorldMap opens from their bundle UI_Prefab/StageMap_{n} only. </summary>
+        static readonly string[] StageMaps = { "stagemap_0", "stagemap_1", "stagemap_2" };
+
+        static string Hashed(string name)
+        {
+            return new FenneVo.LanvatiaConverter().GetEncryptPathName(name, "ENCRYPTION_KEY_PLACEHOLDER______");
+        }
+
+        /// <summary> A file in Files, else: Patch.txt points the login server here and lists the effect and stage map bundles; State.txt is empty. </summary>
         void Serve()
         {
             while (running)
@@ -318,8 +329,10 @@ namespace GameServer
                 string file = Files != null ? Path.Combine(Files, path) : null;
                 string text = string.Empty;
                 if (path == "Patch.txt")
-                    text = string.Format("Patch http://127.0.0.1:{0}/ 127.0.0.1 {1} {2}\r\n", HttpPort, Port, MinAppVersion);
-                else if (path != "State.txt")
+                    text = string.Format("Patch http://127.0.0.1:{0}/ 127.0.0.1 {1} {2}\r\nLabel: {3} {{ Label: {4} {{ {5}}} }}\r\nLabel: {6} {{ {7}}}\r\n", HttpPort, Port, MinAppVersion,
+                        Hashed("prefabskill"), Hashed("ui"), string.Concat(Array.ConvertAll(Effects, e => Hashed(e) + " 1 1 ")),
+                        Hashed("ui_prefab"), string.Concat(Array.ConvertAll(StageMaps, e => Hashed(e) + " 1 1 ")));
+                else if (path != "State.txt" && (Files != null || !path.EndsWith(".taldalio")))
                     lock (Sync)
                         HttpRequests.Add(context.Request.Url.PathAndQuery);
                 byte[] bytes = file != null && File.Exists(file) ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes(text);

@@ -54,13 +54,17 @@ namespace GameServer
             };
         }
 
-        /// <summary> An empty name asks for ten others; a name, for the characters whose name holds it. </summary>
+        /// <summary>
+        /// An empty name asks for ten others that are no friends and no requests either way; a name,
+        /// for every character whose name holds it (UI_Friend drops its own, friends and requests).
+        /// </summary>
         M FriendRecommend(Session s, M m)
         {
             Hero h = s.Hero;
             string name = m.friendRecommendList == null ? null : m.friendRecommendList.name;
-            IEnumerable<Hero> found = Heroes.Where(x => x.Account != h.Account && !h.Friends.Contains(x) && !h.Requests.Contains(x) && !x.Requests.Contains(h));
-            found = string.IsNullOrEmpty(name) ? found.OrderBy(x => Dice.Next()).Take(10) : found.Where(x => x.Name.Contains(name));
+            IEnumerable<Hero> found = string.IsNullOrEmpty(name)
+                ? Heroes.Where(x => x.Account != h.Account && !h.Friends.Contains(x) && !h.Requests.Contains(x) && !x.Requests.Contains(h)).OrderBy(x => Dice.Next()).Take(10)
+                : Heroes.Where(x => x.Name.Contains(name));
             M reply = Ok();
             reply.friendRecommendListResult = new M.FriendRecommendListResult();
             foreach (Hero x in found)
@@ -177,6 +181,14 @@ namespace GameServer
             lock (Sync)
                 foreach (Session x in Online)
                     x.Send(new M { type = T.PUBLIC_CHAT, result = R.RESULT_SUCCESS, publicChat = new M.PublicChat { text = text } });
+        }
+
+        /// <summary> The operator's mail: a RewardPostData post to the character of that name, lasting the days given. </summary>
+        public void Mail(string name, int postId, double days = 7)
+        {
+            lock (Sync)
+                foreach (Hero h in Heroes.Where(x => x.Name == name).ToList())
+                    SendMail(h, postId, Post(postId), days);
         }
 
         static List<Mail> Mails(Hero h)

@@ -27,6 +27,18 @@ namespace GameServer
             On(T.HERO_INFO, T.HERO_INFO_RESULT, HeroInfo);
         }
 
+        /// <summary> Program's `cleared NAME CHAPTER N`: the chapter's progress, the absolute stage N. </summary>
+        public void SetCleared(string name, int chapter, int n)
+        {
+            lock (Sync)
+                foreach (Hero h in Heroes.Where(x => x.Name == name))
+                {
+                    while (h.Cleared.Count <= chapter)
+                        h.Cleared.Add(0);
+                    h.Cleared[chapter] = n;
+                }
+        }
+
         static int Progress(Hero h, int chapter)
         {
             return chapter < h.Cleared.Count ? h.Cleared[chapter] : 0;

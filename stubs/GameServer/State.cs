@@ -15,7 +15,7 @@ namespace GameServer
     {
         public string Id;
         public long Gold = 10000, Soul = 100, Cash = 100;
-        public int Revival, Destruction, SlotCount = 1, LastServer;
+        public int Revival, Destruction, SlotCount = 2, LastServer;   // two open slots: a new player makes two characters, the third is bought
         public long Tutorial;
         public int AdCount, AdPoint, AdDay;
         public DateTime NextAd;
@@ -490,10 +490,10 @@ namespace GameServer
             return heroes.FirstOrDefault(x => x.Uid1 == uid1 && x.Uid2 == uid2);
         }
 
-        /// <summary> A week's mail; the client hears of it at once (MAIL_LIST_RESULT, added by uid). </summary>
-        internal void SendMail(Hero h, int postId, List<M.CommenContent> content)
+        /// <summary> A week's mail (or the days given); the client hears of it at once (MAIL_LIST_RESULT, added by uid). </summary>
+        internal void SendMail(Hero h, int postId, List<M.CommenContent> content, double days = 7)
         {
-            Mail mail = new Mail { Uid = NewUid(), PostId = postId, Content = content, Ends = DateTime.UtcNow.AddDays(7) };
+            Mail mail = new Mail { Uid = NewUid(), PostId = postId, Content = content, Ends = DateTime.UtcNow.AddDays(days) };
             h.Mails.Add(mail);
             Tell(h, MailList(new[] { mail }));
         }

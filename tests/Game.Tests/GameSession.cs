@@ -23,8 +23,21 @@ sealed class GameSession : IDisposable
         Engine.PersistentDataPath = Data;
         Engine.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
         Engine.Reset();
+        // As a new process: the singletons that the old objects' OnDestroy made again are gone (MainLoading's asks
+        // GlobalController, whose Awake makes a NetworkScript), else the title would run on them.
+        foreach (Type singleton in new[] { typeof(GlobalController), typeof(NetworkScript) })
+            singleton.GetField("s_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         CharacterStorage.MyCharacter.Clear();
         CharacterStorage.Current = null;
+        Pop_Event.bEventDisplay = false;   // the event banner (once a process) counts as seen; LobbyTests shows it
+        // As a new process: the title patches this data folder afresh (the effect bundles the server lists).
+        AssetManager.eManagerState = AssetManager.E_ASSET_DOWNLOAD_STATE.STAND;
+        foreach (string state in new[] { "_downList", "_dicPatchList" })
+        {
+            System.Reflection.FieldInfo field = typeof(AssetManager).GetField(state, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            field.SetValue(null, Activator.CreateInstance(field.FieldType));
+        }
+        FenneVo.Define.bugReportUrl = "http://127.0.0.1:" + Server.HttpPort + "/report";   // as the player's --report-url
         SceneRegistry.Register("http://127.0.0.1:" + Server.HttpPort + "/");
         SceneManager.LoadScene(scene);
     }
@@ -60,30 +73,28 @@ sealed class GameSession : IDisposable
 
     public string Screen => Commands.Screen();
 
-    // A new guest with one character of the given job whose tutorials are done, standing in the lobby.
+    // A new guest with one character of the given job whose tutorials are done, standing in the lobby. The
+    // tutorials are marked done on the server once the guest account exists, before the game server reads them.
     public void ToLobby(int job = 1, string name = "Tester")
     {
         Boot();
         Assert.True(WaitUntil(() => Shown("CollectLoginBtn")), "login buttons\n" + Screen);
         Run("press MainScript.SelectLoginType 1");
         Assert.True(WaitUntil(() => Shown("ServerSelect")), "server panel\n" + Screen);
+        lock (Server.Sync)
+            foreach (GameServer.Account account in Server.Accounts.Values)
+                account.Tutorial = -1L;
         Run("press MainScript.OnButtonUp 0");
         Assert.True(WaitUntil(() => Find<UI_CharacterSelect>() != null), "character select\n" + Screen);
         Run("press UI_CharacterSelect.OnSelectUp 0");
         Assert.True(WaitUntil(() => Find<UI_CharacterCreate>() != null), "character create\n" + Screen);
         Run("press UI_CharacterCreate.OnCharacterRadioUp " + (job - 1));
-        Run("press UI_CharacterCreate.EditChange " + name);
+        Run("type CharacterCreateName " + name);
         Run("press UI_CharacterCreate.OnButtonUp 1");
-        Assert.True(WaitUntil(() => CharacterStorage.MyCharacter.Count > 0), "character created\n" + Screen);
-        lock (Server.Sync)
-            foreach (GameServer.Account account in Server.Accounts.Values)
-                account.Tutorial = -1L;
-        Boot();
-        Assert.True(WaitUntil(() => Shown("ServerSelect")), "auto login\n" + Screen);
-        Run("press MainScript.OnButtonUp 0");
-        Assert.True(WaitUntil(() => Find<UI_CharacterSelect>() != null && CharacterStorage.MyCharacter.Count > 0), "character list\n" + Screen);
+        // The list comes back and the new character's model stands in its slot.
+        Assert.True(WaitUntil(() => CharacterStorage.MyCharacter.Count > 0 && CharacterMovement.Gamer != null), "character created\n" + Screen);
         Run("press UI_CharacterSelect.OnButtonUp 4");
-        Assert.True(WaitUntil(() => CharacterStorage.Current != null && Find<UI_Lobby>() != null && Find<UI_Lobby>().isActiveAndEnabled), "lobby\n" + Screen);
+        Assert.True(WaitUntil(() => CharacterStorage.Current != null && PopupMgr.Instance.IsOpenWindow(FenneVo.E_UI_Index.LOBBY) && PopupMgr.Instance.IsEventEnable()), "lobby\n" + Screen);
     }
 
     public void Dispose()

@@ -18,6 +18,7 @@ namespace UnityEngine
         internal bool fill;                // components added for the asking get their serialised fields filled
         internal int depth;                // how many field children deep this object sits
         internal Prefabs.Sizes sizes;      // array lengths from the prefab list
+        internal GameObject prefab;        // the prefab object a copy was made from
 
         public GameObject() : this("New Game Object")
         {
@@ -81,7 +82,11 @@ namespace UnityEngine
         {
             Component c = Find(type);
             if (c == null && autoAdd && !destroyed && Runtime.CanAdd(Runtime.Concrete(type)))
+            {
                 c = Runtime.AddComponent(this, Runtime.Concrete(type), fill);
+                if (prefab != null && !prefab.destroyed && prefab.Find(type) == null)   // the prefab holds it, so later copies carry it
+                    Runtime.AddComponent(prefab, Runtime.Concrete(type), prefab.fill);
+            }
             return c;
         }
 

@@ -106,8 +106,11 @@ namespace UnityEngine
             localRot = Quaternion.Mul(localRot, Quaternion.AngleAxis(angle, axis));
         }
 
+        // Along the local axes, which a negative scale mirrors (the scripts face left or right by the x scale's sign).
         public void Translate(Vector3 translation)
         {
+            Vector3 s = lossyScale;
+            translation = new Vector3(s.x < 0 ? -translation.x : translation.x, s.y < 0 ? -translation.y : translation.y, translation.z);
             position = position + Quaternion.Rotate(rotation, translation);
         }
 

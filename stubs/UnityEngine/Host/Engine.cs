@@ -24,7 +24,9 @@
 //     [NonSerialized] ones) and the serialised fields of scripts: UnityEngine.Object references into the
 //     copied hierarchy are remapped, arrays and List<> are copied, UnityEvents are new with only their
 //     persistent calls, [Serializable] classes are copied, other objects keep what the new one was made with.
-//   - A Graphic asked of a prefab-made object (or a field of type Graphic) is an Image (Runtime.Concrete).
+//   - A Graphic asked of a prefab-made object (or a field of type Graphic) is an Image, a Collider2D a BoxCollider2D,
+//     a Renderer a SpriteRenderer, a Selectable a Button (Runtime.Concrete).
+//   - The objects of a new copy (Object.Instantiate) wake children first (Runtime.AddCopy).
 // Every GameObject carries a RectTransform (default anchors and pivot centred, sizeDelta 100 x 100).
 using System;
 using System.Collections.Generic;

@@ -9,15 +9,20 @@
 //   Child/Name[n]: Type         n children Name0 .. Name(n-1) under Child, each with that component (or blank);
 //                               `Row[n]/Icon: Image` gives each of Row0 .. Row(n-1) an Icon child
 //   Field = Child/Path          fields named Field (of any component in the prefab) refer to that child (its
-//                               component of the field's type, added if missing) instead of a child of their own
+//                               component of the field's type, added if missing) instead of a child of their own;
+//                               `Field = ./Path` is a child at Path under each object whose component has the field;
+//                               `Field =` leaves them unassigned (null), as an inspector slot left empty
 //   Field[n]                    the length of the arrays and lists named Field (see below)
+//   ... Type {name=value ...}   the component's properties or fields set so (a number, true/false, an enum name,
+//                               `x,y` for a vector), and `layer=N` / `tag=T` of its object
 //   Child/Path.event -> Type.Method(arg)   a persistent call (see Wire): arg a number, true/false or text;
 //                               `-> Type.Method` without parentheses passes the event's own value (dynamic)
 //   blank and `#` lines are ignored.
 // Otherwise it is a blank GameObject named after the last path segment. Prefabs are cached per path. Asking a
-// prefab, a copy of it or a child made for a field for a component it lacks adds that component, and asking
-// it for a child index it lacks (transform.GetChild(i)) makes blank children Child<k> up to i, which add
-// what they are asked for too; childCount counts only the children there are.
+// prefab, a copy of it or a child made for a field for a component it lacks adds that component (to a copy's
+// prefab too, so that the copies made later carry it); asking it for a child index it lacks
+// (transform.GetChild(i)) makes blank children Child<k> up to i, which add what they are asked for too;
+// childCount counts only the children there are.
 //
 // Serialised fields: when a component is added to a prefab, to an object that a scene builder made (after the
 // builder returns) or to a child made for a field, each of its null public or [SerializeField] fields (not
@@ -28,7 +33,9 @@
 // when the script has OnTriggerEnter2D, Renderer -> SpriteRenderer, Selectable -> Button).
 // Arrays and lists of them: null elements get children named field + index (Btn_Tab0, Btn_Tab1 ...); a null
 // array or list gets the length the prefab list gives (`Btn_Tab[4]`), else it is empty. Arrays and lists of
-// assets (Sprite, AudioClip, Material, RuntimeAnimatorController ...) get that length of blank placeholders.
+// assets (Sprite, AudioClip, Material, RuntimeAnimatorController ...) get that length of blank placeholders;
+// a null Material field gets a blank material (a prefab names its materials; other single art fields stay null).
+// An array of [Serializable] records gets new ones where the prefab list says how many.
 // Children made for fields have their own fields filled down to MaxDepth levels. As Unity never leaves a
 // serialised string, array, list, event or [Serializable] class null, null ones become "", empty or new
 // (HideInInspector too).
@@ -78,7 +85,7 @@ namespace UnityHost
             string file = Path.Combine(Engine.ResourcesRoot, path + ".prefab");
             if (!File.Exists(file))
                 return go;
-            List<(GameObject, Type)> list = new List<(GameObject, Type)>();
+            List<(GameObject, Type, string)> list = new List<(GameObject, Type, string)>();
             List<string> wires = new List<string>();
             foreach (string raw in File.ReadAllLines(file))
             {
@@ -90,10 +97,15 @@ namespace UnityHost
                     wires.Add(line);
                     continue;
                 }
+                int brace = line.IndexOf('{');
+                string set = brace < 0 ? "" : line.Substring(brace + 1).TrimEnd('}');
+                line = brace < 0 ? line : line.Substring(0, brace).Trim();
                 int colon = line.IndexOf(':'), eq = line.IndexOf('=');
                 if (eq > 0 && colon < 0)
                 {
-                    Child(go, go.sizes.refs[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim());
+                    string at = go.sizes.refs[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
+                    if (at.Length > 0 && !at.StartsWith("./"))
+                        Child(go, at);
                     continue;
                 }
                 string left = colon < 0 ? line : line.Substring(0, colon).Trim(), type = line.Substring(colon + 1).Trim();
@@ -111,12 +123,14 @@ namespace UnityHost
                 {
                     GameObject owner = colon < 0 ? go : Child(go, counted ? left.Substring(0, b) + i + left.Substring(e + 1) : left);
                     if (t != null)
-                        list.Add((owner, t));
+                        list.Add((owner, t, set));
                 }
             }
-            foreach (var (owner, t) in list)
+            foreach (var (owner, t, _) in list)
                 if (owner.Find(t) == null)
                     Runtime.AddComponent(owner, t);
+            foreach (var (owner, t, set) in list)
+                Set(owner, owner.Find(t), set);
             foreach (string line in wires)
                 if (!Wire(go, line))
                     Debug.LogError("Prefab " + path + ": cannot wire " + line);
@@ -124,7 +138,8 @@ namespace UnityHost
         }
 
         // `Child/Path.onClick -> Type.Method(arg)`: a persistent call of the event onClick of a component on
-        // that child to Method of the first Type component in the prefab; arg is a number, true/false or text.
+        // that child to Method of the Type component nearest above that child (else the first in the prefab); arg is
+        // a number, true/false or text.
         // Without parentheses the call is dynamic: Method gets the event's value (a toggle's bool, a field's text).
         static bool Wire(GameObject go, string line)
         {
@@ -148,6 +163,12 @@ namespace UnityHost
             if (type != null)
                 Runtime.AllInChildren(go, targets, true);
             Component target = targets.Find(c => type.IsInstanceOfType(c));
+            for (Transform up = owner.tr; up != null && type != null; up = up.parentTr)   // the nearest one above the event wins
+                if (up.go.components.Find(type.IsInstanceOfType) is Component near)
+                {
+                    target = near;
+                    break;
+                }
             if (ev == null || target == null)
                 return false;
             string method = paren < 0 ? right.Substring(rdot + 1) : right.Substring(rdot + 1, paren - rdot - 1);
@@ -159,6 +180,36 @@ namespace UnityHost
             ev.Persistent.Add(new PersistentCall { target = target, method = method.Trim(), argument = value, dynamic = paren < 0 });
             return true;
         }
+
+        // `{name=value ...}` of a component line.
+        static void Set(GameObject owner, Component c, string settings)
+        {
+            foreach (string pair in settings.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] kv = pair.Split('=');
+                PropertyInfo p = c.GetType().GetProperty(kv[0]);
+                FieldInfo f = c.GetType().GetField(kv[0]);
+                Type vt = kv[0] == "layer" ? typeof(int) : kv[0] == "tag" ? typeof(string) : p?.PropertyType ?? f?.FieldType;
+                if (vt == null)
+                {
+                    Debug.LogError("Prefab " + owner.name + ": no " + kv[0] + " on " + c.GetType().Name);
+                    continue;
+                }
+                string[] xy = kv[1].Split(',');
+                object v = vt == typeof(Vector2) ? new Vector2(Parse(xy[0]), Parse(xy[1])) : vt.IsEnum ? Enum.Parse(vt, kv[1])
+                    : Convert.ChangeType(kv[1], vt, System.Globalization.CultureInfo.InvariantCulture);
+                if (kv[0] == "layer")
+                    owner.layer = (int)v;
+                else if (kv[0] == "tag")
+                    owner.tag = (string)v;
+                else if (p != null)
+                    p.SetValue(c, v);
+                else
+                    f.SetValue(c, v);
+            }
+        }
+
+        static float Parse(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 
         // The child at that path under a prefab, made blank where missing.
         static GameObject Child(GameObject go, string path)
@@ -248,6 +299,8 @@ namespace UnityHost
                         f.SetValue(c, v ?? "");
                     else if (v == null && IsSerializedClass(ft))
                         f.SetValue(c, Activator.CreateInstance(ft, true));
+                    else if (v == null && ft == typeof(Material))
+                        f.SetValue(c, Resources.LoadOf(f.Name, ft));
                     else if (IsObjectType(ft))
                     {
                         if (v == null && make)
@@ -262,7 +315,7 @@ namespace UnityHost
                     {
                         Type et = ft.GetElementType();
                         Array a = (Array)v ?? Array.CreateInstance(et, 0);
-                        bool fills = make && (IsObjectType(et) || IsAsset(et));
+                        bool fills = make && (IsObjectType(et) || IsAsset(et) || n > 0 && IsSerializedClass(et));
                         if (fills && a.Length < n)
                         {
                             Array longer = Array.CreateInstance(et, n);
@@ -292,7 +345,7 @@ namespace UnityHost
         static bool IsAsset(Type t) => typeof(Object).IsAssignableFrom(t) && t != typeof(Object) && !IsObjectType(t);
 
         static object Element(GameObject owner, string name, Type type) =>
-            IsAsset(type) ? Resources.LoadOf(name, type) : MakeChild(owner, name, type);
+            IsAsset(type) ? Resources.LoadOf(name, type) : IsSerializedClass(type) ? Activator.CreateInstance(type, true) : MakeChild(owner, name, type);
 
         // A child named for a field, carrying the field's component; null for abstract types.
         static object MakeChild(GameObject owner, string name, Type type)
@@ -300,7 +353,9 @@ namespace UnityHost
             type = Runtime.Concrete(type);
             if (type != typeof(GameObject) && (type.IsAbstract || type.IsInterface))
                 return null;
-            Transform made = owner.sizes != null && owner.sizes.refs.TryGetValue(name, out string at) ? Child(Root(owner), at).tr : owner.tr.Find(name);
+            if (owner.sizes != null && owner.sizes.refs.TryGetValue(name, out string none) && none.Length == 0)
+                return null;
+            Transform made = owner.sizes != null && owner.sizes.refs.TryGetValue(name, out string at) ? (at.StartsWith("./") ? Child(owner, at.Substring(2)) : Child(Root(owner), at)).tr : owner.tr.Find(name);
             if (made != null && !name.Contains("/"))
                 return type == typeof(GameObject) ? made.go : made.go.Find(type) ?? Runtime.AddComponent(made.go, type, true);
             GameObject child = NewChild(owner, name, owner.depth + 1);
@@ -347,6 +402,7 @@ namespace UnityHost
             dst.fill = src.fill;
             dst.depth = src.depth;
             dst.sizes = src.sizes;
+            dst.prefab = src.asset ? src : src.prefab;
             Transform s = src.tr, d = dst.tr;
             d.anchoredPos = s.anchoredPos;
             d.posZ = s.posZ;

@@ -1,8 +1,24 @@
 // Stand-in for Unity's 2D physics, plain: collider shapes from position, lossyScale and offset (no rotation),
 // raycasts and overlaps by layer mask, bodies moved by velocity and gravity that land on solid colliders below,
-// and trigger/collision messages between overlapping colliders when one of them has a body.
+// and trigger/collision messages between overlapping colliders when one of them has a body; the layers that
+// touch follow the project's layer collision matrix, which the host sets (UnityHost.LayerMatrix).
 using System.Collections.Generic;
 using UnityHost;
+
+namespace UnityHost
+{
+    // The project's Physics 2D layer collision matrix: Only(layer, partners) lets that layer touch only those layers;
+    // two layers touch when each lets the other (a layer given no list lets every layer).
+    public static class LayerMatrix
+    {
+        internal static readonly Dictionary<int, HashSet<int>> pairs = new Dictionary<int, HashSet<int>>();
+
+        public static void Only(int layer, params int[] partners) => pairs[layer] = new HashSet<int>(partners);
+
+        internal static bool Touch(int a, int b) =>
+            (!pairs.TryGetValue(a, out HashSet<int> x) || x.Contains(b)) && (!pairs.TryGetValue(b, out HashSet<int> y) || y.Contains(a));
+    }
+}
 
 namespace UnityEngine
 {
@@ -326,6 +342,7 @@ namespace UnityEngine
         {
             ignored.Clear();
             touching.Clear();
+            LayerMatrix.pairs.Clear();
         }
 
         // One physics step of the frame loop.
@@ -353,7 +370,7 @@ namespace UnityEngine
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
-                    if ((bodies[i] == null && bodies[j] == null) || bodies[i] == bodies[j] || GetIgnoreCollision(all[i], all[j]))
+                    if ((bodies[i] == null && bodies[j] == null) || bodies[i] == bodies[j] || GetIgnoreCollision(all[i], all[j]) || !LayerMatrix.Touch(all[i].go.layer, all[j].go.layer))
                         continue;
                     if (shapes[i].Overlaps(shapes[j], Skin))
                     {
@@ -391,7 +408,7 @@ namespace UnityEngine
                     Vector2 foot = new Vector2(shapes[i].c.x, shapes[i].min.y + Skin);
                     for (int j = 0; j < all.Count; j++)
                     {
-                        if (bodies[j] == body || all[j].isTrigger || GetIgnoreCollision(all[i], all[j]))
+                        if (bodies[j] == body || all[j].isTrigger || GetIgnoreCollision(all[i], all[j]) || !LayerMatrix.Touch(all[i].go.layer, all[j].go.layer))
                             continue;
                         float t = shapes[j].Ray(foot, new Vector2(0f, -1f), fall + Skin);
                         if (t >= 0f && t - Skin < fall)
