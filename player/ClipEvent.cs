@@ -1,5 +1,6 @@
 // The host's part of Unity for this game: an animation clip's event, as the scene's or prefab's animator holds it.
-// When the trigger is set on the Animator beside it (with no trigger: when the object is enabled), the clip plays
+// When the trigger is set on the Animator beside it (`Name=N`: when its integer Name comes to N; with no trigger:
+// when the object is enabled), the clip plays
 // for one second, as the Animator stand-in times every state, and onEnd then calls what the clip's event calls.
 // With a State, the clip is that state's: onEnd is called when the Animator has played it to its end.
 using UnityEngine;
@@ -31,7 +32,15 @@ namespace Player
                     onEnd.Invoke();
                 ended = done;
             }
-            if (Trigger.Length > 0)
+            if (Trigger.Contains("="))
+            {
+                string[] p = Trigger.Split('=');
+                bool now = GetComponent<Animator>().GetInteger(p[0]) == int.Parse(p[1]);
+                if (now && !ended)
+                    end = Time.time + 1f;
+                ended = now;
+            }
+            else if (Trigger.Length > 0)
             {
                 Animator animator = GetComponent<Animator>();
                 int hash = Animator.StringToHash(Trigger);

@@ -792,7 +792,23 @@ namespace Player
             Btn("BtnNextStage", normal.transform, "Next stage", () => clear.OnButtonUp(11));
             Btn("BtnGotoStageSelect", normal.transform, "Stage select", () => clear.OnButtonUp(12));
             Btn("BtnBossSelect", rade.transform, "Boss select", () => clear.OnButtonUp(13));
-            clear.BtnOnMore = Btn("BtnOnMore", canvas, "One more", null);
+            // After a draw the picked card opens, then every card; one more (50 gems) turns them face down to pick
+            // again (ActNumber 2), close goes on to the result (ActNumber 5).
+            clear.BtnOnMore = Btn("BtnOnMore", canvas, "One more", () => clear.OnButtonUp(0));
+            Btn("BtnClose", canvas, "Close", () => clear.OnButtonUp(1));
+            GameObject opened = Off(Obj("SelectAni", canvas));
+            clear.SelectAni = opened.transform;
+            opened.AddComponent<ClipEvent>().onEnd.AddListener(() => clear.SendMessage("AllCardOpen", null));
+            ClipEvent again = root.AddComponent<ClipEvent>();
+            again.Trigger = "ActNumber=2";
+            again.onEnd.AddListener(() =>
+            {
+                for (int i = 0; i < 4; i++)
+                {
+                    cards.GetChild(i).GetComponent<Button>().interactable = true;
+                    clear.SendMessage("CardClose", i);
+                }
+            });
         }
 
         static void PvpResultPage()

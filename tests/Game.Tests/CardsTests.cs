@@ -7,27 +7,13 @@ using M = com.zalronix.p2.OneMessage;
 [Collection("engine")]
 public class CardsTests
 {
-    // A guest with one character (tutorials done) whose server state setup fills, in the lobby. The steps are
-    // ToLobby's with the name typed into the field and the slot's model awaited before the start.
+    // A guest with one character (tutorials done) whose server state setup fills, back in the lobby.
     internal static Hero Lobby(GameSession s, Action<Hero> setup)
     {
-        s.Boot();
-        Assert.True(s.WaitUntil(() => GameSession.Shown("CollectLoginBtn")), "login buttons\n" + s.Screen);
-        s.Run("press MainScript.SelectLoginType 1");
-        Assert.True(s.WaitUntil(() => GameSession.Shown("ServerSelect")), "server panel\n" + s.Screen);
-        s.Run("press MainScript.OnButtonUp 0");
-        Assert.True(s.WaitUntil(() => GameSession.Find<UI_CharacterSelect>() != null), "character select\n" + s.Screen);
-        s.Run("press UI_CharacterSelect.OnSelectUp 0");
-        Assert.True(s.WaitUntil(() => GameSession.Find<UI_CharacterCreate>() != null), "character create\n" + s.Screen);
-        s.Run("type CharacterCreateName Tester");
-        s.Run("press UI_CharacterCreate.OnButtonUp 1");
-        Assert.True(s.WaitUntil(() => CharacterStorage.MyCharacter.Count > 0), "character created\n" + s.Screen);
+        s.ToLobby();
         Hero h = Hero(s);
         lock (s.Server.Sync)
-        {
-            h.Account.Tutorial = -1L;
             setup(h);
-        }
         Enter(s);
         return h;
     }

@@ -30,6 +30,7 @@ sealed class GameSession : IDisposable
         CharacterStorage.MyCharacter.Clear();
         CharacterStorage.Current = null;
         Pop_Event.bEventDisplay = false;   // the event banner (once a process) counts as seen; LobbyTests shows it
+        Pop_AchievementAlarm.list_AchievementInfo.Clear();   // as a new process: no alarm of the last run waits
         // As a new process: the title patches this data folder afresh (the effect bundles the server lists).
         AssetManager.eManagerState = AssetManager.E_ASSET_DOWNLOAD_STATE.STAND;
         foreach (string state in new[] { "_downList", "_dicPatchList" })

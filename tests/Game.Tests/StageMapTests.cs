@@ -9,7 +9,7 @@ using static CardsTests;
 public class StageMapTests
 {
     // The world map at a difficulty, a chapter's stage map, then the popup of one of its stages with the day's count.
-    internal static Pop_StageMap Stage(GameSession s, int level, int chapter, int button)
+    static Pop_StageMap Stage(GameSession s, int level, int chapter, int button)
     {
         s.Run("press UI_Lobby.OnButtonUp 0");
         s.Run("click Level" + level);

@@ -199,9 +199,7 @@ namespace UnityHost
                     co.stack.Push(nested);
                     continue;
                 }
-                if (y is Coroutine other && other.done && !other.failed)
-                    continue;
-                co.waitOn = y;
+                co.waitOn = y;   // a routine that has already ended is waited on until the next frame, as in Unity
                 co.yieldFrame = Time.frame;
                 if (y is WaitForSeconds w)
                     co.until = Time.time + w.seconds;
@@ -229,7 +227,7 @@ namespace UnityHost
                     if (y is WaitForFixedUpdate || y is WaitForEndOfFrame)
                         return false;
                     if (y is Coroutine other)
-                        return other.done && !other.failed;
+                        return other.done && !other.failed && Time.frame > co.yieldFrame;
                     if (Time.frame <= co.yieldFrame)
                         return false;
                     if (y is WaitForSeconds)
