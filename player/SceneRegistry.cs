@@ -415,6 +415,7 @@ namespace Player
             UI_Lobby lobby = Script<UI_Lobby>(go);
             lobby.sub_MonsterBottom = deck;
             lobby.MonsterPos = new Transform[4];
+            lobby.BtnPos = new Transform[19];   // where the lobby tutorials point (TutorialMgr)
             mine.onClick.AddListener(() => lobby.OnButtonUp(14));
 
             go = Obj("UI_Equipment", win);
@@ -733,6 +734,9 @@ namespace Player
             // The last block has no next one; it names itself so the engine makes no block for the empty field.
             if (prev != null)
                 prev.NextBlock = prev;
+            // The tutorial's opening clip ends by starting the tutorial's steps.
+            if (scene == "Tutorial")
+                Obj("Opening", null, typeof(ClipEvent)).GetComponent<ClipEvent>().onEnd.AddListener(() => TutorialMgr.Instance.StartTuto_1());
         }
 
         static void PvP()
@@ -799,6 +803,8 @@ namespace Player
             GameObject opened = Off(Obj("SelectAni", canvas));
             clear.SelectAni = opened.transform;
             opened.AddComponent<ClipEvent>().onEnd.AddListener(() => clear.SendMessage("AllCardOpen", null));
+            Clip(root, "ActNumber=1", "GaugeSetting");   // the result's clips fill the exp gauge
+            Clip(root, "ActNumber=5", "GaugeSetting");
             ClipEvent again = root.AddComponent<ClipEvent>();
             again.Trigger = "ActNumber=2";
             again.onEnd.AddListener(() =>

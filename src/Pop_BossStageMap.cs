@@ -124,7 +124,7 @@ public class Pop_BossStageMap : UI_Root
     {
         eBuyBuff = E_BuyBuff.CANCEL;
         cPopupMgr.Dispose();
-        cPopupMgr.ShowPopup(E_UI_Index.BOSSCOMBATSTAGEMAP);
+        cPopupMgr.ShowPopup(E_UI_Index.BOSSCOMBATSTAGEMAP, false);
     }
     #endregion
 

@@ -44,6 +44,8 @@ namespace GameServer
     {
         /// <summary> Seconds a lone player waits before the bot comes. </summary>
         public double BotWait = 3;
+        /// <summary> Seconds from PVP_START to PVP_TIMEOVER_SC: the client's 99 after its 1.5 second intro, and a margin. </summary>
+        public double PvpTime = 101.5;
         readonly List<Session> pvpQueue = new List<Session>();
         readonly Dictionary<Session, Duel> duels = new Dictionary<Session, Duel>();
         readonly List<Party> parties = new List<Party>();
@@ -229,7 +231,7 @@ namespace GameServer
                 x.Hero.Account.Soul = Math.Max(0, x.Hero.Account.Soul - 2);
                 x.Send(Push(T.PVP_START));
             }
-            After(101.5, () =>
+            After(PvpTime, () =>
             {
                 if (duel.Ended)
                     return;

@@ -29,8 +29,13 @@ sealed class GameSession : IDisposable
             singleton.GetField("s_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         CharacterStorage.MyCharacter.Clear();
         CharacterStorage.Current = null;
+        CharacterStorage.EndProgressTutorial(true);   // no tutorial step under way
+        CharacterStorage.EndProgressTutorial(false);
         Pop_Event.bEventDisplay = false;   // the event banner (once a process) counts as seen; LobbyTests shows it
         Pop_AchievementAlarm.list_AchievementInfo.Clear();   // as a new process: no alarm of the last run waits
+        GlobalController.LevelOfDifficulty = FenneVo.E_LevelOfDifficulty.NORMAL;   // and the world map on Normal
+        CharacterStorage.EndProgressTutorial(true);   // and no tutorial step running (it blocks the world map's input)
+        CharacterStorage.EndProgressTutorial(false);
         // As a new process: the title patches this data folder afresh (the effect bundles the server lists).
         AssetManager.eManagerState = AssetManager.E_ASSET_DOWNLOAD_STATE.STAND;
         foreach (string state in new[] { "_downList", "_dicPatchList" })
@@ -75,8 +80,9 @@ sealed class GameSession : IDisposable
     public string Screen => Commands.Screen();
 
     // A new guest with one character of the given job whose tutorials are done, standing in the lobby. The
-    // tutorials are marked done on the server once the guest account exists, before the game server reads them.
-    public void ToLobby(int job = 1, string name = "Tester")
+    // tutorials are marked done on the server once the guest account exists, before the game server reads them;
+    // setup changes the new character on the server before it is chosen.
+    public void ToLobby(int job = 1, string name = "Tester", Action<GameServer.Hero> setup = null)
     {
         Boot();
         Assert.True(WaitUntil(() => Shown("CollectLoginBtn")), "login buttons\n" + Screen);
@@ -94,6 +100,9 @@ sealed class GameSession : IDisposable
         Run("press UI_CharacterCreate.OnButtonUp 1");
         // The list comes back and the new character's model stands in its slot.
         Assert.True(WaitUntil(() => CharacterStorage.MyCharacter.Count > 0 && CharacterMovement.Gamer != null), "character created\n" + Screen);
+        if (setup != null)
+            lock (Server.Sync)
+                setup(Server.Heroes.Single());
         Run("press UI_CharacterSelect.OnButtonUp 4");
         Assert.True(WaitUntil(() => CharacterStorage.Current != null && PopupMgr.Instance.IsOpenWindow(FenneVo.E_UI_Index.LOBBY) && PopupMgr.Instance.IsEventEnable()), "lobby\n" + Screen);
     }

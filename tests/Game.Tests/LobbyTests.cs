@@ -30,15 +30,37 @@ public class LobbyTests
             h.Cleared.Clear();
             h.Cleared.AddRange(cleared);
         }
-        Enter(s);
+        Again(s);
         s.Run("press UI_Lobby.OnButtonUp 0");
+        s.Run("click Level0");
+    }
+
+    // Logs in again (the account's currencies come with the login): the last character is selected by itself
+    // and taken to the lobby (a second select would enter it twice).
+    internal static void Again(GameSession s)
+    {
+        s.Boot();
+        Assert.True(s.WaitUntil(() => GameSession.Shown("ServerSelect")), s.Screen);
+        s.Run("press MainScript.OnButtonUp 0");
+        Assert.True(s.WaitUntil(() => PopupMgr.IsInstance && PopupMgr.Instance.IsOpenWindow(E_UI_Index.LOBBY) && PopupMgr.Instance.IsEventEnable()), s.Screen);
     }
 
     [Fact]
     public void TheLobbyShowsTheServersPointsItsNoticesOnceAndOpensItsWindows()
     {
         using GameSession s = new GameSession();
-        Hero h = Lobby(s, x => { x.Account.Gold = 1234; x.Account.Cash = 56; x.Account.Soul = 78; x.PlayPoint = 90; x.Exp = CharacterData.levelupExp[3]; });
+        s.ToLobby();
+        Hero h = Hero(s);
+        lock (s.Server.Sync)
+        {
+            h.Account.Gold = 1234;
+            h.Account.Cash = 56;
+            h.Account.Soul = 78;
+            h.PlayPoint = 90;
+            h.Exp = CharacterData.levelupExp[3];
+            h.AttendDay--;   // this entry is the next day's first
+        }
+        Again(s);
         TopPlayerInfo top = PopupMgr.Instance.puTopPlayerInfo;
         Assert.Equal(("90/ 100", "1234", "56", "78"), (top.szPlayPoint.text, top.szGold.text, top.szCash.text, top.szSoul.text));
         Assert.Equal("Lv.5 Tester", PopupMgr.Instance.ui_Lobby.CharacterLevelName.text);
@@ -48,7 +70,7 @@ public class LobbyTests
         Pop_Event.bEventDisplay = true;
         s.Run("click btn_Ok");
         Assert.True(Open(E_UI_Index.POPEVENT) && !Open(E_UI_Index.ATTENDANCECHECK), s.Screen);
-        Assert.Equal(1, Locked(s, () => h.Attendance));
+        Assert.Equal(2, Locked(s, () => h.Attendance));
         s.Run("click Pop_Event(Clone)/Btn_Close");
         Assert.False(PopupMgr.Instance.IsOpenPopup(), s.Screen);
 
@@ -97,9 +119,11 @@ public class LobbyTests
     public void TheWorldMapOpensAChaptersStagesAndGatesRaidBossAndPvp()
     {
         using GameSession s = new GameSession();
-        Hero h = Lobby(s, x => x.Cleared.Add(2));
+        s.ToLobby(1, "Tester", x => x.Cleared.Add(2));
+        Hero h = Hero(s);
         s.Run("press UI_Lobby.OnButtonUp 0");
         Assert.True(Window(E_UI_Index.WORLDMAP) && !Window(E_UI_Index.LOBBY), s.Screen);
+        s.Run("click Level0");
         s.Run("click WorldBtn0");
         Assert.True(s.WaitUntil(() => Window(E_UI_Index.STAGEMAP) && !Window(E_UI_Index.WORLDMAP)), s.Screen);
         StageMap map = GameSession.Find<StageMap>();
@@ -132,7 +156,8 @@ public class LobbyTests
     public void AChapterOpensByItsProgressTheChapterBeforeAndHard()
     {
         using GameSession s = new GameSession();
-        Hero h = Lobby(s, x => { });
+        s.ToLobby();
+        Hero h = Hero(s);
         Progress(s, h, 4);   // chapter 0 on Normal
         Assert.Equal("11000", Chapters());
         s.Run("click Level1");
@@ -141,14 +166,12 @@ public class LobbyTests
         Assert.Equal("00000", Chapters());
 
         Progress(s, h, 4, 1);
-        s.Run("click Level0");
         Assert.Equal("11100", Chapters());
         s.Run("click WorldBtn2");
         Assert.True(GlobalController.IsOpenPopup(SystemPopUp.E_Type.WorldMapChapterLock), s.Screen);
         Assert.False(Window(E_UI_Index.STAGEMAP));
 
         Progress(s, h, 8, 1);   // chapter 0 on Hard too
-        s.Run("click Level0");
         s.Run("click WorldBtn2");
         Assert.True(s.WaitUntil(() => Window(E_UI_Index.STAGEMAP)), s.Screen);
         Assert.Equal(("StageMap_2(Clone)", 2), (GameSession.Find<StageMap>().name, GlobalController.SelectChapterIndex));

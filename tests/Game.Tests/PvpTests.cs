@@ -3,6 +3,7 @@ using GameServer;
 using UnityEngine;
 using static CardsTests;
 using M = com.zalronix.p2.OneMessage;
+using T = com.zalronix.p2.OneMessage.Type;
 
 // PvP (I1, I2): UI_PvpLobby's matching, the fight in PvP_1 against the opponent the server pairs a lone player
 // with (PvpAutoBot plays it), the give-up and the time-over that end it, and PvpResultWindow's buttons.
@@ -22,7 +23,7 @@ public class PvpTests
         });
         s.Run("press UI_Lobby.OnButtonUp 0");
         s.Run("press UI_WorldMap.OnUIBtnUp 22");
-        Assert.True(s.WaitUntil(() => Open(E_UI_Index.PVPLOBBY)), s.Screen);
+        Assert.True(s.WaitUntil(() => PopupMgr.Instance.IsOpenWindow(E_UI_Index.PVPLOBBY)), s.Screen);
         return h;
     }
 
@@ -94,19 +95,20 @@ public class PvpTests
         Assert.Equal(0, Locked(s, () => s.Server.Heroes.Sum(x => x.Requests.Count)));
 
         s.Run("click Btn_PvpList");
-        Assert.True(s.WaitUntil(() => PopupMgr.IsInstance && Open(E_UI_Index.PVPLOBBY)), s.Screen);
+        Assert.True(s.WaitUntil(() => PopupMgr.IsInstance && PopupMgr.Instance.IsOpenWindow(E_UI_Index.PVPLOBBY)), s.Screen);
         s.Run("click PvpStart");
         Assert.True(s.WaitUntil(() => Open(E_UI_Index.COMMONWARNING)), s.Screen);
         s.Wait(1);
         Assert.Null(GameSession.Find<SystemPopUp>());
     }
 
-    // Neither side falls in 99 seconds: PVP_TIMEOVER_SC, the client judges against the bot by HP (a draw counts
-    // as no win) and the result shows the full time.
+    // Neither side falls before the server's PVP_TIMEOVER_SC (sooner here than the 99 seconds): the client judges
+    // against the bot by HP (a draw counts as no win) and the result shows the full 99 seconds.
     [Fact]
-    public void TimeOverAfterNinetyNineSeconds()
+    public void TimeOverShowsTheFullTimeAndJudgesByHp()
     {
         using GameSession s = new GameSession();
+        s.Server.PvpTime = 8;
         Hero h = Arena(s, 10, E_Item_Kind.ARMOR);
         s.Run("click PvpStart");
         Fight(s);
@@ -115,5 +117,55 @@ public class PvpTests
         string[] result = Result(s);
         Assert.Equal(("1", "39", "+2"), (result[0], result[1], result[3]));
         Assert.Equal(2, Locked(s, () => h.PvpScore));
+    }
+
+    // Another player (a second client on the server) waits first and is matched: the moves, actions and hits each
+    // side sends reach the other through the server; the opponent's give-up is the player's win, and the result's
+    // friend request goes to that player.
+    // A relayed move or action, which Connector.PopMessage (the peer's Wait) passes over: read one message at a time.
+    internal static M Relayed(GameSession s, SocialTests.Peer peer, T type, int from)
+    {
+        Connector connector = (Connector)typeof(SocialTests.Peer).GetField("connector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(peer);
+        M found = null;
+        Assert.True(s.WaitUntil(() => { connector.onRead(); return (found = peer.Got.Skip(from).FirstOrDefault(x => x.type == type)) != null; }, 10), "no " + type);
+        return found;
+    }
+
+    [Fact]
+    public void FightsAnotherPlayerThroughTheServer()
+    {
+        using GameSession s = new GameSession();
+        Hero h = Arena(s, 10, null);
+        s.Server.BotWait = 60;
+        SocialTests.Peer bob = new SocialTests.Peer(s, "Bob");
+        bob.Send(new M { type = T.PVP_MATCHING });
+        s.Wait(0.5);
+        s.Run("click PvpStart");
+        M matched = bob.Wait(T.PVP_MATCHINGRESULT);
+        Assert.Equal(("Tester", false), (matched.pvpMatchingResult.name, matched.pvpMatchingResult.isBot));
+        Assert.True(s.WaitUntil(() => GameSession.Find<OtherPlayerController>() != null), s.Screen);
+        bob.Send(new M { type = T.PVP_READY });
+        Assert.True(s.WaitUntil(() => !CharacterMovement.Gamer.IsControlBan()), s.Screen);
+        CharacterMovement other = GameObject.FindWithTag("PlayerOther").GetComponent<CharacterMovement>();
+        Assert.False(other.IsBot());
+        Assert.Equal((4f, -4f), (CharacterMovement.Gamer.MyTransform.position.x, other.MyTransform.position.x));   // Bob waited: left
+
+        int seen = bob.Got.Count;
+        s.Run("down touchRect -60 0");
+        s.Run("up touchRect");
+        Assert.True(Relayed(s, bob, T.POSITION_SYNC, seen).positionSync.x < 4f);
+        bob.Send(new M { type = T.POSITION_SYNC, positionSync = new M.PositionSync { x = -1f, y = 0.0001f } });
+        Assert.True(s.WaitUntil(() => Math.Abs(other.MyTransform.position.x + 1f) < 0.2f), other.MyTransform.position.ToString());
+        bob.Send(new M { type = T.ACTION, action = new M.Action { direction = 1, actionID = (int)E_Action_Index.ATTACK_1 } });
+        Assert.True(s.WaitUntil(() => other.CurrentAnim == HashIDs.Attack1), other.CurrentAnim + " " + HashIDs.Attack1);
+        int hp = other.Hp;
+        bob.Send(new M { type = T.ATTACK_HIT, attackHit = new M.AttackHit { skillID = -101, damage = 1000 } });
+        Assert.True(s.WaitUntil(() => other.Hp <= hp - 1000 + 100), s.Screen);
+
+        bob.Send(new M { type = T.PVP_GIVEUP, pvpGiveup = new M.PvpGiveup() });
+        string[] result = Result(s);
+        Assert.Equal(("1", "+10"), (result[2], result[3]));
+        s.Run("click Btn_FriendAdd");
+        Assert.True(s.WaitUntil(() => Locked(s, () => bob.Hero.Requests.Contains(h))), s.Screen);
     }
 }

@@ -36,11 +36,22 @@ public class StageMapTests
 
     static bool Toggled(Pop_StageMap pop, int i) => pop.ToggleBtn[i].isOn;
 
+    // A new character, set up on the server, back in the lobby.
+    static Hero Ready(GameSession s, Action<Hero> setup)
+    {
+        s.ToLobby();
+        Hero h = Hero(s);
+        lock (s.Server.Sync)
+            setup(h);
+        LobbyTests.Again(s);
+        return h;
+    }
+
     [Fact]
     public void StartsTheStagePayingStaminaAndBuffsOnlyWhenTheServerAgrees()
     {
         using GameSession s = new GameSession();
-        Hero h = Lobby(s, x => x.Account.Gold = 1500);
+        Hero h = Ready(s, x => x.Account.Gold = 1500);
         Pop_StageMap pop = Stage(s, 0, 0, 0);
         Assert.Equal(("Old Road", "5 (100)", "3 / 3"), (pop.Txt_StageName.text, pop.Txt_Cunsume.text, pop.Txt_RemainCount.text));
         s.Run("click ToggleBtn0");   // auto skill, 800
@@ -68,7 +79,7 @@ public class StageMapTests
     public void BuysStaminaResetsThePlayCountAndSweepsWithATicket()
     {
         using GameSession s = new GameSession();
-        Hero h = Lobby(s, x =>
+        Hero h = Ready(s, x =>
         {
             x.PlayPoint = 3;
             x.Account.Cash = 80;
@@ -116,7 +127,7 @@ public class StageMapTests
     public void WhatTheCharacterCannotPayIsRefused()
     {
         using GameSession s = new GameSession();
-        Hero h = Lobby(s, x => { x.Account.Gold = 1200; x.Account.Cash = 40; x.PlayPoint = 3; });
+        Hero h = Ready(s, x => { x.Account.Gold = 1200; x.Account.Cash = 40; x.PlayPoint = 3; });
         Pop_StageMap pop = Stage(s, 0, 0, 0);
         s.Run("click ToggleBtn1");
         s.Run("click ToggleBtn2");
@@ -138,7 +149,7 @@ public class StageMapTests
     public void StaminaComesBackAPointEveryTwoMinutesUpToAHundred()
     {
         using GameSession s = new GameSession();
-        Lobby(s, x => { });
+        s.ToLobby();
         TopPlayerInfo top = PopupMgr.Instance.puTopPlayerInfo;
         CharacterInfo me = CharacterStorage.Current;
         me.UsePlayPoint();
@@ -160,7 +171,7 @@ public class StageMapTests
     public void NavigationLeadsFromAMissingPieceToTheStageThatDropsIt()
     {
         using GameSession s = new GameSession();
-        Lobby(s, x => x.Cleared.Add(5));   // Hard stage 1 cleared
+        Ready(s, x => x.Cleared.Add(5));   // Hard stage 1 cleared
         s.Run("press UI_Lobby.OnButtonUp 6");
         s.Run("press Ui_MonsterCard.OnTabButtonUp 6");
         s.Run("press UI_MakingPage.OnButtonPiece 6");   // Slime: no piece

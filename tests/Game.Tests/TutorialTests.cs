@@ -1,0 +1,77 @@
+using GameServer;
+using UnityHost;
+
+// The tutorial (D7): a new character's first stage is the Tutorial, whose steps talk, wait for the control they
+// teach and can be skipped; the server then holds step 10, and the lobby's own first tutorial (11) runs.
+[Collection("engine")]
+public class TutorialTests
+{
+    static TalkBox Talk => InterfaceMgr.Instance != null ? InterfaceMgr.Instance.talkBox : PopupMgr.IsInstance ? PopupMgr.Instance.talkBox : null;
+
+    static string Line => Talk != null && Talk.IsActive() ? Talk.talkTxt[1].text : "";
+
+    // Taps the talk box until the line asks for something else.
+    static void TapUntil(GameSession s, string line)
+    {
+        for (int i = 0; i < 30 && !Line.Contains(line); i++)
+        {
+            s.Run("click btnBox");
+            s.WaitUntil(() => Line != "", 3);
+        }
+        Assert.Contains(line, Line);
+    }
+
+    static bool Done(GameSession s, int step)
+    {
+        lock (s.Server.Sync)
+            return s.Server.Accounts.Values.Single().TutorialDone(step);
+    }
+
+    [Fact]
+    public void ANewCharacterPlaysTheTutorialThenTheLobbyTutorial()
+    {
+        using GameSession s = new GameSession();
+        s.Boot();
+        Assert.True(s.WaitUntil(() => GameSession.Shown("CollectLoginBtn")), s.Screen);
+        s.Run("press MainScript.SelectLoginType 1");
+        Assert.True(s.WaitUntil(() => GameSession.Shown("ServerSelect")), s.Screen);
+        s.Run("press MainScript.OnButtonUp 0");
+        Assert.True(s.WaitUntil(() => GameSession.Find<UI_CharacterSelect>() != null), s.Screen);
+        s.Run("press UI_CharacterSelect.OnSelectUp 0");
+        Assert.True(s.WaitUntil(() => GameSession.Find<UI_CharacterCreate>() != null), s.Screen);
+        s.Run("type CharacterCreateName Tester");
+        s.Run("press UI_CharacterCreate.OnButtonUp 1");
+        Assert.True(s.WaitUntil(() => CharacterStorage.MyCharacter.Count > 0 && CharacterMovement.Gamer != null), s.Screen);
+        s.Run("press UI_CharacterSelect.OnButtonUp 4");
+        Assert.True(s.WaitUntil(() => Scenes.Loaded.Contains("Tutorial") && Line != "", 30), s.Screen);
+        Assert.Contains("Level \"Level 30\"", s.Screen);   // the tutorial plays at level 30
+
+        // The guide talks, then waits for the stick; the back key is ignored meanwhile.
+        TapUntil(s, "조이스틱");
+        s.Run("key escape");
+        s.Wait(1);
+        Assert.False(GlobalController.IsOpenPopup());
+        s.Run("down touchRect 50 0");
+        Assert.True(s.WaitUntil(() => Line.Contains("적들이 나타났어요"), 30), s.Screen);
+        Assert.True(CharacterMovement.Gamer.MyTransform.position.x > 5);
+        Assert.False(Done(s, 10));
+
+        s.Run("click UI_btnSkip(Clone)");
+        Assert.True(s.WaitUntil(() => GlobalController.IsOpenPopup(SystemPopUp.E_Type.StageTutorialSkip)), s.Screen);
+        s.Run("click Btn_Ok");
+        Assert.True(s.WaitUntil(() => PopupMgr.IsInstance && PopupMgr.Instance.IsOpenWindow(FenneVo.E_UI_Index.LOBBY), 30), s.Screen);
+        Assert.True(Done(s, 10));
+
+        // The lobby's tutorial waits for the day's popups to close, then talks about the top bar.
+        Assert.True(s.WaitUntil(() =>
+        {
+            foreach (string close in new[] { "btn_Ok", "Btn_Close" })   // attendance, events
+                if (GameSession.Shown(close))
+                    s.Run("click " + close);
+            return Line != "";
+        }, 20), s.Screen);
+        TapUntil(s, "기존에 입고 계시던 장비");
+        Assert.True(Done(s, 11));
+        Assert.False(Done(s, 12));
+    }
+}
