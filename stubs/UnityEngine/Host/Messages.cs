@@ -43,12 +43,13 @@ namespace UnityHost
                 ParameterInfo[] ps = m.GetParameters();
                 if (ps.Length == 0)
                     none = none ?? m;
-                else if (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value))
+                else if (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value) || value.GetType().IsPrimitive && ps[0].ParameterType.IsPrimitive)
                     one = one ?? m;
             }
             if (one != null && (value != null || none == null))
             {
-                args = new[] { value };
+                // A number given for a parameter of another number type (StartCoroutine("X", 0) for a float) is converted.
+                args = new[] { value == null || one.GetParameters()[0].ParameterType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, one.GetParameters()[0].ParameterType) };
                 return one;
             }
             args = Array.Empty<object>();
