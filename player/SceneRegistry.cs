@@ -328,7 +328,14 @@ namespace Player
             mgr.InvanItemInfo.EquipBtnImg = equipImg;
             mgr.InvanItemInfo.UpGradeBtnImg = upgradeImg;
             mgr.InvanItemInfo.LevelUpBtnImg = levelUpImg;
-            mgr.ItemSell = Add<Pop_EquipItemSell>("Pop_EquipItemSell", pop);
+            go = Obj("Pop_EquipItemSell", pop);
+            Button sellBuy = Btn("BuyBtn", go.transform, "Buy", () => mgr.ItemSell.OnButtonUp((int)Respond.Ok));
+            Button sellSell = Btn("SellBtn", go.transform, "Sell", () => mgr.ItemSell.OnButtonUp((int)Respond.Ok));
+            Button sellCancel = Btn("CancelBtn", go.transform, "Cancel", () => mgr.ItemSell.OnButtonUp((int)Respond.Cancel));
+            mgr.ItemSell = Script<Pop_EquipItemSell>(go);
+            mgr.ItemSell.BuyBtn = sellBuy;
+            mgr.ItemSell.SellBtn = sellSell;
+            mgr.ItemSell.CancelBtn = sellCancel;
 
             go = Obj("Pop_ItemLevelUp", pop, typeof(Animator));
             Transform items = Row("ItemCollect", go.transform, 5, (i, r) => Icon("Item" + i, r, typeof(SUB_ItemIcon)));
@@ -614,6 +621,11 @@ namespace Player
             shop.TransSellCostume = sellCostume;
             shop.TransCostumeCharacter = character;
             shop.RadioBtn = group;
+            for (int i = 0; i < 5; i++)
+            {
+                int n = i;
+                shopItems[i].GetComponent<Button>().onClick.AddListener(() => shop.ItemSelectButtonUp(n));
+            }
         }
 
         #endregion

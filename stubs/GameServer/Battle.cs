@@ -32,7 +32,7 @@ namespace GameServer
         public readonly HashSet<Session> Ready = new HashSet<Session>();
         public readonly HashSet<int> Dead = new HashSet<int>();
         public Session Host;
-        public bool Matched, Started, Ended;
+        public bool Matched, Started, Ended, Cleared;
 
         public IEnumerable<Session> Members
         {
@@ -416,6 +416,7 @@ namespace GameServer
         void EndRaid(Party party, bool clear)
         {
             party.Ended = true;
+            party.Cleared = clear;
             M set = Push(T.PVE_GAMESET);
             set.pveGameSet = new M.PveGameSet();
             if (clear)
@@ -451,7 +452,7 @@ namespace GameServer
         M PveDrawBox(Session s, M m)
         {
             Party party;
-            if (!raids.TryGetValue(s, out party) || !party.Ended)
+            if (!raids.TryGetValue(s, out party) || !party.Cleared)
                 return Fail(R.RESULT_MISMATCH_STATE);
             M pick = Push(T.PVE_DRAWBOX_RESULT);
             pick.pveDrawboxResult = new M.PveDrawboxResult { index = Array.IndexOf(party.Slots, s), select = m.pveDrawbox.select };

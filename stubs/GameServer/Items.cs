@@ -183,7 +183,7 @@ namespace GameServer
         /// <summary>
         /// UI_Shop's tabs: a rune, a costume (item 50000 + uid), a card, gear of the job (gem-priced
         /// ones a rating higher), or gold at 1000 a gem. nSellCondition 0 gold, 1 gems, 3 friendship
-        /// points; 2 is real money, bought only through the store.
+        /// points; 2 is real money, bought only through the store. A VIP free product costs nothing once a day.
         /// </summary>
         M ShopBuy(Session s, M m)
         {
@@ -192,13 +192,19 @@ namespace GameServer
             long[] cost = new long[4];
             long gold = 0;
             List<M.CommenContent> contents = new List<M.CommenContent>();
+            List<int> free;
+            VipData.GetData_ListVipFreeItem(out free);
+            int freeUsed = 0;
             foreach (int uid in m.shopBuy.id)
             {
                 stClientExportShopInfo product;
                 int tab;
                 if (!FindProduct(uid, out product, out tab) || product.nSellCondition == 2 || product.nSellCondition > 3)
                     return Fail(R.RESULT_MISMATCH_NULL);
-                cost[product.nSellCondition] += product.nSellMoney;
+                int bit = free.Contains(uid) ? a.VipFree & 1 << free.IndexOf(uid) : 0;
+                freeUsed |= bit;
+                if (bit == 0)
+                    cost[product.nSellCondition] += product.nSellMoney;
                 int rating = product.nSellCondition == 1 ? 1 : 0;
                 List<int> gear = Tables.Gear.Where(x => Tables.Kind(x) <= E_Item_Kind.SHOES && ItemJob(x) == h.Job).ToList();
                 switch (tab)
@@ -228,6 +234,7 @@ namespace GameServer
                 return Fail(R.RESULT_MISMATCH_POINT);
             a.Gold += gold - cost[0];
             a.Cash -= cost[1];
+            a.VipFree &= ~freeUsed;
             h.Friendship -= (int)cost[3];
             Grant(h, contents);
             M reply = Ok();
@@ -275,7 +282,7 @@ namespace GameServer
             return reply;
         }
 
-        /// <summary> CharacterVipInfo.SetVipExp: levels up while the points reach the level's need. </summary>
+        /// <summary> CharacterVipInfo.SetVipExp: levels up while the points reach the level's need; a new level starts its timed gift. </summary>
         internal static void VipExp(Account a, int gain)
         {
             a.VipExp += gain;
@@ -283,7 +290,43 @@ namespace GameServer
             {
                 a.VipExp -= VipData.GetNeedVipPoint(a.VipLevel);
                 a.VipLevel++;
+                a.VipGift = a.VipLevel;
+                a.VipStart = Today;
+                a.VipDay = 0;
             }
+        }
+
+        /// <summary> The console's `vip NAME LEVEL`: the character's account gains the VIP points up to that level. </summary>
+        public void Vip(string name, int level)
+        {
+            lock (Sync)
+                foreach (Account a in Heroes.Where(x => x.Name == name).Select(x => x.Account).Distinct().ToList())
+                    while (a.VipLevel < level && VipData.GetNeedVipPoint(a.VipLevel) > 0)
+                        VipExp(a, VipData.GetNeedVipPoint(a.VipLevel) - a.VipExp);
+        }
+
+        /// <summary>
+        /// Once a day, the running gift (CharacterVipInfo.GetDayByDayPresent: the level's [days, amount]
+        /// of gems, soul, revival tickets, stamina, clear tickets) mails what still has days left, and
+        /// the free products with days left are free once today.
+        /// </summary>
+        void VipDaily(Hero h)
+        {
+            Account a = h.Account;
+            VIP_Info_Client info;
+            if (a.VipDay == Today || !VipData.GetData(a.VipGift, out info))
+                return;
+            a.VipDay = Today;
+            int gone = Today - a.VipStart;
+            int[][] gifts = { info.nGiftCash, info.nGiftSoul, info.nGiftRecovery, info.nGiftPlayPoint, info.nGiftFastClear };
+            int[] ids = { ItemData.id_Gem, ItemData.id_Soul, ItemData.id_TicketRevival, ItemData.id_StaminaPoint, ItemData.id_TicketClear };
+            List<M.CommenContent> gift = Enumerable.Range(0, ids.Length).Where(k => gifts[k][0] > gone).Select(k => Content(ids[k], gifts[k][1])).ToList();
+            if (gift.Count > 0)
+                h.Mails.Add(new Mail { Uid = NewUid(), PostId = 20, Content = gift, Ends = DateTime.UtcNow.AddDays(7) });
+            a.VipFree = 0;
+            for (int i = 0; 2 * i < info.nBuyFree.Length; i++)
+                if (info.nBuyFree[2 * i] > gone)
+                    a.VipFree |= 1 << i;
         }
 
         /// <summary> A star is five ad points; the row's icon is the reward, so many a star (the rows' 5000 gold, 100 soul, 10 gems). </summary>

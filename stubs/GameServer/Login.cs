@@ -229,17 +229,18 @@ namespace GameServer
             return reply;
         }
 
-        /// <summary> The first select of a day pushes the attendance (and the VIP level) before the character. </summary>
+        /// <summary> The attendance (the day's first) and the VIP state (the login's first select) go before the character. </summary>
         M CharacterSelect(Session s, M m)
         {
             Hero h;
             if (s.Account == null || m.characterSelect == null || !s.Account.Slots.TryGetValue(m.characterSelect.slotNum, out h))
                 return Fail(R.RESULT_MISMATCH_NULL);
+            bool login = s.Hero == null;
             Leave(s);
             s.Hero = h;
             h.Play = null;
             Daily(h);
-            Attendance(s, h);
+            Attendance(s, h, login);
             M reply = Ok();
             M.Character c = new M.Character
             {

@@ -85,21 +85,29 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The day's first select of a character: the next of seven attendance days, the daily (and on
-        /// Thursdays by the clock, as GlobalController.ReceiveAttendance reads it, the weekly)
-        /// achievements start over, and the VIP level goes with it (no timed VIP presents: vip1-3 stay 0).
+        /// The login's first select and the day's first: the VIP state, which the client has from nothing
+        /// else (vipRate the level, vip3 the level whose gift runs, vip1 its days gone, vip2 today's unused
+        /// free products; each receipt refills the client's daily VIP counts). The day's first is the
+        /// attendance: the next of seven days, the daily (and on Thursdays by the clock, as
+        /// GlobalController.ReceiveAttendance reads it, the weekly) achievements start over.
         /// </summary>
-        void Attendance(Session s, Hero h)
+        void Attendance(Session s, Hero h, bool login)
         {
-            if (h.AttendDay == Today)
+            Account a = h.Account;
+            bool first = h.AttendDay != Today;
+            if (!first && !login)
                 return;
-            h.AttendDay = Today;
-            h.Attendance = h.Attendance % 7 + 1;
-            bool weekly = DateTime.Now.DayOfWeek == DayOfWeek.Thursday;
-            foreach (M.Achieve achieve in h.Account.Achieve.Values.Where(x => x.id / 100 == 7 || weekly && x.id / 100 == 8))
-                achieve.count = achieve.compensationCount = 0;
+            if (first)
+            {
+                h.AttendDay = Today;
+                h.Attendance = h.Attendance % 7 + 1;
+                bool weekly = DateTime.Now.DayOfWeek == DayOfWeek.Thursday;
+                foreach (M.Achieve achieve in a.Achieve.Values.Where(x => x.id / 100 == 7 || weekly && x.id / 100 == 8))
+                    achieve.count = achieve.compensationCount = 0;
+            }
+            VipDaily(h);
             M push = Push(T.ATTENDANCE_RESULT);
-            push.attendanceResult = new M.AttendanceResult { isAttendance = true, attendance = h.Attendance, vipRate = h.Account.VipLevel };
+            push.attendanceResult = new M.AttendanceResult { isAttendance = first, attendance = h.Attendance, vipRate = a.VipLevel, vip1 = Today - a.VipStart, vip2 = a.VipFree, vip3 = a.VipGift };
             s.Send(push);
         }
 

@@ -1,4 +1,4 @@
-// Stands in for the game server: `dotnet run --project stubs/GameServer -- --port P --http H [--files DIR]` (DIR: files served over HTTP as they are); standard input takes `notice TEXT`, `public TEXT`, `tutorials` (every account's tutorials done), `mail NAME POST` (a RewardPostData post to that character), `grant NAME ID VALUE [RATING]` (gold, soul, gems, a card, pieces or runes to that character), `level NAME N`, `cleared NAME CHAPTER N` (the chapter's progress: absolute stage N cleared), `status N` (the server's list state, 3: maintenance), `capacity N` (accounts it takes), `requests` (the HTTP GETs other than the patch files: bug reports) and `quit`.
+// Stands in for the game server: `dotnet run --project stubs/GameServer -- --port P --http H [--files DIR]` (DIR: files served over HTTP as they are); standard input takes `notice TEXT`, `public TEXT`, `tutorials` (every account's tutorials done), `mail NAME POST` (a RewardPostData post to that character), `grant NAME ID VALUE [RATING]` (gold, soul, gems, a card, pieces or runes to that character), `level NAME N`, `vip NAME LEVEL` (the account's VIP points up to that level, as bought), `cleared NAME CHAPTER N` (the chapter's progress: absolute stage N cleared), `hero NAME` (what the server holds for it), `status N` (the server's list state, 3: maintenance), `capacity N` (accounts it takes), `requests` (the HTTP GETs other than the patch files: bug reports) and `quit`.
 using System;
 using System.Threading;
 
@@ -54,11 +54,18 @@ namespace GameServer
                     string[] p = line.Split(' ');
                     server.SetLevel(p[1], int.Parse(p[2]));
                 }
+                else if (line.StartsWith("vip "))
+                {
+                    string[] p = line.Split(' ');
+                    server.Vip(p[1], int.Parse(p[2]));
+                }
                 else if (line.StartsWith("cleared "))
                 {
                     string[] p = line.Split(' ');
                     server.SetCleared(p[1], int.Parse(p[2]), int.Parse(p[3]));
                 }
+                else if (line.StartsWith("hero "))
+                    Console.Write(server.Describe(line.Substring(5)));
                 else if (line == "requests")
                     lock (server.Sync)
                         foreach (string request in server.HttpRequests)

@@ -303,6 +303,9 @@ namespace GameServer
         /// <summary> The effect bundles Pop_OpenCard and Pop_PostPopup open by name (PrefabSkill/UI/...): no art, an empty file each. </summary>
         static readonly string[] Effects = { "ui_effect_shop_ray", "ui_effect_draw", "ui_effect_upgrade_firework" };
 
+        /// <summary> The final strike bundles the Archer and the Thief open by name (PrefabSkill/Character/...). </summary>
+        static readonly string[] Finals = { "eff_cha2_skill4_effect", "eff_cha3_skill4", "eff_cha3_skill4_blade" };
+
         /// <summary> The chapters' stage maps, which UI_WorldMap opens from their bundle UI_Prefab/StageMap_{n} only. </summary>
         static readonly string[] StageMaps = { "stagemap_0", "stagemap_1", "stagemap_2" };
 
@@ -329,9 +332,10 @@ namespace GameServer
                 string file = Files != null ? Path.Combine(Files, path) : null;
                 string text = string.Empty;
                 if (path == "Patch.txt")
-                    text = string.Format("Patch http://127.0.0.1:{0}/ 127.0.0.1 {1} {2}\r\nLabel: {3} {{ Label: {4} {{ {5}}} }}\r\nLabel: {6} {{ {7}}}\r\n", HttpPort, Port, MinAppVersion,
+                    text = string.Format("Patch http://127.0.0.1:{0}/ 127.0.0.1 {1} {2}\r\nLabel: {3} {{ Label: {4} {{ {5}}} Label: {8} {{ {9}}} }}\r\nLabel: {6} {{ {7}}}\r\n", HttpPort, Port, MinAppVersion,
                         Hashed("prefabskill"), Hashed("ui"), string.Concat(Array.ConvertAll(Effects, e => Hashed(e) + " 1 1 ")),
-                        Hashed("ui_prefab"), string.Concat(Array.ConvertAll(StageMaps, e => Hashed(e) + " 1 1 ")));
+                        Hashed("ui_prefab"), string.Concat(Array.ConvertAll(StageMaps, e => Hashed(e) + " 1 1 ")),
+                        Hashed("character"), string.Concat(Array.ConvertAll(Finals, e => Hashed(e) + " 1 1 ")));
                 else if (path != "State.txt" && (Files != null || !path.EndsWith(".taldalio")))
                     lock (Sync)
                         HttpRequests.Add(context.Request.Url.PathAndQuery);

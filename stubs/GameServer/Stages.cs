@@ -39,6 +39,15 @@ namespace GameServer
                 }
         }
 
+        /// <summary> Program's `hero NAME`: what the server holds for that character. </summary>
+        public string Describe(string name)
+        {
+            lock (Sync)
+                return string.Concat(Heroes.Where(x => x.Name == name).Select(h => string.Format("{0} Lv.{1} gold {2} gems {3} soul {4} revival {5} cleared [{6}] items [{7}] pieces [{8}] runes [{9}] play {10}\n",
+                    h.Name, h.Level, h.Account.Gold, h.Account.Cash, h.Account.Soul, h.Account.Revival, string.Join(",", h.Cleared), string.Join(",", h.Items.Select(i => i.id)),
+                    string.Join(",", h.Pieces.Select(x => x.Key + "x" + x.Value)), string.Join(",", h.Runes.Select(x => x.Key + "x" + x.Value)), h.Play == null ? "-" : h.Play.Stage + (h.Play.Revived ? " revived" : ""))));
+        }
+
         static int Progress(Hero h, int chapter)
         {
             return chapter < h.Cleared.Count ? h.Cleared[chapter] : 0;

@@ -20,6 +20,8 @@ namespace GameServer
         public int AdCount, AdPoint, AdDay;
         public DateTime NextAd;
         public int VipLevel, VipExp, VipPresent;
+        /// <summary> The level whose timed gift runs, the day it started, the day last credited, and today's unused free products (bit i: VipData's free product i). </summary>
+        public int VipGift, VipStart, VipDay, VipFree;
         public readonly Dictionary<int, M.Achieve> Achieve = new Dictionary<int, M.Achieve>();
         public readonly SortedDictionary<int, Hero> Slots = new SortedDictionary<int, Hero>();
         public readonly HashSet<string> Payloads = new HashSet<string>(), Orders = new HashSet<string>(), Coupons = new HashSet<string>();

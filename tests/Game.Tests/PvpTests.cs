@@ -10,7 +10,8 @@ using T = com.zalronix.p2.OneMessage.Type;
 [Collection("engine")]
 public class PvpTests
 {
-    // A level 6 character (the world map's PvP button needs 5) whose worn weapon or armour is made strong.
+    // A level 6 character (the world map's PvP button needs 5) whose worn gear is made strong: all of it for WEAPON
+    // (it outlasts a bot's final strike), all but the weapon for ARMOR.
     internal static Hero Arena(GameSession s, long soul, E_Item_Kind? strong)
     {
         s.Server.BotWait = 0.5;
@@ -18,7 +19,7 @@ public class PvpTests
         {
             x.Exp = CharacterData.levelupExp[4];
             x.Account.Soul = soul;
-            foreach (M.Item item in x.Items.Where(i => i.partNum == (int)E_Item_Part.EQUIP && strong != null && (Tables.Kind(i.id) == E_Item_Kind.WEAPON) == (strong == E_Item_Kind.WEAPON)))
+            foreach (M.Item item in x.Items.Where(i => i.partNum == (int)E_Item_Part.EQUIP && strong != null && (strong == E_Item_Kind.WEAPON || Tables.Kind(i.id) != E_Item_Kind.WEAPON)))
                 item.baseValue = 100000;
         });
         s.Run("press UI_Lobby.OnButtonUp 0");

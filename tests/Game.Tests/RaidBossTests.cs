@@ -167,6 +167,31 @@ public class RaidBossTests
         Assert.Equal((1, 1), (pick.index, pick.select));
     }
 
+    // The host reports the three players dead: the raid fails, the point is spent, no gold, no card to draw.
+    [Fact]
+    public void ARaidWhosePartyDiesEndsWithoutAReward()
+    {
+        using GameSession s = new GameSession();
+        Hero h = Ready(s, false, x => { });
+        SocialTests.Peer bob = new SocialTests.Peer(s, "Bob");
+        bob.Ask(new M { type = T.PVE_JOIN, pveJoin = new M.PveJoin { stage = 0, level = 0 } }, T.PVE_JOIN_RESULT);
+        Window(s, 20, E_UI_Index.RADELOBBY);
+        s.Run("click RadeListBtn1");
+        s.Run("click StartBtn");
+        Assert.True(s.WaitUntil(() => GameSession.Find<RadePlayerController>() != null), s.Screen);
+        bob.Send(new M { type = T.PVE_READY });
+        Fight(s, bob);
+        long gold = Locked(s, () => h.Account.Gold);
+        for (int i = 0; i < 3; i++)
+            bob.Send(new M { type = T.PVE_GIVEUP, pveGiveUp = new M.PveGiveUp { index = i } });
+        Cleared(s);
+        Assert.Contains("TextGold \"0\"", s.Screen);
+        s.Run("click Card1");
+        s.Wait(1);
+        Assert.Contains("Card1 [button]\n", s.Screen);
+        Assert.Equal((2, gold), (Locked(s, () => h.RaidTicket), Locked(s, () => h.Account.Gold)));
+    }
+
     [Fact]
     public void ClearsABossStageWithABuffAndReportsTheTimeLeft()
     {

@@ -1,6 +1,7 @@
 // Stand-in for Unity's asset types: TextAsset, Sprite, Texture, Texture2D, Font, AudioClip, Material, Shader and
 // AssetBundle. There is no art here: the art types are blank placeholders.
 using System;
+using System.Linq;
 using System.Text;
 using UnityHost;
 
@@ -132,7 +133,12 @@ namespace UnityEngine
 
         public Object mainAsset => null;
 
-        public Object LoadAsset(string name, Type type) => Resources.LoadOf(name, type);
+        // An asset by its name: the prefab of that name anywhere under Resources (the folder its bundle is made of).
+        public Object LoadAsset(string name, Type type)
+        {
+            string file = System.IO.Directory.EnumerateFiles(Engine.ResourcesRoot, name + ".prefab", System.IO.SearchOption.AllDirectories).FirstOrDefault();
+            return Resources.LoadOf(file == null ? name : System.IO.Path.GetRelativePath(Engine.ResourcesRoot, file)[..^7].Replace('\\', '/'), type);
+        }
 
         public AssetBundleRequest LoadAssetAsync(string name, Type type) => new AssetBundleRequest(LoadAsset(name, type));
 
