@@ -59,6 +59,10 @@ public class StageTests
         Hero h = On(s, () => s.Server.Heroes.Single());
         Enter(s, 1);
         Assert.Contains("stageName \"Old Road\"", s.Screen);
+        // The stats (CharacterInfo.CalculateFinalStat): the job's base, the worn weapon on attack, the rest on defence.
+        CharacterInfo me = CharacterStorage.Current;
+        Assert.Equal((me.CharacData.fAttack + me.WearItemData.Where(i => i.IsWeapon()).Sum(i => i.BasicAbility), me.CharacData.fDefence + me.WearItemData.Where(i => !i.IsWeapon()).Sum(i => i.BasicAbility)),
+            (CharacterMovement.Gamer.GetPower(), CharacterMovement.Gamer.GetDefence()));
         MonsterMovement[] mons = Walk(s);
         int[] before = mons.Select(m => m.Hp).ToArray();
         float cut = CharacterMovement.Gamer.GetPower() - mons[0].GetDefence();
