@@ -164,6 +164,21 @@ public class StageTests
         Assert.Equal(10250L, On(s, () => h.Account.Gold));
     }
 
+    // The archer's final strike comes from its downloaded bundle: time stops while it plays, then goes on.
+    [Fact]
+    public void TheFinalStrikePlaysFromItsBundleAndTimeGoesOn()
+    {
+        using GameSession s = new GameSession();
+        s.ToLobby(2, "Tester");
+        Enter(s, 1);
+        Walk(s);
+        CharacterMovement.Gamer.AngerChange(1000);
+        s.Run("down FullGageBtn");
+        Assert.True(s.WaitUntil(() => Time.timeScale != 1f, 5), s.Screen);
+        s.Run("up FullGageBtn");
+        Assert.True(s.WaitUntil(() => Time.timeScale == 1f && CharacterMovement.Gamer.nAnger == 0, 30), s.Screen);
+    }
+
     // The option popup pauses the game and sets the options; the back key asks to give up, which ends the stage
     // with nothing (the server's give-up at ratio 0).
     [Fact]
