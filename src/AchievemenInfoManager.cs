@@ -1748,7 +1748,7 @@ public class AchievemenInfoManager : MonoBehaviour
 		bool[ ] bArrayCompensationReceived = new bool[ nMaxCount ];
 		for( int nLoop = 0 ; nLoop < nMaxCount ; ++nLoop )
 		{
-			bArrayCompensationReceived[ nLoop ] = GetCompletionSearch( nCompensationReceivedInfo , nLoop );
+			bArrayCompensationReceived[ nLoop ] = GetCompletionSearch( nLoop , nCompensationReceivedInfo );
 		}
 		for( int nLoop = 0 ; nLoop < nMaxCount ; ++nLoop )
 		{
