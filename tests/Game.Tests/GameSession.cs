@@ -107,6 +107,24 @@ sealed class GameSession : IDisposable
         Assert.True(WaitUntil(() => CharacterStorage.Current != null && PopupMgr.Instance.IsOpenWindow(FenneVo.E_UI_Index.LOBBY) && PopupMgr.Instance.IsEventEnable()), "lobby\n" + Screen);
     }
 
+    // Boots the client and creates, as a new guest, one character of the job with that name: the character select
+    // holds it afterwards (its tutorials are not done yet).
+    public void CreateGuest(int job, string name)
+    {
+        Boot();
+        Assert.True(WaitUntil(() => Shown("CollectLoginBtn")), "login buttons\n" + Screen);
+        Run("press MainScript.SelectLoginType 1");
+        Assert.True(WaitUntil(() => Shown("ServerSelect")), "server panel\n" + Screen);
+        Run("press MainScript.OnButtonUp 0");
+        Assert.True(WaitUntil(() => Find<UI_CharacterSelect>() != null), "character select\n" + Screen);
+        Run("press UI_CharacterSelect.OnSelectUp 0");
+        Assert.True(WaitUntil(() => Find<UI_CharacterCreate>() != null), "character create\n" + Screen);
+        Run("press UI_CharacterCreate.OnCharacterRadioUp " + (job - 1));
+        Run("type CharacterCreateName " + name);
+        Run("press UI_CharacterCreate.OnButtonUp 1");
+        Assert.True(WaitUntil(() => CharacterStorage.MyCharacter.Count > 0), "character created\n" + Screen);
+    }
+
     public void Dispose()
     {
         Server.Stop();

@@ -10,18 +10,7 @@ public class ItemsTests
     // A new guest whose character (tutorials done, set up on the server first) stands in the lobby.
     internal static Hero Lobby(GameSession s, Action<Hero> setup = null)
     {
-        s.Boot();
-        Assert.True(s.WaitUntil(() => GameSession.Shown("CollectLoginBtn")), "login buttons\n" + s.Screen);
-        s.Run("press MainScript.SelectLoginType 1");
-        Assert.True(s.WaitUntil(() => GameSession.Shown("ServerSelect")), "server panel\n" + s.Screen);
-        s.Run("press MainScript.OnButtonUp 0");
-        Assert.True(s.WaitUntil(() => GameSession.Find<UI_CharacterSelect>() != null), "character select\n" + s.Screen);
-        s.Run("press UI_CharacterSelect.OnSelectUp 0");
-        Assert.True(s.WaitUntil(() => GameSession.Find<UI_CharacterCreate>() != null), "character create\n" + s.Screen);
-        s.Run("press UI_CharacterCreate.OnCharacterRadioUp 0");
-        s.Run("type CharacterCreateName Tester");
-        s.Run("press UI_CharacterCreate.OnButtonUp 1");
-        Assert.True(s.WaitUntil(() => CharacterStorage.MyCharacter.Count > 0), "character created\n" + s.Screen);
+        s.CreateGuest(1, "Tester");
         Hero me;
         lock (s.Server.Sync)
         {

@@ -61,18 +61,7 @@ public class SocialTests
     internal static void Lobby(GameSession s, int job, string name)
     {
         UnityHost.Engine.Log = Player.Commands.Log;
-        s.Boot();
-        Assert.True(s.WaitUntil(() => GameSession.Shown("CollectLoginBtn")), "login buttons\n" + s.Screen);
-        s.Run("press MainScript.SelectLoginType 1");
-        Assert.True(s.WaitUntil(() => GameSession.Shown("ServerSelect")), "server panel\n" + s.Screen);
-        s.Run("press MainScript.OnButtonUp 0");
-        Assert.True(s.WaitUntil(() => GameSession.Find<UI_CharacterSelect>() != null), "character select\n" + s.Screen);
-        s.Run("press UI_CharacterSelect.OnSelectUp 0");
-        Assert.True(s.WaitUntil(() => GameSession.Find<UI_CharacterCreate>() != null), "character create\n" + s.Screen);
-        s.Run("press UI_CharacterCreate.OnCharacterRadioUp " + (job - 1));
-        s.Run("type CharacterCreateName " + name);
-        s.Run("press UI_CharacterCreate.OnButtonUp 1");
-        Assert.True(s.WaitUntil(() => CharacterStorage.MyCharacter.Count > 0), "character created\n" + s.Screen);
+        s.CreateGuest(job, name);
         lock (s.Server.Sync)
             foreach (GameServer.Account account in s.Server.Accounts.Values)
                 account.Tutorial = -1L;
