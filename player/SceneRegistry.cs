@@ -782,7 +782,9 @@ namespace Player
             GameObject root = Obj("ClearCanvas", null, typeof(Canvas), typeof(GraphicRaycaster), typeof(Animator));
             Transform canvas = root.transform;
             Transform cards = Obj("CardCollection", canvas).transform;
-            for (int i = 0; i < 4; i++)
+            // The fourth card is the raid's (its CardOrder 0..3); the animator hides it on the other results.
+            int count = GlobalController.LoadStageType == FenneVo.StageType.Rade ? 4 : 3;
+            for (int i = 0; i < count; i++)
             {
                 Transform card = Obj("Card" + i, cards, typeof(Image), typeof(Button)).transform;
                 Icon("Icon", card, typeof(SoaItemIcon));
@@ -799,7 +801,7 @@ namespace Player
             clear.BtnCollectNomal = normal;
             clear.BtnCollectRade = rade;
             clear.backGroundPiece = new Image[2];
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < count; i++)
             {
                 int n = i;
                 cards.GetChild(i).GetComponent<Button>().onClick.AddListener(() => clear.OnCardSelectUp(n));
@@ -821,7 +823,7 @@ namespace Player
             again.Trigger = "ActNumber=2";
             again.onEnd.AddListener(() =>
             {
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < count; i++)
                 {
                     cards.GetChild(i).GetComponent<Button>().interactable = true;
                     clear.SendMessage("CardClose", i);

@@ -441,6 +441,7 @@ public class ClearWindow : IconMgr {
 
 			// 스테이지 선택으로 이동
 			case 12:
+				GlobalController.LobbyToPrevUI = true;
 				AssetManager.LoadLevel("LobbyLoading");
 			break;
 

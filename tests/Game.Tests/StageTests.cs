@@ -50,7 +50,8 @@ public class StageTests
 
     static bool Result => Scenes.Loaded.Contains("ResultPage");
 
-    // D4 and D6: the stick and the attack button clear stage 1; a free and a 50-gem draw; the lobby shows the credit.
+    // D4 and D6: the stick and the attack button clear stage 1; a free draw on the last of its three cards and a 50-gem
+    // draw; stage select opens the chapter's stage map, with the credit shown.
     [Fact]
     public void StageOneIsClearedByHandAndItsDrawsAreCredited()
     {
@@ -77,7 +78,8 @@ public class StageTests
         Assert.Equal(1, On(s, () => h.Cleared[0]));
 
         // The picked card opens, then all of them; one more turns them face down to pick again.
-        s.Run("click Card1");
+        Assert.DoesNotContain("Card3", s.Screen);
+        s.Run("click Card2");
         Assert.True(s.WaitUntil(() => On(s, () => h.Play.Drawn) == 1 && s.Screen.Contains("Card0 [button off]")), s.Screen);
         s.Run("click BtnOnMore");
         Assert.True(s.WaitUntil(() => s.Screen.Contains("Card0 [button]")), s.Screen);
@@ -89,7 +91,7 @@ public class StageTests
         Assert.Equal(On(s, () => (h.Account.Soul, h.Items.Count(i => i.partNum == 0))), (CharacterStorage.CharacSoul, CharacterStorage.Current.InvanItemData.Count));
 
         s.Run("click BtnGotoStageSelect");
-        Assert.True(s.WaitUntil(() => PopupMgr.IsInstance && PopupMgr.Instance.IsOpenWindow(E_UI_Index.LOBBY), 30), s.Screen);
+        Assert.True(s.WaitUntil(() => PopupMgr.IsInstance && PopupMgr.Instance.IsOpenWindow(E_UI_Index.STAGEMAP), 30), s.Screen);
         Assert.Contains("szGold \"" + gold + "\"", s.Screen);
     }
 
