@@ -67,7 +67,7 @@ public class Pop_CharacterInfo : UI_Root
 
     public override void OnBackPressed()
     {
-        cPopupMgr.ShowPopup(E_UI_Index.CHARACTERINFO);
+        cPopupMgr.ShowPopup(E_UI_Index.CHARACTERINFO, false);
     }
     #endregion
 

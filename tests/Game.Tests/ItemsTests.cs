@@ -86,6 +86,12 @@ public class ItemsTests
         Do(s, "press UI_Equipment.OnButtonUp 9");
         Assert.False(Me.bShowCostume_Weapon);
         Assert.Equal(0, On(s, () => h.CosView));
+
+        // The stats popup closes on the back key.
+        Do(s, "press UI_Equipment.OnButtonUp 1");
+        Assert.True(PopupMgr.Instance.IsOpenPopup(E_UI_Index.CHARACTERINFO));
+        Do(s, "key escape");
+        Assert.False(PopupMgr.Instance.IsOpenPopup(E_UI_Index.CHARACTERINFO));
     }
 
     [Fact]
