@@ -569,6 +569,7 @@ namespace Player
                 At(go.transform, "ChoiceBtn/" + b, typeof(Image), typeof(Button));
             SUB_MonsterBottom[] bottoms = Bottoms("Icon_", At(go.transform, "BottomImage/BottomMonsterIcon").transform, 8);
             Transform monsterPos = Obj("MonsterPosition", go.transform).transform;
+            monsterPos.localPosition = new Vector3(-365, -65, 0);   // the preview model stands left (where FullAni plays), clear of the card skill
             At(go.transform, "BackBtn", typeof(Image), typeof(Button));
 
             Ui_MonsterCard card = Script<Ui_MonsterCard>(go);

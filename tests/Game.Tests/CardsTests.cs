@@ -1,6 +1,7 @@
 using FenneVo;
 using GameServer;
 using UnityEngine;
+using UnityHost;
 using M = com.zalronix.p2.OneMessage;
 
 // The monster card jobs (F1-F8): the card window UI_Lobby.OnButtonUp(6) opens, its pages by OnTabButtonUp, and the book.
@@ -74,6 +75,10 @@ public class CardsTests
         Cards(s, 0);
         s.Run("press Ui_MonsterCard.OnButtonUpBottomIcon 1");
         Assert.Equal("Lv.5 Stone Golem", GameSession.Find<Ui_MonsterCard>().MonsterCardName.text);
+        Assert.Equal("Stone Golem Strike", GameSession.Find<UI_MonsterStatPage>().SkillNameText.text);
+        s.Run("press Ui_MonsterCard.SkillButtonUp");   // the skill's preview plays and ends, clear of the preview model
+        Assert.True(s.WaitUntil(() => PopupMgr.Instance.IsEventEnable(), 5));
+        Assert.Null(Engine.LastException);
         s.Run("press Ui_MonsterCard.OnLockToggle true");
         s.Run("press Ui_MonsterCard.OnButtonUpSell");
         Assert.False(Open(E_UI_Index.EQUIPITEMINFO_SELL));
