@@ -240,6 +240,9 @@ public class Pop_Option : UI_Root
 					};
 					break;
 				}
+			case 5:
+				GlobalController.Instance.OpenPopUp(SystemPopUp.E_Type.BugReport);
+				break;
 		}
 	}
 

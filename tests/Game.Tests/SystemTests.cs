@@ -193,7 +193,8 @@ public class SystemTests
     {
         using GameSession s = new GameSession();
         s.ToLobby(1, "Reporter");
-        GlobalController.Instance.OpenPopUp(SystemPopUp.E_Type.BugReport, null, null);   // no screen of the code opens it
+        Options(s, 2);
+        s.Run("click Btn_BugReport");
         s.Run("type Input the boss froze");
         s.Run("click SystemPopUp(Clone)/Btn_Ok");
         Assert.True(s.WaitUntil(() => Locked(s, () => s.Server.HttpRequests.Any(r => r.StartsWith("/report?")))), s.Screen);
