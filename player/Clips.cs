@@ -17,6 +17,8 @@ namespace Player
         void Awake()
         {
             body = GetComponent<SoaObject>();
+            if (HashIDs.Idle == 0)   // the states' hashes: GlobalController sets them, and a scene without one (Mini) has 0s
+                HashIDs.Setting();
         }
 
         // The attack states and the attack (haveSkill) index each one's clip event creates.

@@ -19,6 +19,8 @@ public class PagesTests
     public void MiniHopsToTheTwigSideAndEndsOnTheWrongOne()
     {
         using GameSession s = new GameSession();
+        foreach (System.Reflection.FieldInfo hash in typeof(HashIDs).GetFields().Where(f => f.FieldType == typeof(int) && !f.IsLiteral))
+            hash.SetValue(null, 0);   // as a new process: no GlobalController in this scene sets them
         s.Boot("Mini");
         Engine.Step();
         Assert.Equal("", s.Run("click Mini/Start/BtnStart"));
