@@ -633,7 +633,8 @@ namespace Player
 
         #region In game
 
-        static void InGameUI()
+        // loading: with StageLoading, which makes the Gamer from the chosen character and loads the stage.
+        static void InGameUI(bool loading = true)
         {
             Events();
             Cam("GUI Camera", false);
@@ -690,7 +691,8 @@ namespace Player
             InGameBtn[] skills = Pad("SkillBtn", 3);
             InGameBtn attack = Pad("AttackBtn", 1)[0], jump = Pad("JumpBtn", 1)[0], downJump = Pad("DownJumpBtn", 1)[0], avoid = Pad("AvoidBtn", 1)[0];
 
-            Script<StageLoading>(root);
+            if (loading)
+                Script<StageLoading>(root);
             InterfaceMgr mgr = Script<InterfaceMgr>(root);
             mgr.SkillBtnBase = skills[0].transform.parent.gameObject;
             mgr.AttackBtn = attack;
@@ -879,19 +881,50 @@ namespace Player
             }
         }
 
-        // A test stage: TestController wakes the monsters placed under it.
+        // A test stage: TestController wakes the monsters placed under it. They stand as GameController places a
+        // stage's monsters (stage 1's, with their layout data, then Init), after what comes before a stage in the
+        // game: the tables the title reads, stage 1 chosen, the in-game UI and the Gamer that StageLoading makes.
         static void TestController()
         {
+            Script<Awoken>(Obj("Title", null)).Call = () =>
+            {
+                GlobalController.Instance.ReadData();
+                CharacterStorage.Icon = AssetManager.LoadAll<Sprite>("Icon_Common/ui_character_1");
+                GlobalController.LoadStage = 1;
+            };
+            InGameUI(false);
             Cam("Main Camera", true);
             Land(-20, 40);
             GameObject root = Obj("TestController", null);
-            for (int i = 0; i < 2; i++)
+            List<MonsterMovement> monsters = new List<MonsterMovement>();
+            foreach (FenneVo.PDBlockData.MonsterInfo m in ChapterData.GetPDData("Stage1")[0].monsterData)
             {
-                GameObject mon = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("PrefabMonster/Mon1000"));
+                GameObject mon = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("PrefabMonster/Mon" + m.data.nUID));
                 mon.transform.SetParent(root.transform);
-                mon.transform.position = new Vector3(4 + 3 * i, 0, 0);
+                mon.transform.position = new Vector3(m.x, m.y, 0);
+                MonsterMovement movement = mon.GetComponent<MonsterMovement>();
+                movement.Data = m.data;
+                monsters.Add(movement);
             }
+            Script<Awoken>(Obj("StageLoading", null)).Call = () =>
+            {
+                CharacterData.CalculateState(1, 1, out FenneVo.stClientCharacterData hero);
+                CharacterMovement.Gamer = GlobalController.Instance.CreateCharacter(true, new CharacterInfo(0, 0, "Tester", 1, hero));
+                CharacterMovement.Gamer.LoadCharacterSkill(null);
+                CharacterMovement.Gamer.LoadCardSkill();
+                CharacterMovement.Gamer.LoadShareEffect();
+                CharacterMovement.Gamer.ApplyAfterInGame();
+                monsters.ForEach(mon => mon.Init(true));
+            };
             Script<TestController>(root);
+        }
+
+        // Calls Call in its Awake, in the scene's wake order.
+        sealed class Awoken : MonoBehaviour
+        {
+            public Action Call;
+
+            void Awake() => Call();
         }
 
         #endregion

@@ -60,15 +60,16 @@ public class PagesTests
         }
     }
 
-    // TestController reads the tables, sets stage 1 and wakes the monsters placed under it.
+    // TestController reads the tables, sets stage 1 and wakes the monsters placed under it: they come at the Gamer.
     [Fact]
     public void TestControllerStartsItsStage()
     {
         using GameSession s = new GameSession();
         GlobalController.LoadStage = 0;
         s.Boot("TestController");
-        Engine.Run(1f);
+        Engine.Run(8f);
         Assert.Equal(1, GlobalController.LoadStage);
+        Assert.True(CharacterMovement.Gamer.Hp < CharacterMovement.Gamer.MaxHp);
         Assert.Null(Engine.LastException);
     }
 }
