@@ -377,9 +377,14 @@ namespace Player
 
             go = Obj("Pop_SoulShop", pop);
             scroll = Obj("SellItemScroll", go.transform, typeof(EventTrigger));
-            Transform sell = Obj("SellItemBtn", scroll.transform).transform;
-            SUB_ItemIcon[] itemIcons = Icons<SUB_ItemIcon>("SellItem_", sell, 5);
-            SUB_MonsterBottom[] monsterIcons = Bottoms("SellMonster_", sell, 5);
+            SUB_ItemIcon[] itemIcons = new SUB_ItemIcon[5];
+            SUB_MonsterBottom[] monsterIcons = new SUB_MonsterBottom[5];
+            for (int i = 0; i < 5; i++)   // the scroll's children are the rows, each with its item and card icon
+            {
+                Transform sell = Obj("SellItemBtn", scroll.transform).transform;
+                itemIcons[i] = Icon("SellItem_" + (i + 1), sell, typeof(SUB_ItemIcon)).GetComponent<SUB_ItemIcon>();
+                monsterIcons[i] = Bottom("SellMonster_" + (i + 1), sell);
+            }
             Transform buy = Obj("BuyWindow", go.transform).transform;
             Btn("BuyBtn", buy, null, null);
             SUB_ItemIcon popupItem = Icon("PopupItemIcon", buy, typeof(SUB_ItemIcon)).GetComponent<SUB_ItemIcon>();

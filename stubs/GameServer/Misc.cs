@@ -112,8 +112,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The step is done. Two steps act as the tutorial told: 16 enhances the weapon with three
-        /// A-rated rings, 26 upgrades the item for free (its ITEM_UPGRADE_RESULT goes first).
+        /// The step is done. Three steps act as the tutorial told: 12 buys the soul shop's first good
+        /// for free (the client marks it bought), 16 enhances the weapon with three A-rated rings,
+        /// 26 upgrades the item for free (its ITEM_UPGRADE_RESULT goes first).
         /// </summary>
         M TutorialUpdate(Session s, M m)
         {
@@ -123,6 +124,11 @@ namespace GameServer
                 return Fail(R.RESULT_MISMATCH_VAL);
             Hero h = s.Hero;
             M.Item item = h == null ? null : FindItem(h, m.tutorialUpdate.uid1, m.tutorialUpdate.uid2);
+            if (!a.TutorialDone(id) && h != null && id == 12 && h.ShopStock != null && h.ShopOpen[0])
+            {
+                h.ShopOpen[0] = false;
+                Grant(h, h.ShopStock[0]);
+            }
             if (!a.TutorialDone(id) && item != null && id == 16)
                 Enchant(item, 3 * GiveExp(new M.Item { id = item.id, @class = (int)E_Rating.A }, ItemData.GetChapter(item.id)));
             if (!a.TutorialDone(id) && item != null && id == 26)

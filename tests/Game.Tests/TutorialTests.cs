@@ -2,7 +2,7 @@ using GameServer;
 using UnityHost;
 
 // The tutorial (D7): a new character's first stage is the Tutorial, whose steps talk, wait for the control they
-// teach and can be skipped; the server then holds step 10, and the lobby's own first tutorial (11) runs.
+// teach and can be skipped; the server then holds step 10, and the lobby's own tutorials (11, 12) run.
 [Collection("engine")]
 public class TutorialTests
 {
@@ -73,5 +73,19 @@ public class TutorialTests
         TapUntil(s, "기존에 입고 계시던 장비");
         Assert.True(Done(s, 11));
         Assert.False(Done(s, 12));
+
+        // Step 12 opens the soul shop, points at its second row and buys its first good for free.
+        TapUntil(s, "가볍게 터치");
+        s.Run("click btnVirtual");
+        TapUntil(s, "장비를 터치 하세요");
+        s.Run("click btnVirtual");
+        Assert.True(s.WaitUntil(() => Line.Contains("구매 버튼")), s.Screen);
+        s.Run("click btnVirtual");
+        TapUntil(s, "장비를 구했으니");
+        lock (s.Server.Sync)
+        {
+            Hero h = s.Server.Heroes.Single();
+            Assert.Equal((true, 100L, false, true), (Done(s, 12), h.Account.Soul, h.ShopOpen[0], h.Items.Exists(i => i.uid2 == h.ShopStock[0].uid2)));
+        }
     }
 }

@@ -186,23 +186,18 @@ namespace UnityEngine
 
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
+        // A path goes on through each child of that name in turn, as Unity's does.
         public Transform Find(string name)
         {
-            Transform t = this;
-            foreach (string part in name.Split('/'))
-            {
-                Transform found = null;
-                foreach (Transform c in t.children)
-                    if (c.go.objName == part)
-                    {
-                        found = c;
-                        break;
-                    }
-                if (found == null)
-                    return null;
-                t = found;
-            }
-            return t;
+            string[] parts = name.Split(new[] { '/' }, 2);
+            foreach (Transform c in children)
+                if (c.go.objName == parts[0])
+                {
+                    Transform found = parts.Length == 1 ? c : c.Find(parts[1]);
+                    if (found != null)
+                        return found;
+                }
+            return null;
         }
 
         public Transform FindChild(string name) => Find(name);
