@@ -35,13 +35,15 @@ namespace Player
         }
 
         // The project's Physics 2D layer collision matrix: feet land on the ground, the player's body opens blocks
-        // (their trigger boxes are on Default), each side's attacks hit the other side's hit boxes (and the ground).
+        // (their trigger boxes are on Default) and meets the PvP opponent's body (OtherPlayerController puts it on
+        // OtherPlayerBody), each side's attacks hit the other side's hit boxes (and the ground).
         static void Layers()
         {
-            const int Ground = 8, MGround = 9, Bot = 14, Player = 15, Body = 16, Attack = 17, Hit = 18, Other = 19, Monster = 20, MonsterBody = 21, MonsterAttack = 22, MonsterHit = 23;
+            const int Ground = 8, MGround = 9, Bot = 14, Player = 15, Body = 16, Attack = 17, Hit = 18, Other = 19, Monster = 20, MonsterBody = 21, MonsterAttack = 22, MonsterHit = 23, OtherBody = 24;
             LayerMatrix.Only(Player, Ground, MGround);
             LayerMatrix.Only(Monster, Ground, MGround);
-            LayerMatrix.Only(Body, 0, MonsterBody);
+            LayerMatrix.Only(Body, 0, MonsterBody, OtherBody);
+            LayerMatrix.Only(OtherBody, Body);
             LayerMatrix.Only(Attack, Ground, MGround, MonsterHit, Hit);
             LayerMatrix.Only(Other, Ground, MGround, Hit);
             LayerMatrix.Only(Bot, Ground, MGround, MonsterHit);

@@ -921,6 +921,11 @@ public class NetworkScript : MonoBehaviour
         Send(OneMessage.Type.PVP_MATCHING_STOP);
     }
 
+    public void SendPVPInfo()
+    {
+        Send(OneMessage.Type.PVP_INFO);
+    }
+
     public void SendPVPReady()
     {
         Send(OneMessage.Type.PVP_READY, false);

@@ -48,6 +48,7 @@ public class UI_PvpLobby : UI_Root
         ScrollViewRanking.Replace = ReplaceTriggerRanking;
 
         NetworkScript.Instance.RegisterCallMethod(OneMessage.Type.PVP_MATCHINGRESULT, ReceivePvP_Matching);
+        NetworkScript.Instance.RegisterCallMethod(OneMessage.Type.PVP_INFO_RESULT, ReceivePvP_Info);
 
 		base.Awake();
 
@@ -69,12 +70,8 @@ public class UI_PvpLobby : UI_Root
 		{
             Camera.main.transform.position = basePosition + new Vector3(0.0f, 0.0f, -10.0f);
 
-            CharacterInfo my = CharacterStorage.Current;
-            MyPvp_Level.text = my.level.ToString();
-            MyPvp_Name.text = my.name;
-            MyPvp_Ranking.text = my.score == 0 ? "-" : my.ranking.ToString();
-            MyPvp_Score.text = my.score.ToString();
-            MyPvp_Record.text = string.Format("{0}승 {1}패", my.win, my.lose);
+            MyInfoRefresh();
+            NetworkScript.Instance.SendPVPInfo();
 
             TabButtonUp(0);
             RadioGroup.SelectButton(0);
@@ -188,6 +185,16 @@ public class UI_PvpLobby : UI_Root
     }
 	#endregion
 
+    void MyInfoRefresh()
+    {
+        CharacterInfo my = CharacterStorage.Current;
+        MyPvp_Level.text = my.level.ToString();
+        MyPvp_Name.text = my.name;
+        MyPvp_Ranking.text = my.score == 0 ? "-" : my.ranking.ToString();
+        MyPvp_Score.text = my.score.ToString();
+        MyPvp_Record.text = string.Format("{0}승 {1}패", my.win, my.lose);
+    }
+
     void ReplaceTriggerRanking(int StandIndex)
     {
         for (int i = 0; i < nRankingViewCount; ++i)
@@ -241,6 +248,21 @@ public class UI_PvpLobby : UI_Root
     }
 
 	#region PACKET_FUNCTION
+    /// <summary> The server's standing (score, ranking, wins, losses) goes where the lobby and PvPStartAniInfo read it. </summary>
+    void ReceivePvP_Info(OneMessage message)
+    {
+        if (!message.result.Equals(OneMessage.ResultCode.RESULT_SUCCESS))
+            return;
+
+        CharacterStorage.Current.score = message.pvpInfoResult.score;
+        CharacterStorage.Current.ranking = message.pvpInfoResult.ranking;
+        CharacterStorage.Current.win = message.pvpInfoResult.win;
+        CharacterStorage.Current.lose = message.pvpInfoResult.lose;
+        MyInfoRefresh();
+        if (nSelectTab == 0)
+            TabButtonUp(0);
+    }
+
     /// <summary> Stores the opponent under OtherCharacter[0] as PvpResultWindow does, then goes to the fight. </summary>
     void ReceivePvP_Matching(OneMessage message)
     {
@@ -321,6 +343,7 @@ public class UI_PvpLobby : UI_Root
         if (NetworkScript.IsInstance)
         {
             NetworkScript.Instance.RegisterCallMethod(OneMessage.Type.PVP_MATCHINGRESULT, null);
+            NetworkScript.Instance.RegisterCallMethod(OneMessage.Type.PVP_INFO_RESULT, null);
         }
 
         ScrollViewRanking = null;

@@ -1,4 +1,4 @@
-// Stands in for the game server: PvP and raid matching among the clients connected to it, the opponents the client's bots play when no one else comes, and the relay of the fight's messages.
+// Stands in for the game server: PvP and raid matching among the clients connected to it, the opponents the client's bots play when no one else comes, the relay of the fight's messages, and the PvP standing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,6 +59,7 @@ namespace GameServer
             On(T.PVP_GIVEUP, T.PVP_FIGHT_RESULT, PvpGiveUp);
             On(T.PVP_TIMEOVER_CS, T.PVP_FIGHT_RESULT, PvpTimeOver);
             On(T.PVP_FIGHT_END, T.PVP_GAMESET, PvpFightEnd);
+            On(T.PVP_INFO, T.PVP_INFO_RESULT, PvpInfo);
             foreach (T relay in new[] { T.POSITION_SYNC, T.ACTION, T.ATTACK_HIT, T.MONSTERCARD_ACTION })
                 On(relay, 0, PvpRelay);
 
@@ -283,7 +284,7 @@ namespace GameServer
             return null;
         }
 
-        /// <summary> PVP_GAMESET: 10 points and 5 soul for a win, 2 and 1 otherwise, and the rank by points. </summary>
+        /// <summary> PVP_GAMESET: 10 points and 5 soul for a win, 2 and 1 otherwise, and the rank by points; the win or loss is counted. </summary>
         M PvpFightEnd(Session s, M m)
         {
             Duel duel;
@@ -294,9 +295,22 @@ namespace GameServer
             bool win = duel.Winner == s;
             int score = win ? 10 : 2, soul = win ? 5 : 1;
             h.PvpScore += score;
+            if (win)
+                h.PvpWin++;
+            else
+                h.PvpLose++;
             h.Account.Soul += soul;
             M reply = Ok();
             reply.pvpGameSet = new M.PvpGameSet { isWin = win, score = score, soul = soul, ranking = 1 + Heroes.Count(x => x.PvpScore > h.PvpScore) };
+            return reply;
+        }
+
+        /// <summary> PVP_INFO_RESULT: the character's points, its rank by points, and its wins and losses (a draw counts as a loss, as the client counts it). </summary>
+        M PvpInfo(Session s, M m)
+        {
+            Hero h = s.Hero;
+            M reply = Ok();
+            reply.pvpInfoResult = new M.PvpInfoResult { score = h.PvpScore, ranking = 1 + Heroes.Count(x => x.PvpScore > h.PvpScore), win = h.PvpWin, lose = h.PvpLose };
             return reply;
         }
 

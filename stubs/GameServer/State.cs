@@ -55,7 +55,7 @@ namespace GameServer
         public readonly Dictionary<int, int> Plays = new Dictionary<int, int>();
         public readonly HashSet<Hero> Friends = new HashSet<Hero>(), Requests = new HashSet<Hero>(), PointSent = new HashSet<Hero>();
         public readonly List<Mail> Mails = new List<Mail>();
-        public int PvpScore, PvbScore;
+        public int PvpScore, PvpWin, PvpLose, PvbScore;
         public readonly List<int> PvbClear = new List<int>();
         public List<M.CommenContent> ShopStock;
         public List<int> ShopPrice;

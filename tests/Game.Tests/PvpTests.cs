@@ -103,6 +103,24 @@ public class PvpTests
         Assert.Null(GameSession.Find<SystemPopUp>());
     }
 
+    // The lobby asks the server for the standing when it opens (PVP_INFO): after a new login it shows the server's
+    // score, ranking and record, where the session alone knows none of them.
+    [Fact]
+    public void LobbyShowsTheServersStandingAfterANewLogin()
+    {
+        using GameSession s = new GameSession();
+        Lobby(s, x =>
+        {
+            x.Exp = CharacterData.levelupExp[4];
+            (x.PvpScore, x.PvpWin, x.PvpLose) = (24, 2, 1);
+        });
+        s.Run("press UI_Lobby.OnButtonUp 0");
+        s.Run("press UI_WorldMap.OnUIBtnUp 22");
+        UI_PvpLobby lobby = null;
+        Assert.True(s.WaitUntil(() => (lobby = GameSession.Find<UI_PvpLobby>()) != null && lobby.MyPvp_Record.text == "2승 1패"), s.Screen);
+        Assert.Equal(("24", "1"), (lobby.MyPvp_Score.text, lobby.MyPvp_Ranking.text));
+    }
+
     // Neither side falls before the server's PVP_TIMEOVER_SC (sooner here than the 99 seconds): the client judges
     // against the bot by HP (a draw counts as no win) and the result shows the full 99 seconds.
     [Fact]
@@ -121,8 +139,9 @@ public class PvpTests
     }
 
     // Another player (a second client on the server) waits first and is matched: the moves, actions and hits each
-    // side sends reach the other through the server; the opponent's give-up is the player's win, and the result's
-    // friend request goes to that player.
+    // side sends reach the other through the server; the two walk into each other and stand body to body, where
+    // the other's attack hits the player; the opponent's give-up is the player's win, and the result's friend
+    // request goes to that player.
     // A relayed move or action, which Connector.PopMessage (the peer's Wait) passes over: read one message at a time.
     internal static M Relayed(GameSession s, SocialTests.Peer peer, T type, int from)
     {
@@ -152,13 +171,15 @@ public class PvpTests
         Assert.Equal((4f, -4f), (CharacterMovement.Gamer.MyTransform.position.x, other.MyTransform.position.x));   // Bob waited: left
 
         int seen = bob.Got.Count;
+        bob.Send(new M { type = T.POSITION_SYNC, positionSync = new M.PositionSync { x = -4f, y = 0.0002f } });   // walks right
         s.Run("down touchRect -60 0");
+        s.Wait(3);
         s.Run("up touchRect");
         Assert.True(Relayed(s, bob, T.POSITION_SYNC, seen).positionSync.x < 4f);
-        bob.Send(new M { type = T.POSITION_SYNC, positionSync = new M.PositionSync { x = -1f, y = 0.0001f } });
-        Assert.True(s.WaitUntil(() => Math.Abs(other.MyTransform.position.x + 1f) < 0.2f), other.MyTransform.position.ToString());
+        Assert.InRange(CharacterMovement.Gamer.MyTransform.position.x - other.MyTransform.position.x, 0.5f, 0.9f);   // body to body
         bob.Send(new M { type = T.ACTION, action = new M.Action { direction = 1, actionID = (int)E_Action_Index.ATTACK_1 } });
         Assert.True(s.WaitUntil(() => other.CurrentAnim == HashIDs.Attack1), other.CurrentAnim + " " + HashIDs.Attack1);
+        Assert.True(Relayed(s, bob, T.ATTACK_HIT, seen).attackHit.damage > 0);
         int hp = other.Hp;
         bob.Send(new M { type = T.ATTACK_HIT, attackHit = new M.AttackHit { skillID = -101, damage = 1000 } });
         Assert.True(s.WaitUntil(() => other.Hp <= hp - 1000 + 100), s.Screen);
@@ -166,6 +187,7 @@ public class PvpTests
         bob.Send(new M { type = T.PVP_GIVEUP, pvpGiveup = new M.PvpGiveup() });
         string[] result = Result(s);
         Assert.Equal(("1", "+10"), (result[2], result[3]));
+        Assert.Equal((10, 1, 0), Locked(s, () => (h.PvpScore, h.PvpWin, h.PvpLose)));
         s.Run("click Btn_FriendAdd");
         Assert.True(s.WaitUntil(() => Locked(s, () => bob.Hero.Requests.Contains(h))), s.Screen);
     }

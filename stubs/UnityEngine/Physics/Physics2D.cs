@@ -1,7 +1,8 @@
 // Stand-in for Unity's 2D physics, plain: collider shapes from position, lossyScale and offset (no rotation),
 // raycasts and overlaps by layer mask, bodies moved by velocity and gravity that land on solid colliders below,
-// and trigger/collision messages between overlapping colliders when one of them has a body; the layers that
-// touch follow the project's layer collision matrix, which the host sets (UnityHost.LayerMatrix).
+// two bodies' solid colliders pushed apart sideways, and trigger/collision messages between overlapping colliders
+// when one of them has a body; the layers that touch follow the project's layer collision matrix, which the host
+// sets (UnityHost.LayerMatrix).
 using System.Collections.Generic;
 using UnityHost;
 
@@ -374,6 +375,8 @@ namespace UnityEngine
                         continue;
                     if (shapes[i].Overlaps(shapes[j], Skin))
                     {
+                        if (!all[i].isTrigger && !all[j].isTrigger && bodies[i] != null && bodies[j] != null)
+                            Separate(bodies[i], bodies[j], shapes[i], shapes[j]);
                         now[Key(all[i], all[j])] = new Collider2D[] { all[i], all[j] };
                         if (!touching.ContainsKey(Key(all[i], all[j])))
                             Contact(all[i], all[j], shapes[i], shapes[j], "Enter");
@@ -426,6 +429,19 @@ namespace UnityEngine
             }
             body.velocity = v;
             body.transform.position += (Vector3)move;
+        }
+
+        // Two bodies' solid colliders that meet side by side are pushed apart sideways, each by the other's share of
+        // the mass (one resting on the other is left to the landing).
+        static void Separate(Rigidbody2D a, Rigidbody2D b, Shape2D sa, Shape2D sb)
+        {
+            float ox = Mathf.Min(sa.max.x, sb.max.x) - System.Math.Max(sa.min.x, sb.min.x);
+            float oy = Mathf.Min(sa.max.y, sb.max.y) - System.Math.Max(sa.min.y, sb.min.y);
+            if (ox <= 0f || oy <= ox)
+                return;
+            float push = (sa.c.x >= sb.c.x ? ox : -ox) / (a.mass + b.mass);
+            a.transform.position += new Vector3(push * b.mass, 0f, 0f);
+            b.transform.position -= new Vector3(push * a.mass, 0f, 0f);
         }
 
         // Trigger messages when either is a trigger, else OnCollisionEnter2D; both objects hear of the other.

@@ -784,6 +784,14 @@ namespace com.zalronix.p2
 			set { _pvpGameSet = value; }
 		}
 
+		private PvpInfoResult _pvpInfoResult;
+		[global::ProtoBuf.ProtoMember(1807, IsRequired = false, Name = @"pvpInfoResult", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		public PvpInfoResult pvpInfoResult
+		{
+			get { return _pvpInfoResult; }
+			set { _pvpInfoResult = value; }
+		}
+
 		private PvpTimeover _pvpTimeover;
 		[global::ProtoBuf.ProtoMember(1811, IsRequired = false, Name = @"pvpTimeover", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public PvpTimeover pvpTimeover

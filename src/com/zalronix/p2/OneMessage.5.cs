@@ -1137,6 +1137,48 @@ namespace com.zalronix.p2
 			}
 		}
 
+		[global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"PvpInfoResult")]
+		public partial class PvpInfoResult : global::ProtoBuf.IExtensible
+		{
+			private int _score;
+			[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"score", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+			public int score
+			{
+				get { return _score; }
+				set { _score = value; }
+			}
+
+			private int _ranking;
+			[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"ranking", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+			public int ranking
+			{
+				get { return _ranking; }
+				set { _ranking = value; }
+			}
+
+			private int _win;
+			[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"win", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+			public int win
+			{
+				get { return _win; }
+				set { _win = value; }
+			}
+
+			private int _lose;
+			[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"lose", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+			public int lose
+			{
+				get { return _lose; }
+				set { _lose = value; }
+			}
+
+			private global::ProtoBuf.IExtension extensionObject;
+			global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{
+				return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+			}
+		}
+
 		[global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"PvpFightResult")]
 		public partial class PvpFightResult : global::ProtoBuf.IExtensible
 		{
