@@ -58,8 +58,8 @@ namespace GameServer
         /// One request, three meanings, told apart as the client sends them: complete, finish an
         /// upgrade now for DungeonNowCreate gems; no cards while working, end the work now for
         /// DungeonNowComplate gems; else build or level up for DungeonUpgradeCost soul and gold and
-        /// the cards DungeonsConstructionConsumption asks (a 0/0 card: its pieces instead; the
-        /// tutorial's build, between steps 30 and 33, is free). The core allows two buildings a level, ten in all.
+        /// the cards DungeonsConstructionConsumption asks for its kind, attribute and level (a 0/0
+        /// card: its pieces instead; the tutorial's build, between steps 30 and 33, is free). The core allows two buildings a level, ten in all.
         /// </summary>
         M MineBuild(Session s, M m)
         {
@@ -117,7 +117,7 @@ namespace GameServer
             if (!free && a.Gold < gold)
                 return Fail(R.RESULT_MISMATCH_GOLD);
             int[] rating = new int[3], need = new int[3];
-            DungeonsConstructionConsumptionManager.GetInstance().GetConsumptionMonsterCardInfo((E_DUNGEON_KIND)(int)type, 0, level + 1, ref rating, ref need);
+            DungeonsConstructionConsumptionManager.GetInstance().GetConsumptionMonsterCardInfo((E_DUNGEON_KIND)(int)type, (E_DUNGEON_DETAIL_KIND)((mine != null ? mine.id : b.id) % 10), level + 1, ref rating, ref need);
             List<int> slots = Enumerable.Range(0, 3).Where(i => need[i] != 0).ToList();
             if (!free && b.card.Count != slots.Count)
                 return Fail(R.RESULT_MISMATCH_NULL);
@@ -181,8 +181,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Finished work pays MyDungeonCaculate.DungeonRewardCost's output (with the VIP level's
-        /// bonus): gold, soul, or a card from the factory; the work starts again.
+        /// Finished work pays MyDungeonCaculate.DungeonRewardCost's output at DungeonInfo.ApplyLevel (a level
+        /// more for each three workers of the building's attribute), with the VIP level's bonus: gold, soul, or a
+        /// card from the factory; the work starts again.
         /// </summary>
         M MineReward(Session s, M m)
         {
@@ -194,7 +195,7 @@ namespace GameServer
             VIP_Info_Client vip;
             VipData.GetData(h.Account.VipLevel, out vip);
             float[] bonus = vip.fDungeonOutputProbability ?? new float[3];
-            int l = mine.level;
+            int l = mine.level + Workers(h, mine).Count(c => CardData.GetAttribute(c.id) == (E_Attribute)(mine.id % 10)) / 3;
             M.CommenContent c;
             switch (TypeOf(mine.id))
             {

@@ -41,8 +41,9 @@ public class DungeonTests
         {
             x.Exp = CharacterData.levelupExp[12];
             core = Mine(x, 10, 1, DungeonState.Upgrade, Now + 3700 * 1000);
-            Mine(x, 120, 1, DungeonState.Work, Now - 1000);
-            Card(x, 11000, 0).position = 10;
+            Mine(x, 121, 1, DungeonState.Work, Now - 1000);   // a fire gold mine, three fire cards at work
+            for (int i = 0; i < 3; i++)
+                Card(x, 11010, 0).position = 10 + i;
         });
         s.Run("press UI_Lobby.OnButtonUp 14");
         Assert.Equal("마이던전은 15레벨 부터 이용가능 합니다.", Warning);
@@ -53,12 +54,13 @@ public class DungeonTests
         Enter(s);
         Viewer(s);
         Assert.True(s.WaitUntil(() => Shown("Block_2/Reward")), s.Screen);
+        Assert.Contains("\"+10800\"", s.Screen);   // 3 L (L + 1) 600 at ApplyLevel 2: level 1, a level more for three cards of its attribute
         Assert.Equal("", s.Run("click Block_2/Reward"));
         Assert.True(s.WaitUntil(() => PopupMgr.Instance.IsOpenPopup(E_UI_Index.OPENCARD)), s.Screen);
         Assert.Equal("Gold", PopupMgr.Instance.puOpenCard.txt_Name.text);
-        Assert.Equal(13600, Locked(s, () => h.Account.Gold));   // 3 L (L + 1) 600 at level 1
-        Assert.Equal(13600, CharacterStorage.CharacGold);
-        Assert.InRange(Left(s, h.Mines[1]), 59990, 60000);   // the next shift
+        Assert.Equal(20800, Locked(s, () => h.Account.Gold));   // paid what the block showed
+        Assert.Equal(20800, CharacterStorage.CharacGold);
+        Assert.InRange(Left(s, h.Mines[1]), 53990, 54000);   // the next shift, 10 % less with three
         s.Run("press Pop_OpenCard.OnBackPressed");
 
         // The core's build, an hour and some left: one gem a started three minutes.
@@ -97,7 +99,7 @@ public class DungeonTests
 
         s.Run("click RadioBtn/Gold");
         Assert.Equal("10000", Player.Commands.Find("DungeonInfoBtn_1/Gold", out _).GetComponent<UnityEngine.UI.Text>().text);
-        s.Run("click DungeonInfoBtn_1");
+        s.Run("click DungeonInfoBtn_2");   // the fire gold mine asks for the Slime as well
         Assert.Contains("룬이 박혀", GameSession.Find<SystemPopUp>().txtSystem.text);
         s.Run("click SystemPopUp(Clone)/Btn_Ok");
         Assert.True(s.WaitUntil(() => Shown("SystemPopUp(Clone)/Btn_Ok"), 3));   // one popup: the warning has shrunk away
@@ -105,7 +107,7 @@ public class DungeonTests
         Assert.Equal("", s.Run("click SystemPopUp(Clone)/Btn_Ok"));
         Assert.True(s.WaitUntil(() => !PopupMgr.Instance.IsOpenPopup(E_UI_Index.DUNGEONCREATE)), s.Screen);
         M.Mine mine = h.Mines[1];
-        Assert.Equal((120, (int)DungeonState.Upgrade, 5000L, false), Locked(s, () => (mine.id, mine.state, h.Account.Gold, h.Cards.Contains(card))));
+        Assert.Equal((121, (int)DungeonState.Upgrade, 5000L, false), Locked(s, () => (mine.id, mine.state, h.Account.Gold, h.Cards.Contains(card))));
         Assert.InRange(Left(s, mine), 590, 600);   // DungeonUpgradeTime(GoldMine, 0)
         Assert.Equal((5000L, DungeonType.GoldMine, DungeonState.Upgrade), (CharacterStorage.CharacGold, CharacterStorage.Current.DungeonData[1].Type, CharacterStorage.Current.DungeonData[1].state));
     }
@@ -137,6 +139,8 @@ public class DungeonTests
 
         s.Run("click Block_2/Title");
         Assert.True(PopupMgr.Instance.IsOpenPopup(E_UI_Index.DUNGEONCARDPLACE), s.Screen);
+        s.Run("click Pop_DungeonCardPlace(Clone)/monsterIcon0");   // an owned card: no navigation to find it
+        Assert.False(PopupMgr.Instance.IsOpenPopup(E_UI_Index.STAGE_NAVIGATION), s.Screen);
         s.Run("click DungeonInfomation/LevelUpBtn");
         Assert.True(s.WaitUntil(() => Locked(s, () => mine.state) == (int)DungeonState.Upgrade), s.Screen);
         Assert.Equal((37592L, 1), Locked(s, () => (h.Account.Gold, h.Cards.Count)));

@@ -14,7 +14,7 @@
 //                               `Field =` leaves them unassigned (null), as an inspector slot left empty
 //   Field[n]                    the length of the arrays and lists named Field (see below)
 //   ... Type {name=value ...}   the component's properties or fields set so (a number, true/false, an enum name,
-//                               `x,y` for a vector), and `layer=N` / `tag=T` of its object
+//                               `x,y` for a vector), and `layer=N` / `tag=T` / `active=false` of its object
 //   Child/Path.event -> Type.Method(arg)   a persistent call (see Wire): arg a number, true/false or text;
 //                               `-> Type.Method` without parentheses passes the event's own value (dynamic)
 //   blank and `#` lines are ignored.
@@ -189,7 +189,7 @@ namespace UnityHost
                 string[] kv = pair.Split('=');
                 PropertyInfo p = c.GetType().GetProperty(kv[0]);
                 FieldInfo f = c.GetType().GetField(kv[0]);
-                Type vt = kv[0] == "layer" ? typeof(int) : kv[0] == "tag" ? typeof(string) : p?.PropertyType ?? f?.FieldType;
+                Type vt = kv[0] == "layer" ? typeof(int) : kv[0] == "tag" ? typeof(string) : kv[0] == "active" ? typeof(bool) : p?.PropertyType ?? f?.FieldType;
                 if (vt == null)
                 {
                     Debug.LogError("Prefab " + owner.name + ": no " + kv[0] + " on " + c.GetType().Name);
@@ -202,6 +202,8 @@ namespace UnityHost
                     owner.layer = (int)v;
                 else if (kv[0] == "tag")
                     owner.tag = (string)v;
+                else if (kv[0] == "active")
+                    owner.active = (bool)v;
                 else if (p != null)
                     p.SetValue(c, v);
                 else
