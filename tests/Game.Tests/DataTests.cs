@@ -43,9 +43,9 @@ public class DataTests
         Assert.True(ShopData.GetData(6, out stClientExportShopInfo[] gems));   // the last of the seven blocks
         Assert.Equal(("Gem Pile", 2, 1200, "gem_100"), (gems[0].szSellItemName, gems[0].nSellCondition, gems[0].nSellMoney, gems[0].ProductID));
 
-        // Chapter 0 holds stages 1-4, chapters 1 and 2 one stage each; the names come from LanguageData.
-        Assert.Equal((4, 1), (ChapterData.GetStageCount(0), ChapterData.GetStageCount(2)));
-        ChapterData.WhereIsStage(6, out int area, out int chapter);
+        // Chapter 0 holds stages 1-10, chapters 1 and 2 one stage each; the names come from LanguageData.
+        Assert.Equal((10, 1), (ChapterData.GetStageCount(0), ChapterData.GetStageCount(2)));
+        ChapterData.WhereIsStage(12, out int area, out int chapter);
         Assert.Equal((0, 2, 41020), (area, chapter, ChapterData.GetStageInfo(3).nMonsterCardPieceUID_Hell));
         Assert.Equal(("Chapter 3: The Keep", "Stone Golem"), (ChapterData.GetChapterName(2), LanguageData.LoadString("stage_boss_name_3")));
         PDBlockData.MonsterInfo boss = Assert.Single(Assert.Single(ChapterData.GetPDData("Stage3b")).monsterData);

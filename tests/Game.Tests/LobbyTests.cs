@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using static CardsTests;
 
 // The lobby hub (C1) and the world map (D1): UI_Lobby's windows, the top bar from the server, the notices on
-// entry, and the chapters the world map opens by progress and difficulty (chapter 0 has four stages, 1 and 2 one).
+// entry, and the chapters the world map opens by progress and difficulty (chapter 0 has ten stages, 1 and 2 one).
 [Collection("engine")]
 public class LobbyTests
 {
@@ -127,7 +127,7 @@ public class LobbyTests
         s.Run("click WorldBtn0");
         Assert.True(s.WaitUntil(() => Window(E_UI_Index.STAGEMAP) && !Window(E_UI_Index.WORLDMAP)), s.Screen);
         StageMap map = GameSession.Find<StageMap>();
-        Assert.Equal("1110", string.Concat(map.StageBtnCollection.GetComponentsInChildren<Button>().Select(b => b.interactable ? "1" : "0")));
+        Assert.Equal("1110000000", string.Concat(map.StageBtnCollection.GetComponentsInChildren<Button>().Select(b => b.interactable ? "1" : "0")));
         s.Run("click StageMap_0(Clone)/BackBtn");
         Assert.True(Window(E_UI_Index.WORLDMAP) && !Window(E_UI_Index.STAGEMAP), s.Screen);
 
@@ -140,7 +140,7 @@ public class LobbyTests
 
         lock (s.Server.Sync)
             h.Exp = CharacterData.levelupExp[3];
-        Progress(s, h, 10);   // Hell stage 2
+        Progress(s, h, 10);   // chapter 0 on Normal
         foreach ((string button, E_UI_Index window) in new[] { ("RaidBtn", E_UI_Index.RADELOBBY), ("InfiniteBtn", E_UI_Index.PVBLOBBY), ("PvPBtn", E_UI_Index.PVPLOBBY) })
         {
             s.Run("click " + button);
@@ -158,20 +158,20 @@ public class LobbyTests
         using GameSession s = new GameSession();
         s.ToLobby();
         Hero h = Hero(s);
-        Progress(s, h, 4);   // chapter 0 on Normal
+        Progress(s, h, 10);   // chapter 0 on Normal
         Assert.Equal("11000", Chapters());
         s.Run("click Level1");
         Assert.Equal("10000", Chapters());
         s.Run("click Level2");
         Assert.Equal("00000", Chapters());
 
-        Progress(s, h, 4, 1);
+        Progress(s, h, 10, 1);
         Assert.Equal("11100", Chapters());
         s.Run("click WorldBtn2");
         Assert.True(GlobalController.IsOpenPopup(SystemPopUp.E_Type.WorldMapChapterLock), s.Screen);
         Assert.False(Window(E_UI_Index.STAGEMAP));
 
-        Progress(s, h, 8, 1);   // chapter 0 on Hard too
+        Progress(s, h, 20, 1);   // chapter 0 on Hard too
         s.Run("click WorldBtn2");
         Assert.True(s.WaitUntil(() => Window(E_UI_Index.STAGEMAP)), s.Screen);
         Assert.Equal(("StageMap_2(Clone)", 2), (GameSession.Find<StageMap>().name, GlobalController.SelectChapterIndex));

@@ -19,7 +19,7 @@ public class RaidBossTests
         return Lobby(s, x =>
         {
             x.Exp = CharacterData.levelupExp[4];
-            x.Cleared.Add(10);
+            x.Cleared.Add(20);
             foreach (M.Item item in x.Items.Where(i => strong && i.partNum == (int)E_Item_Part.EQUIP && Tables.Kind(i.id) == E_Item_Kind.WEAPON))
                 item.baseValue = 100000;
             setup(x);

@@ -54,8 +54,8 @@ public class StageMapTests
         Hero h = Ready(s, x => x.Account.Gold = 1500);
         Pop_StageMap pop = Stage(s, 0, 0, 0);
         Assert.Equal(("Old Road", "5 (100)", "3 / 3"), (pop.Txt_StageName.text, pop.Txt_Cunsume.text, pop.Txt_RemainCount.text));
-        s.Run("click ToggleBtn0");   // auto skill, 800
-        s.Run("click ToggleBtn1");   // attack, 400
+        s.Run("click Toggle_Buff_1");   // auto skill, 800
+        s.Run("click Toggle_Buff_2");   // attack, 400
         lock (s.Server.Sync)
             h.PlayPoint = 0;   // spent on another device: the server refuses the start
         s.Run("click Pop_StageMap(Clone)/Btn_Start");
@@ -129,12 +129,12 @@ public class StageMapTests
         using GameSession s = new GameSession();
         Hero h = Ready(s, x => { x.Account.Gold = 1200; x.Account.Cash = 40; x.PlayPoint = 3; });
         Pop_StageMap pop = Stage(s, 0, 0, 0);
-        s.Run("click ToggleBtn1");
-        s.Run("click ToggleBtn2");
-        s.Run("click ToggleBtn0");   // 1600 of 1200
+        s.Run("click Toggle_Buff_2");
+        s.Run("click Toggle_Buff_3");
+        s.Run("click Toggle_Buff_1");   // 1600 of 1200
         Assert.Equal((false, true, true), (Toggled(pop, 0), Toggled(pop, 1), Toggled(pop, 2)));
-        s.Run("click ToggleBtn2");
-        s.Run("click ToggleBtn0");   // 1200
+        s.Run("click Toggle_Buff_3");
+        s.Run("click Toggle_Buff_1");   // 1200
         Assert.Equal((true, true, false), (Toggled(pop, 0), Toggled(pop, 1), Toggled(pop, 2)));
 
         s.Run("click Pop_StageMap(Clone)/Btn_Start");
@@ -171,7 +171,7 @@ public class StageMapTests
     public void NavigationLeadsFromAMissingPieceToTheStageThatDropsIt()
     {
         using GameSession s = new GameSession();
-        Ready(s, x => x.Cleared.Add(5));   // Hard stage 1 cleared
+        Ready(s, x => x.Cleared.Add(11));   // Hard stage 1 cleared
         s.Run("press UI_Lobby.OnButtonUp 6");
         s.Run("press Ui_MonsterCard.OnTabButtonUp 6");
         s.Run("press UI_MakingPage.OnButtonPiece 6");   // Slime: no piece

@@ -74,4 +74,27 @@ public class TutorialTests
         Assert.True(Done(s, 11));
         Assert.False(Done(s, 12));
     }
+
+    // Step 15, when the world map first opens: the guide points at chapter 0's stages 1, 2 and 10 and the
+    // popup's buff toggles, then starts stage 1.
+    [Fact]
+    public void TheWorldMapTutorialPointsAtTheTenthStageAndStartsStageOne()
+    {
+        using GameSession s = new GameSession();
+        s.ToLobby();
+        lock (s.Server.Sync)
+            s.Server.Accounts.Values.Single().Tutorial = ~(1L << 14);   // all but step 15
+        LobbyTests.Again(s);
+        s.Run("press UI_Lobby.OnButtonUp 0");
+        TapUntil(s, "울창한 숲 버튼");
+        s.Run("click btnVirtual");
+        TapUntil(s, "대형 보스가 있는 스테이지");
+        Assert.Contains("Stage9 [button off]", s.Screen);
+        TapUntil(s, "스테이지 버튼을 터치");
+        s.Run("click btnVirtual");
+        TapUntil(s, "전투시작 버튼");
+        s.Run("click btnVirtual");
+        Assert.True(s.WaitUntil(() => Scenes.Loaded.Contains("Stage1"), 30), s.Screen);
+        Assert.True(Done(s, 15));
+    }
 }
