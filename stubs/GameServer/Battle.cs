@@ -174,7 +174,7 @@ namespace GameServer
                 r.uid1 = x.Uid1;
                 r.uid2 = x.Uid2;
                 r.score = x.PvpScore;
-                r.ranking = 1 + Heroes.Count(y => y.PvpScore > x.PvpScore);
+                r.ranking = PvpRank(x);
             }
             r.item.AddRange(user.item);
             r.skill.AddRange(user.skill);
@@ -301,7 +301,7 @@ namespace GameServer
                 h.PvpLose++;
             h.Account.Soul += soul;
             M reply = Ok();
-            reply.pvpGameSet = new M.PvpGameSet { isWin = win, score = score, soul = soul, ranking = 1 + Heroes.Count(x => x.PvpScore > h.PvpScore) };
+            reply.pvpGameSet = new M.PvpGameSet { isWin = win, score = score, soul = soul, ranking = PvpRank(h) };
             return reply;
         }
 
@@ -310,9 +310,12 @@ namespace GameServer
         {
             Hero h = s.Hero;
             M reply = Ok();
-            reply.pvpInfoResult = new M.PvpInfoResult { score = h.PvpScore, ranking = 1 + Heroes.Count(x => x.PvpScore > h.PvpScore), win = h.PvpWin, lose = h.PvpLose };
+            reply.pvpInfoResult = new M.PvpInfoResult { score = h.PvpScore, ranking = PvpRank(h), win = h.PvpWin, lose = h.PvpLose };
             return reply;
         }
+
+        /// <summary> The rank by PvP points: one more than the characters with more points. </summary>
+        int PvpRank(Hero h) => 1 + Heroes.Count(x => x.PvpScore > h.PvpScore);
 
         /// <summary> POSITION_SYNC, ACTION, ATTACK_HIT and MONSTERCARD_ACTION go to the other player as they came. </summary>
         M PvpRelay(Session s, M m)
