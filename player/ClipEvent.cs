@@ -3,6 +3,7 @@
 // when the object is enabled), the clip plays
 // for one second, as the Animator stand-in times every state, and onEnd then calls what the clip's event calls.
 // With a State, the clip is that state's: onEnd is called when the Animator has played it to its end.
+// Unscaled: the clip runs on unscaled time, as an Animator in the Unscaled Time update mode does (on while timeScale is 0).
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -12,14 +13,17 @@ namespace Player
     {
         public string Trigger = "";
         public string State = "";
+        public bool Unscaled;
         public UnityEvent onEnd = new UnityEvent();
         float end = -1f;
         bool ended;
 
+        float Now => Unscaled ? Time.unscaledTime : Time.time;
+
         void OnEnable()
         {
             if (Trigger.Length == 0 && State.Length == 0)
-                end = Time.time + 1f;
+                end = Now + 1f;
         }
 
         void Update()
@@ -37,7 +41,7 @@ namespace Player
                 string[] p = Trigger.Split('=');
                 bool now = GetComponent<Animator>().GetInteger(p[0]) == int.Parse(p[1]);
                 if (now && !ended)
-                    end = Time.time + 1f;
+                    end = Now + 1f;
                 ended = now;
             }
             else if (Trigger.Length > 0)
@@ -47,10 +51,10 @@ namespace Player
                 if (animator.GetBool(hash))
                 {
                     animator.SetBool(hash, false);
-                    end = Time.time + 1f;
+                    end = Now + 1f;
                 }
             }
-            if (end >= 0f && Time.time >= end)
+            if (end >= 0f && Now >= end)
             {
                 end = -1f;
                 onEnd.Invoke();

@@ -451,6 +451,8 @@ namespace Player
             storage.InvanItemCollect = invan;   // the one inventory grid, moved to the open window
 
             Lobby_MonsterCard(win);
+            // The monster book's prefab (PopupMgr opens it) stands its preview model where the card window's stands.
+            Resources.Load<UI_MonsterBook>("UI_Prefab/UI_MonsterBook").MonsterPos.localPosition = new Vector3(-365, -65, 0);
             Lobby_Shop(win);
 
             go = Obj("UI_AchieveMent", win);
@@ -871,6 +873,10 @@ namespace Player
             mini.btnStart = Btn("BtnStart", mini.objStart.transform, "Start", null);
             mini.objRetry = Obj("Retry", root.transform);
             mini.btnRetry = Btn("BtnRetry", mini.objRetry.transform, "Retry", null);
+            // The retry panel's clip plays as it opens (with the game stopped: on unscaled time) and turns the retry button back on.
+            ClipEvent retry = mini.objRetry.AddComponent<ClipEvent>();
+            retry.Unscaled = true;
+            retry.onEnd.AddListener(() => mini.btnRetry.interactable = true);
         }
 
         static void GoogleTest()

@@ -228,6 +228,7 @@ public class DGBuildItem : MonoBehaviour
                     DungeonUpgradeCardInfo upgradeCardInfo = new DungeonUpgradeCardInfo();
                     upgradeCardInfo.CardInfo = useAbleCard[i][0];
                     SendCardInfo.Add(upgradeCardInfo);
+                    iconBlind[i].SetActive(false);
                 }
                 else
                 {

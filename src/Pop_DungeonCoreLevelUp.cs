@@ -226,9 +226,6 @@ public class Pop_DungeonCoreLevelUp : UI_Root
     {
         if (iconBlind[nBtn].activeSelf == false)
         {
-            // SendCardInfo is cleared here, so the loop below never finds a match, and the list
-            // stays empty until MonsterCardSetting refills it.
-            SendCardInfo.Clear();
             if (useAbleCard[nBtn].Count > 1)
             {
                 // Moves the front card to the back, so repeated taps cycle through every matching

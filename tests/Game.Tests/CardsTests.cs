@@ -277,6 +277,7 @@ public class CardsTests
         Assert.Equal("Stone Golem", book.LeftViewText[0].text);
         s.Run("press UI_MonsterBook.SkillButtonUp");
         Assert.True(s.WaitUntil(() => PopupMgr.Instance.IsEventEnable(), 5));   // the card skill plays and ends
+        Assert.Null(Engine.LastException);   // clear of the preview model
         s.Run("press UI_MonsterBook.OnBaseButtonUp 1");
         Assert.True(PopupMgr.Instance.IsOpenWindow(E_UI_Index.CARD));
     }

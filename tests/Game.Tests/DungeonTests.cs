@@ -99,6 +99,8 @@ public class DungeonTests
 
         s.Run("click RadioBtn/Gold");
         Assert.Equal("10000", Player.Commands.Find("DungeonInfoBtn_1/Gold", out _).GetComponent<UnityEngine.UI.Text>().text);
+        s.Run("click DungeonInfoBtn_1/monsterIcon0");   // an owned card: no navigation to find it
+        Assert.False(PopupMgr.Instance.IsOpenPopup(E_UI_Index.STAGE_NAVIGATION), s.Screen);
         s.Run("click DungeonInfoBtn_2");   // the fire gold mine asks for the Slime as well
         Assert.Contains("룬이 박혀", GameSession.Find<SystemPopUp>().txtSystem.text);
         s.Run("click SystemPopUp(Clone)/Btn_Ok");
@@ -131,6 +133,7 @@ public class DungeonTests
         s.Run("click Block_1/Title");
         Pop_DungeonCoreLevelUp popup = GameSession.Find<Pop_DungeonCoreLevelUp>();
         Assert.Equal(("612408", "768"), (popup.costGold.text, popup.costSoul.text));   // L = 2: L(L+3000)(L+100), L(L+30)(L+10)
+        s.Run("click Pop_DungeonCoreLevelUp(Clone)/monsterIcon0");   // the next owned card goes with the request
         s.Run("click LvUpBtn");
         Assert.True(s.WaitUntil(() => !PopupMgr.Instance.IsOpenPopup(E_UI_Index.DUNGEONCORELVUP)), s.Screen);   // the answer is in
         Assert.Equal((int)DungeonState.Upgrade, Locked(s, () => core.state));

@@ -34,6 +34,9 @@ public class PagesTests
         Tap(mini, !NextTwigLeft(mini));
         Assert.True(s.WaitUntil(() => mini.objRetry.activeSelf, 5), s.Screen);
         Assert.Equal("2", mini.txtGamePoint.text);
+        Assert.True(s.WaitUntil(() => mini.btnRetry.interactable, 5), s.Screen);   // once the retry panel's clip has played
+        Assert.Equal("", s.Run("click Mini/Retry/BtnRetry"));
+        Assert.Equal("", s.Run("click Mini/Start/BtnStart"));   // a second game
         Assert.Null(Engine.LastException);
     }
 
