@@ -1,5 +1,5 @@
 // The host's part of Unity for this game (the start): the typed commands a person gives the running game
-// (screen, click, down, up, press, type, key, wait, quit), through UnityHost.Input as a touch would.
+// (screen, click, down, up, drag, press, type, key, wait, quit), through UnityHost.Input as a touch would.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -64,13 +64,21 @@ namespace Player
                 }
                 case "up":   // the touch on PATH lifts
                     return Found(arg, go => Touch(() => UnityHost.Input.PointerUp(go, go.transform.position)));
+                case "drag":   // a drag from PATH's position by DX DY (a list, a scrollbar)
+                {
+                    string[] q = arg.Split(' ');
+                    System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+                    if (q.Length < 3 || !float.TryParse(q[1], System.Globalization.NumberStyles.Float, inv, out float dx) || !float.TryParse(q[2], System.Globalization.NumberStyles.Float, inv, out float dy))
+                        return "drag PATH DX DY\n";
+                    return Found(q[0], go => Touch(() => UnityHost.Input.Drag(go, go.transform.position, (Vector2)go.transform.position + new Vector2(dx, dy))));
+                }
                 case "key":
                     if (!Enum.TryParse(arg, true, out KeyCode key))
                         return "no key " + arg + "\n";
                     UnityHost.Input.KeyUp(key);
                     return "";
                 default:
-                    return "commands: screen | click PATH | down PATH [X Y] | up PATH | press Class.Method [ARG] | type PATH TEXT | key escape | wait S | quit\n";
+                    return "commands: screen | click PATH | down PATH [X Y] | up PATH | drag PATH DX DY | press Class.Method [ARG] | type PATH TEXT | key escape | wait S | quit\n";
             }
         }
 

@@ -394,7 +394,7 @@ namespace Player
             SUB_ItemIcon resultItem = Icon("ResultItemIcon", go.transform, typeof(SUB_ItemIcon)).GetComponent<SUB_ItemIcon>();
             SUB_MonsterBottom resultMonster = Bottom("ResultMonsterIcon", go.transform);
             Pop_SoulShop soul = Script<Pop_SoulShop>(go);
-            soul.ScrollView = Script<SoaScrollView>(scroll);
+            soul.ScrollView = Scroll(scroll, 4);   // row 1 above the view, goods in rows 2-5
             soul.ItemIcon = itemIcons;
             soul.MonsterIcon = monsterIcons;
             soul.TransBuyPopup = buy;
@@ -471,7 +471,7 @@ namespace Player
             }
             UI_AchieveMent achieve = Script<UI_AchieveMent>(go);
             achieve.ImgNewAchieveMent = new Image[5];
-            achieve.ScrollView = Script<SoaScrollView>(scroll);
+            achieve.ScrollView = Scroll(scroll, 4);   // Row0 above the view
             for (int i = 0; i < 5; i++)   // the rows' reward buttons claim, the tabs: daily, weekly, then data display kinds 0-2
             {
                 int n = i;

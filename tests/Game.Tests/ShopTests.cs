@@ -98,7 +98,8 @@ public class ShopTests
         Assert.Contains("ArrName1 \"" + ItemData.GetName(On(s, () => h.ShopStock[0].id)) + "\"", s.Screen);
     }
 
-    // Not enough soul, stamina already full, 24 gear held: each refused before a request; a later row still sells.
+    // Not enough soul, stamina already full, 24 gear held: each refused before a request; the fifth row, shown once
+    // the list's scrollbar is dragged down, still sells.
     // The paid refresh follows the ladder (third: 30), and a stock saved before the last 05:00 is fetched anew (ladder from 10).
     [Fact]
     public void TheSoulShopBlocksWhatCannotBeBoughtAndRenewsAt5()
@@ -113,10 +114,11 @@ public class ShopTests
                 new M.CommenContent { id = 39, value = 60, uid1 = x.Uid1, uid2 = 8000 },
                 new M.CommenContent { id = ItemData.id_StaminaPoint, value = 20 },
                 new M.CommenContent { id = 60001, value = 1 },
+                new M.CommenContent { id = 60001, value = 1 },
                 new M.CommenContent { id = 60011, value = 1 },
             };
-            x.ShopPrice = new List<int> { 50, 50, 500, 40 };
-            x.ShopOpen = new List<bool> { true, true, true, true };
+            x.ShopPrice = new List<int> { 50, 50, 500, 500, 40 };
+            x.ShopOpen = new List<bool> { true, true, true, true, true };
             x.ShopDay = Today;
             x.ShopResets = 2;
         });
@@ -128,7 +130,8 @@ public class ShopTests
             Assert.Contains(warnings[i], Do(s, "press Pop_SoulShop.OnSelectItemButtonUp " + (i + 1), "press Pop_SoulShop.OnPopupButtonUp 1"));
             Do(s, "key escape");
         }
-        Assert.Equal((100L, 4), On(s, () => (h.Account.Soul, h.ShopOpen.Count(o => o))));
+        Assert.Equal((100L, 5), On(s, () => (h.Account.Soul, h.ShopOpen.Count(o => o))));
+        Assert.Contains("ArrName4 \"" + ItemData.GetName(60011) + "\"", Do(s, "drag ScrollBar 0 -40"));
         Do(s, "press Pop_SoulShop.OnSelectItemButtonUp 4", "press Pop_SoulShop.OnPopupButtonUp 1");
         Assert.True(s.WaitUntil(() => CharacterStorage.CharacSoul == 60), s.Screen);
         Assert.Contains("ResultItemName \"" + ItemData.GetName(60011) + "\"", s.Screen);

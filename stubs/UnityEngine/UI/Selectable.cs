@@ -1,5 +1,5 @@
 // Stand-in for Unity's UI controls (UnityEngine.UI Selectable, Button, Toggle, ToggleGroup, Scrollbar, InputField):
-// state and events; UnityHost.Input presses them.
+// state and events; UnityHost.Input presses them and drags the scrollbar.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -119,14 +119,14 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable
+    public class Scrollbar : Selectable, IDragHandler
     {
         [System.Serializable]
         public class ScrollEvent : UnityEvent<float>
         {
         }
 
-        float m_Value;
+        float m_Value = 1f;   // the bars the scenes and prefabs have stand at the top, where their lists start
         float m_Size = 0.2f;
         ScrollEvent m_OnValueChanged = new ScrollEvent();
 
@@ -153,6 +153,20 @@ namespace UnityEngine.UI
         {
             get { return m_OnValueChanged; }
             set { m_OnValueChanged = value; }
+        }
+
+        // As Unity's, while interactable: the handle's centre follows the pointer along the bar's length (a drag
+        // from off the handle), the value running over the length less the handle's (size). The bar runs bottom to
+        // top (value 1 at the top, as the lists read it) unless it is wider than tall, then left to right.
+        void IDragHandler.OnDrag(PointerEventData eventData)
+        {
+            Rect bar = ((RectTransform)transform).rect;
+            Vector2 at = eventData.position - (Vector2)transform.position;
+            bool vertical = bar.height >= bar.width;
+            float length = vertical ? bar.height : bar.width;
+            float remaining = length * (1 - size);
+            if (interactable && remaining > 0)
+                value = ((vertical ? at.y - bar.y : at.x - bar.x) - length * size / 2) / remaining;
         }
     }
 
