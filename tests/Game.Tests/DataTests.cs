@@ -70,7 +70,8 @@ public class DataTests
         // Steps of achievement 500 (none sent by a server: all listed as done), their reward from post 1.
         achievements.RecvAchievementList(new com.zalronix.p2.OneMessage.Achieve[0]);
         stGetAchievementInfo[] steps = achievements.GetAllAchievementInfo_Key(500);
-        Assert.Equal(new[] { ("Adventurer I", 1, 1000), ("Adventurer II", 5, 1000) }, steps.Select(s => (s.strTitle, s.nMaxCount, s.nCompensationCount)));
+        Assert.Equal(new[] { ("Adventurer I", 1, 1000), ("Adventurer VI", 6, 1000) }, new[] { steps[0], steps[5] }.Select(s => (s.strTitle, s.nMaxCount, s.nCompensationCount)));
+        Assert.Equal(6, steps.Length);
         int[] rating = new int[3], need = new int[3];
         dungeon.GetConsumptionMonsterCardInfo(E_DUNGEON_KIND.CARD, E_DUNGEON_DETAIL_KIND.CORE, 4, ref rating, ref need);
         Assert.Equal(new[] { 11020, 0, 0 }, need);
