@@ -266,15 +266,15 @@ public class ItemsTests
         using GameSession s = new GameSession();
         Hero h = Lobby(s, x => x.SkillPoint = 10);
         int first = Tables.SkillIds(1)[0], passive = (int)soa.E_Skill_Id.PASSIVE_BASE;
-        Do(s, "press UI_Lobby.OnButtonUp 3", "press UI_Skill.OnButtonUpSkillBase 2");
+        Do(s, "press UI_Lobby.OnButtonUp 3", "click SkillLevelUp");
         Assert.Contains("NowSkillLevelText0 \"1/3\"", s.Screen);
-        Do(s, "press UI_Skill.OnButtonUpSkillChoice 5", "press UI_Skill.OnButtonUpSkillInfo 1", "press UI_Skill.OnButtonUpSkillBase 2");
+        Do(s, "click Skill_4", "click SkillSelectBtn_2", "click SkillLevelUp");
         Assert.Contains("NowSkillLevelText1 \"1/10\"", s.Screen);
-        Assert.Contains("SkillPointText \"7\"", s.Screen);
+        Assert.Contains("SkillPoint \"7\"", s.Screen);
         Assert.Equal((7, 1, 1), On(s, () => (h.SkillPoint, h.Skills[first][0], h.Skills[passive][1])));
 
-        Do(s, "press UI_Skill.OnButtonUpSkillBase 1", "press Pop_QuestionCash.OnButtonUp 0");
-        Assert.Contains("SkillPointResetText \"300\"", s.Screen);
+        Do(s, "click SkillPointReset", "press Pop_QuestionCash.OnButtonUp 0");
+        Assert.Contains("SkillPointReset \"300\"", s.Screen);
         Assert.Equal((10, 0, 0, 0L), On(s, () => (h.SkillPoint, h.Skills[first][0], h.Skills[passive][1], h.Account.Cash)));
         Assert.Equal((10, 0L), (Me.skillPoint, CharacterStorage.CharacCache));
     }

@@ -69,7 +69,7 @@ public class RaidBossTests
         Hero h = Ready(s, true, x => { });
         Window(s, 20, E_UI_Index.RADELOBBY);
         Assert.Contains("PlayPoint \"3 / 3\"", s.Screen);
-        s.Run("click RadeListBtn1");   // row n shows boss n
+        s.Run("click RadeListBtn_2");   // RadeListBtn_n shows boss n - 1
         s.Run("click StartBtn");
         Fight(s);
         GameObject[] party = GameObject.FindGameObjectsWithTag("PlayerOther");
@@ -124,7 +124,7 @@ public class RaidBossTests
         s.Run("click StartBtn");
         Assert.True(s.WaitUntil(() => Open(E_UI_Index.COMMONWARNING)), s.Screen);   // PVE_STAGE_ZERO
         s.Run("key escape");
-        s.Run("click RadeListBtn1");
+        s.Run("click RadeListBtn_2");
         s.Run("click StartBtn");
         Answer(s, "Btn_Cancel");
         Assert.True(s.WaitUntil(() => GameSession.Find<SystemPopUp>() == null), s.Screen);
@@ -144,7 +144,7 @@ public class RaidBossTests
         s.Server.BotWait = 3;
         bob.Ask(new M { type = T.PVE_JOIN, pveJoin = new M.PveJoin { stage = 0, level = 0 } }, T.PVE_JOIN_RESULT);
         Window(s, 20, E_UI_Index.RADELOBBY);
-        s.Run("click RadeListBtn1");
+        s.Run("click RadeListBtn_2");
         s.Run("click StartBtn");
         Assert.True(s.WaitUntil(() => GameSession.Find<RadePlayerController>() != null), s.Screen);
         Assert.Equal(1, CharacterStorage.Current.nIndex);
@@ -176,7 +176,7 @@ public class RaidBossTests
         SocialTests.Peer bob = new SocialTests.Peer(s, "Bob");
         bob.Ask(new M { type = T.PVE_JOIN, pveJoin = new M.PveJoin { stage = 0, level = 0 } }, T.PVE_JOIN_RESULT);
         Window(s, 20, E_UI_Index.RADELOBBY);
-        s.Run("click RadeListBtn1");
+        s.Run("click RadeListBtn_2");
         s.Run("click StartBtn");
         Assert.True(s.WaitUntil(() => GameSession.Find<RadePlayerController>() != null), s.Screen);
         bob.Send(new M { type = T.PVE_READY });
@@ -202,7 +202,7 @@ public class RaidBossTests
         s.Run("click BvpStart");
         Assert.True(s.WaitUntil(() => Open(E_UI_Index.BOSSCOMBATSTAGEMAP)), s.Screen);
         Assert.Contains("PointText \"5 / 5\"", s.Screen);
-        s.Run("click ToggleBtn1");   // attack up, 400 gold
+        s.Run("click Toggle_Buff_2");   // attack up, 400 gold
         s.Run("click Pop_BossStageMap(Clone)/Btn_Start");
         Assert.True(s.WaitUntil(() => GameSession.Find<GameController>() != null && GlobalController.LoadStage == 10001), s.Screen);
         Assert.Equal((4, 9600L), Locked(s, () => (h.PvbPoint, h.Account.Gold)));
@@ -227,9 +227,9 @@ public class RaidBossTests
         Assert.Contains("Ranking \"1\"", s.Screen);
         s.Run("click BvpStart");
         Assert.True(s.WaitUntil(() => Open(E_UI_Index.BOSSCOMBATSTAGEMAP)), s.Screen);
-        Assert.Contains("ClearRewardText1 \"10000\"", s.Screen);
+        Assert.Contains("Txt_ClearReward_2 \"10000\"", s.Screen);
         s.Run("click LevelTabBtn/Normal");
-        Assert.Contains("ClearRewardText1 \"10000\"", s.Screen);
+        Assert.Contains("Txt_ClearReward_2 \"10000\"", s.Screen);
     }
 
     // The top ranking from the server and the friends by PvB score; a ranker's row opens the info popup. Without a
@@ -261,9 +261,9 @@ public class RaidBossTests
         Assert.Contains("BvpRanking_Name1 \"Bob\"", s.Screen);
 
         UI_BvpLobby lobby = GameSession.Find<UI_BvpLobby>();
-        Assert.Equal("StageBtn2", lobby.SelectObj.transform.parent.name);   // the next stage
-        s.Run("click StageBtn1");
-        Assert.Equal("StageBtn2", lobby.SelectObj.transform.parent.name);
+        Assert.Equal("StageBtn_3", lobby.SelectObj.transform.parent.name);   // the next stage
+        s.Run("click StageBtn_2");
+        Assert.Equal("StageBtn_3", lobby.SelectObj.transform.parent.name);
         s.Run("click BvpStart");
         Assert.True(s.WaitUntil(() => Open(E_UI_Index.BOSSCOMBATSTAGEMAP)), s.Screen);
         Assert.Contains("PointText \"0 / 5\"", s.Screen);

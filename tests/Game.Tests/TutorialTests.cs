@@ -27,6 +27,25 @@ public class TutorialTests
             return s.Server.Accounts.Values.Single().TutorialDone(step);
     }
 
+    // Taps the talk box until the server holds the step done.
+    static void TapToEnd(GameSession s, int step)
+    {
+        for (int i = 0; i < 30 && !Done(s, step); i++)
+        {
+            s.Run("click btnBox");
+            s.Wait(0.5);
+        }
+        Assert.True(Done(s, step), s.Screen);
+    }
+
+    // A new login with every step done but these.
+    static void Only(GameSession s, params int[] steps)
+    {
+        lock (s.Server.Sync)
+            s.Server.Accounts.Values.Single().Tutorial = ~steps.Aggregate(0L, (mask, step) => mask | 1L << (step - 1));
+        LobbyTests.Again(s);
+    }
+
     [Fact]
     public void ANewCharacterPlaysTheTutorialThenTheLobbyTutorial()
     {
@@ -110,5 +129,92 @@ public class TutorialTests
         s.Run("click btnVirtual");
         Assert.True(s.WaitUntil(() => Scenes.Loaded.Contains("Stage1"), 30), s.Screen);
         Assert.True(Done(s, 15));
+    }
+
+    // Step 17 in the skill window (level 2 on) levels the first skill up and resets it, both free; step 26 in the
+    // equipment window upgrades the +5 weapon for free.
+    [Fact]
+    public void TheSkillTutorialLevelsUpAndResetsAndTheUpgradeTutorialUpgradesTheFiveWeapon()
+    {
+        using GameSession s = new GameSession();
+        s.ToLobby();
+        s.Server.SetLevel("Tester", 2);
+        com.zalronix.p2.OneMessage.Item weapon;
+        lock (s.Server.Sync)
+            (weapon = s.Server.Heroes.Single().Items.First(i => i.partNum == (int)FenneVo.E_Item_Part.EQUIP && Tables.Kind(i.id) == FenneVo.E_Item_Kind.WEAPON)).lv = 5;
+        Only(s, 17, 26);
+        s.Run("press UI_Lobby.OnButtonUp 3");
+        TapUntil(s, "스킬버튼을 터치");
+        s.Run("click btnVirtual");
+        TapUntil(s, "성능 강화하기");
+        s.Run("click btnVirtual");
+        TapUntil(s, "스킬포인트 초기화 버튼");
+        Assert.Contains("NowSkillLevelText0 \"1/3\"", s.Screen);
+        s.Run("click btnVirtual");
+        TapToEnd(s, 17);
+        Assert.Contains("NowSkillLevelText0 \"0/3\"", s.Screen);
+        Assert.Equal(100L, CharacterStorage.CharacCache);
+
+        s.Run("click SkillBaseBtn/BackBtn");
+        s.Run("press UI_Lobby.OnButtonUp 2");
+        TapUntil(s, "승급 버튼");
+        s.Run("click btnVirtual");
+        Assert.True(s.WaitUntil(() => GameSession.Shown("Pop_ItemUpGrade(Clone)/Button/UpGradeBtn") && Line != ""), s.Screen);
+        s.Run("click btnVirtual");
+        TapToEnd(s, 26);
+        lock (s.Server.Sync)
+            Assert.Equal((1, 0), (weapon.@class, weapon.lv));
+    }
+
+    // Step 24 on the world map (level 3 on) points at the boss lobby's second stage and the stage popup's bosses,
+    // rewards and buffs, and starts the boss stage; step 29 talks in the lobby after it; step 22 (level 5) points at
+    // the PvP lobby's sixth ranking row and starts a match.
+    [Fact]
+    public void TheBossTutorialThenTheLobbyAndPvpTutorials()
+    {
+        using GameSession s = new GameSession();
+        s.ToLobby();
+        s.Server.SetLevel("Tester", 5);
+        Only(s, 24, 29, 22);
+        s.Run("press UI_Lobby.OnButtonUp 0");
+        TapUntil(s, "보스 대전 버튼을 터치");
+        s.Run("click btnVirtual");
+        TapUntil(s, "보스 스테이지를 선택");
+        s.Run("click btnVirtual");
+        TapUntil(s, "대전 준비 아이콘");
+        Assert.Equal("StageBtn_2", GameSession.Find<UI_BvpLobby>().SelectObj.transform.parent.name);
+        s.Run("click btnVirtual");
+        TapUntil(s, "대전 시작 버튼을 터치");
+        Assert.Contains("Txt_ClearReward_2 \"5000\"", s.Screen);
+        s.Run("click btnVirtual");
+        Assert.True(s.WaitUntil(() => Done(s, 24) && Scenes.Loaded.Contains("PvB_Stage_1"), 30), s.Screen);
+
+        LobbyTests.Again(s);
+        TapToEnd(s, 29);
+        s.Run("press UI_Lobby.OnButtonUp 0");
+        TapUntil(s, "PvP 버튼을 터치");
+        s.Run("click btnVirtual");
+        TapUntil(s, "대전 시작 버튼을 터치");
+        s.Run("click btnVirtual");
+        Assert.True(s.WaitUntil(() => Done(s, 22)), s.Screen);
+    }
+
+    // Step 23 on the world map (a chapter cleared, step 25 done) points at the raid lobby's second row and starts
+    // the raid of boss 1.
+    [Fact]
+    public void TheRaidTutorialStartsTheRaidOfTheSecondRow()
+    {
+        using GameSession s = new GameSession();
+        s.ToLobby();
+        s.Server.SetCleared("Tester", 0, 10);
+        Only(s, 23);
+        s.Run("press UI_Lobby.OnButtonUp 0");
+        TapUntil(s, "레이드 버튼을 터치");
+        s.Run("click btnVirtual");
+        TapUntil(s, "챕터 1 을 터치");
+        s.Run("click btnVirtual");
+        TapUntil(s, "레이드 시작 버튼");
+        s.Run("click btnVirtual");
+        Assert.True(s.WaitUntil(() => Done(s, 23) && Scenes.Loaded.Contains("Rade_1"), 30), s.Screen);
     }
 }
