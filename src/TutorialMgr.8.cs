@@ -278,12 +278,12 @@ public partial class TutorialMgr : MonoBehaviour
 
         guidLight.gameObject.SetActive(false);
 
-        // The tutorial card action runs before the view closes. Then the place popup is shown and
+        // The tutorial card action runs before the view closes. Then the place popup is closed and
         // the viewer rebuilt.
         cardView.Tutorial_33();
         cardView.OnBackPressed();
 
-        PopupMgr.Instance.ShowPopup(E_UI_Index.DUNGEONCARDPLACE);
+        PopupMgr.Instance.ShowPopup(E_UI_Index.DUNGEONCARDPLACE, false);
 
         dungeonViewer.Replace();
 

@@ -59,7 +59,7 @@ namespace GameServer
         /// upgrade now for DungeonNowCreate gems; no cards while working, end the work now for
         /// DungeonNowComplate gems; else build or level up for DungeonUpgradeCost soul and gold and
         /// the cards DungeonsConstructionConsumption asks for its kind, attribute and level (a 0/0
-        /// card: its pieces instead; the tutorial's build, between steps 30 and 33, is free). The core allows two buildings a level, ten in all.
+        /// card: its pieces instead). The core allows two buildings a level, ten in all.
         /// </summary>
         M MineBuild(Session s, M m)
         {
@@ -109,21 +109,20 @@ namespace GameServer
             }
             else if (level >= (type == DungeonType.Core ? 4 : Math.Clamp(core.level * 2, 1, 4)))
                 return Fail(R.RESULT_MISMATCH_LEVEL);
-            bool free = b.card.Count == 0 && a.TutorialDone(30) && !a.TutorialDone(33);
             int soul, gold;
             MyDungeonCaculate.DungeonUpgradeCost(type, level, out soul, out gold);
-            if (!free && a.Soul < soul)
+            if (a.Soul < soul)
                 return Fail(R.RESULT_MISMATCH_SOUL);
-            if (!free && a.Gold < gold)
+            if (a.Gold < gold)
                 return Fail(R.RESULT_MISMATCH_GOLD);
             int[] rating = new int[3], need = new int[3];
             DungeonsConstructionConsumptionManager.GetInstance().GetConsumptionMonsterCardInfo((E_DUNGEON_KIND)(int)type, (E_DUNGEON_DETAIL_KIND)((mine != null ? mine.id : b.id) % 10), level + 1, ref rating, ref need);
             List<int> slots = Enumerable.Range(0, 3).Where(i => need[i] != 0).ToList();
-            if (!free && b.card.Count != slots.Count)
+            if (b.card.Count != slots.Count)
                 return Fail(R.RESULT_MISMATCH_NULL);
             List<M.MonsterCard> cards = new List<M.MonsterCard>();
             Dictionary<int, int> pieces = new Dictionary<int, int>();
-            for (int i = 0; i < b.card.Count && !free; i++)
+            for (int i = 0; i < b.card.Count; i++)
             {
                 int slot = slots[i];
                 M.MonsterCard card = FindCard(h, b.card[i].uid1, b.card[i].uid2);
@@ -136,15 +135,12 @@ namespace GameServer
             }
             if (pieces.Any(p => Count(h.Pieces, p.Key) < p.Value))
                 return Fail(R.RESULT_MISMATCH_NULL);
-            if (!free)
-            {
-                a.Soul -= soul;
-                a.Gold -= gold;
-                foreach (M.MonsterCard card in cards)
-                    h.Cards.Remove(card);
-                foreach (KeyValuePair<int, int> p in pieces)
-                    Add(h.Pieces, p.Key, -p.Value);
-            }
+            a.Soul -= soul;
+            a.Gold -= gold;
+            foreach (M.MonsterCard card in cards)
+                h.Cards.Remove(card);
+            foreach (KeyValuePair<int, int> p in pieces)
+                Add(h.Pieces, p.Key, -p.Value);
             if (mine == null)
                 h.Mines.Add(mine = new M.Mine());
             mine.id = b.id / 100 * 100 + (int)type * 10 + b.id % 10;

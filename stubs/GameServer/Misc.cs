@@ -112,9 +112,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The step is done. Three steps act as the tutorial told: 12 buys the soul shop's first good
+        /// The step is done. Five steps act as the tutorial told: 12 buys the soul shop's first good
         /// for free (the client marks it bought), 16 enhances the weapon with three A-rated rings,
-        /// 26 upgrades the item for free (its ITEM_UPGRADE_RESULT goes first).
+        /// 26 upgrades the item for free (its ITEM_UPGRADE_RESULT goes first), 27 gives one of the
+        /// first rune (the client's InvanRunData is sorted by uid) and equips it in the card's first
+        /// slot (its RUNE_EQUIP_RESULT goes first), 33 builds the core and the gold mine at level 1
+        /// and puts the rabbit to work in the mine for 120 s.
         /// </summary>
         M TutorialUpdate(Session s, M m)
         {
@@ -124,6 +127,7 @@ namespace GameServer
                 return Fail(R.RESULT_MISMATCH_VAL);
             Hero h = s.Hero;
             M.Item item = h == null ? null : FindItem(h, m.tutorialUpdate.uid1, m.tutorialUpdate.uid2);
+            M.MonsterCard card = h == null ? null : FindCard(h, m.tutorialUpdate.uid1, m.tutorialUpdate.uid2);
             if (!a.TutorialDone(id) && h != null && id == 12 && h.ShopStock != null && h.ShopOpen[0])
             {
                 h.ShopOpen[0] = false;
@@ -136,6 +140,21 @@ namespace GameServer
                 M upgrade = ItemUpgrade(h, new M.UUID { uid1 = item.uid1, uid2 = item.uid2 }, true);
                 upgrade.type = T.ITEM_UPGRADE_RESULT;
                 s.Send(upgrade);
+            }
+            if (!a.TutorialDone(id) && card != null && id == 27)
+            {
+                int rune = h.Runes.Count > 0 ? h.Runes.Keys.Min() : Tables.Runes[0];
+                Grant(h, Content(rune, 1));
+                M equip = RuneEquip(s, new M { runeEquip = new M.RuneEquip { runeID = rune, uid1 = card.uid1, uid2 = card.uid2, position = 0 } });
+                equip.type = T.RUNE_EQUIP_RESULT;
+                s.Send(equip);
+            }
+            if (!a.TutorialDone(id) && h != null && id == 33 && h.Mines.Count == 0)
+            {
+                h.Mines.Add(new M.Mine { id = 10, level = 1 });
+                h.Mines.Add(new M.Mine { id = 120, level = 1, state = (int)DungeonState.Work, endTime = NowMs + 120000 });
+                Grant(h, Content(Tables.Rabbit, 1));
+                h.Cards[h.Cards.Count - 1].position = 10;   // dungeon 1, slot 0
             }
             a.Tutorial |= 1L << (id - 1);
             return Ok();

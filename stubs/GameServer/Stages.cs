@@ -43,9 +43,11 @@ namespace GameServer
         public string Describe(string name)
         {
             lock (Sync)
-                return string.Concat(Heroes.Where(x => x.Name == name).Select(h => string.Format("{0} Lv.{1} gold {2} gems {3} soul {4} revival {5} cleared [{6}] items [{7}] pieces [{8}] runes [{9}] play {10}\n",
+                return string.Concat(Heroes.Where(x => x.Name == name).Select(h => string.Format("{0} Lv.{1} gold {2} gems {3} soul {4} revival {5} cleared [{6}] items [{7}] pieces [{8}] runes [{9}] play {10} cards [{11}] mines [{12}]\n",
                     h.Name, h.Level, h.Account.Gold, h.Account.Cash, h.Account.Soul, h.Account.Revival, string.Join(",", h.Cleared), string.Join(",", h.Items.Select(i => i.id)),
-                    string.Join(",", h.Pieces.Select(x => x.Key + "x" + x.Value)), string.Join(",", h.Runes.Select(x => x.Key + "x" + x.Value)), h.Play == null ? "-" : h.Play.Stage + (h.Play.Revived ? " revived" : ""))));
+                    string.Join(",", h.Pieces.Select(x => x.Key + "x" + x.Value)), string.Join(",", h.Runes.Select(x => x.Key + "x" + x.Value)), h.Play == null ? "-" : h.Play.Stage + (h.Play.Revived ? " revived" : ""),
+                    string.Join(",", h.Cards.Select(c => c.id + " " + (E_Rating)c.@class + " at " + c.position + string.Concat(c.rune.Where(r => r.runeID != 0).Select(r => " slot" + r.position + " " + r.runeID + "x" + r.number)))),
+                    string.Join(",", h.Mines.Select(x => x.id + " lv" + x.level + " " + (DungeonState)x.state + (x.endTime > 0 ? " " + (x.endTime - NowMs) / 1000 + "s" : ""))))));
         }
 
         static int Progress(Hero h, int chapter)

@@ -101,6 +101,8 @@ namespace GameServer
         public static readonly List<stAchievementInfo_Client> Achievements = new List<stAchievementInfo_Client>();
         /// <summary> Stage number by chapter * 1000 + in-chapter number. </summary>
         public static readonly Dictionary<int, int> Stages = new Dictionary<int, int>();
+        /// <summary> The card tutorial step 33 gives and puts to work: no draw, shop, factory or new character gives it. </summary>
+        public const int Rabbit = 10001;
         static readonly Dictionary<int, long> events = new Dictionary<int, long>();
         static bool loaded;
 
@@ -181,7 +183,7 @@ namespace GameServer
                 ChapterData.WhereIsStage(n, out area, out chapter);
                 Stages[chapter * 1000 + ChapterData.GetChapterInStageNumber(n)] = n;
             }
-            foreach (stClientCardData card in CardData.GetList())
+            foreach (stClientCardData card in CardData.GetList().Where(x => x.nUID != Rabbit))
                 Cards.Add(card.nUID);
             Cards.Sort();
 

@@ -53,9 +53,9 @@ public class DungeonTests
             h.Exp = Level15;
         Enter(s);
         Viewer(s);
-        Assert.True(s.WaitUntil(() => Shown("Block_2/Reward")), s.Screen);
+        Assert.True(s.WaitUntil(() => Shown("Block_2/ItemReward")), s.Screen);
         Assert.Contains("\"+10800\"", s.Screen);   // 3 L (L + 1) 600 at ApplyLevel 2: level 1, a level more for three cards of its attribute
-        Assert.Equal("", s.Run("click Block_2/Reward"));
+        Assert.Equal("", s.Run("click Block_2/ItemReward"));
         Assert.True(s.WaitUntil(() => PopupMgr.Instance.IsOpenPopup(E_UI_Index.OPENCARD)), s.Screen);
         Assert.Equal("Gold", PopupMgr.Instance.puOpenCard.txt_Name.text);
         Assert.Equal(20800, Locked(s, () => h.Account.Gold));   // paid what the block showed
@@ -183,6 +183,6 @@ public class DungeonTests
         Assert.True(s.WaitUntil(() => CharacterStorage.CharacCache == 141), s.Screen);
         Assert.Equal(141, Locked(s, () => h.Account.Cash));
         Assert.True(Left(s, mine) <= 0);
-        Assert.True(s.WaitUntil(() => Shown("Block_2/Reward")), s.Screen);
+        Assert.True(s.WaitUntil(() => Shown("Block_2/ItemReward")), s.Screen);
     }
 }

@@ -2,7 +2,8 @@ using GameServer;
 using UnityHost;
 
 // The tutorial (D7): a new character's first stage is the Tutorial, whose steps talk, wait for the control they
-// teach and can be skipped; the server then holds step 10, and the lobby's own tutorials (11, 12) run.
+// teach and can be skipped; the server then holds step 10, and the lobby's own tutorials (11, 12) run. What the
+// guide gives in steps 27 (a rune) and 33 (the dungeon) the server holds too.
 [Collection("engine")]
 public class TutorialTests
 {
@@ -25,6 +26,25 @@ public class TutorialTests
     {
         lock (s.Server.Sync)
             return s.Server.Accounts.Values.Single().TutorialDone(step);
+    }
+
+    // Taps the talk box, or the virtual button the guide points at, until the server holds the step.
+    static void Through(GameSession s, int step)
+    {
+        for (int i = 0; i < 200 && !Done(s, step); i++)
+        {
+            s.Run(Talk != null && Talk.btnVirtual.interactable ? "click btnVirtual" : "click btnBox");
+            s.WaitUntil(() => Done(s, step), 0.2);
+        }
+        Assert.True(Done(s, step), s.Screen);
+    }
+
+    // A new login with every tutorial done but these steps.
+    static void Again(GameSession s, params int[] steps)
+    {
+        lock (s.Server.Sync)
+            s.Server.Accounts.Values.Single().Tutorial = ~steps.Sum(x => 1L << (x - 1));
+        LobbyTests.Again(s);
     }
 
     [Fact]
@@ -110,5 +130,53 @@ public class TutorialTests
         s.Run("click btnVirtual");
         Assert.True(s.WaitUntil(() => Scenes.Loaded.Contains("Stage1"), 30), s.Screen);
         Assert.True(Done(s, 15));
+    }
+
+    // Step 27 in the card window: the guide's rune goes into the C card's first slot on the server too, and
+    // stays there after a new login.
+    [Fact]
+    public void TheRuneTutorialEquipsTheGiftOnTheServer()
+    {
+        using GameSession s = new GameSession();
+        s.ToLobby();
+        Again(s, 27);
+        s.Run("press UI_Lobby.OnButtonUp 6");
+        Through(s, 27);
+        Assert.True(s.WaitUntil(() => Ui_MonsterCard.selectCard.stRuneData[0].nUID == 60001 && CharacterStorage.Current.InvanRunData[0].nBundleCnt == 3), s.Screen);
+        lock (s.Server.Sync)
+        {
+            Hero h = s.Server.Heroes.Single();
+            Assert.Equal((60001, 1, 3), (h.Cards[0].rune[0].runeID, h.Cards[0].rune[0].number, h.Runes[60001]));
+        }
+        LobbyTests.Again(s);
+        Assert.Equal(60001, CharacterStorage.Current.MonsterCardData.Single().stRuneData[0].nUID);
+    }
+
+    // Step 33 builds the core and the gold mine and puts the rabbit to work, on the server too; once the work's
+    // 120 s are over, a new login's step 31 leads to the viewer, where step 34 collects the mine's gold.
+    [Fact]
+    public void TheDungeonTutorialsBuildOnTheServerAndCollectAfterANewLogin()
+    {
+        using GameSession s = new GameSession();
+        s.ToLobby(setup: x => x.Exp = CharacterData.levelupExp[13]);
+        Again(s, 31, 33, 34);
+        s.Run("press UI_Lobby.OnButtonUp 14");
+        Through(s, 33);
+        Assert.True(s.WaitUntil(() => !CharacterStorage.IsProgressTutorial()), s.Screen);
+        Assert.Contains("open windows and popups: LOBBY\n", s.Screen);
+        Assert.Null(Engine.LastException);
+        Hero h = s.Server.Heroes.Single();
+        lock (s.Server.Sync)
+        {
+            Assert.Equal("10/1/0 120/1/2", string.Join(" ", h.Mines.Select(x => x.id + "/" + x.level + "/" + x.state)));
+            Assert.Equal(10, h.Cards.Single(c => c.id == Tables.Rabbit).position);
+            h.Mines[1].endTime = 0;   // the 120 s are over
+        }
+        Again(s, 31, 34);
+        Through(s, 31);
+        Through(s, 34);
+        Assert.True(s.WaitUntil(() => CharacterStorage.CharacGold == 13600), s.Screen);
+        lock (s.Server.Sync)
+            Assert.Equal(13600, h.Account.Gold);
     }
 }
