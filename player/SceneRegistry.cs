@@ -686,13 +686,19 @@ namespace Player
             SpriteFont combo = Add<SpriteFont>("ComboFont", ui, typeof(Animator));
             combo.HighLight = Resources.Load<Material>("Material/SpriteFontHighLight");
 
-            // Each control under the base the tutorial hides and shows.
+            // Each control under the base the tutorial hides and shows, with the inspector's normal, pressed and
+            // cooling-down sprites (the tutorial's guard lessons wait for IsHighLight, the pressed one).
             InGameBtn[] Pad(string name, int count)
             {
                 Transform pad = Obj(name + "Base", ui).transform;
                 InGameBtn[] list = new InGameBtn[count];
                 for (int i = 0; i < count; i++)
+                {
                     list[i] = Add<InGameBtn>(count == 1 ? name : name + i, pad, typeof(Image), typeof(EventTrigger));
+                    list[i].BtnNomal = Resources.Load<Sprite>("InGameBtn/Normal");
+                    list[i].BtnClick = Resources.Load<Sprite>("InGameBtn/Click");
+                    list[i].BtnInActive = Resources.Load<Sprite>("InGameBtn/InActive");
+                }
                 return list;
             }
             InGameBtn[] skills = Pad("SkillBtn", 3);

@@ -56,6 +56,39 @@ public class TutorialTests
         Assert.True(CharacterMovement.Gamer.MyTransform.position.x > 5);
         Assert.False(Done(s, 10));
 
+        // The guard lesson waits for the guard button.
+        TapUntil(s, "공격버튼을 눌러");
+        s.Run("up touchRect");
+        s.Run("down AttackBtn");
+        TapUntil(s, "방어 버튼을 누르면");
+        s.Wait(1);
+        Assert.Contains("방어 버튼을 누르면", Line);
+        s.Run("down AvoidBtn");
+        s.Run("up AvoidBtn");
+        Assert.Equal("", Line);
+
+        // Played on as the guide asks (else walking right and attacking), Block_2-1's giant outlives the first hits
+        // until Tuto_5 makes it invincible under 70 % for the counter lesson.
+        MonsterMovement giant = null;
+        for (int i = 0; i < 300 && !Line.Contains("방어력이 높은"); i++)
+        {
+            string line = Line;
+            if (line.Contains("거대한"))
+                giant = UnityEngine.GameObject.Find("Block_2-1").GetComponent<BlockController>().MonsterList[0];
+            string pad = line.Contains("점프를") ? "JumpBtn" : line.Contains("하단이동") ? "DownJumpBtn" : line.Contains("누르세요") ? "AvoidBtn" : null;
+            if (pad != null || line == "")
+            {
+                s.Run(pad != null ? "up touchRect" : "down touchRect 50 0");
+                s.Run("down " + (pad ?? "AttackBtn"));
+                s.Wait(0.3);
+                s.Run("up " + (pad ?? "AttackBtn"));
+            }
+            else
+                s.Run(line.Contains("스킬버튼을") ? "click btnVirtual" : "click btnBox");
+            s.Wait(0.2);
+        }
+        Assert.True(giant != null && giant.Hp > 0 && giant.Hp < giant.MaxHp * 0.7f, s.Screen);
+
         s.Run("click UI_btnSkip(Clone)");
         Assert.True(s.WaitUntil(() => GlobalController.IsOpenPopup(SystemPopUp.E_Type.StageTutorialSkip)), s.Screen);
         s.Run("click Btn_Ok");
