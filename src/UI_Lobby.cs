@@ -54,6 +54,7 @@ public class UI_Lobby : UI_Root
             CharacterLevelName.text = CharacterStorage.Current.levelName;
 
             SetMonsterIcon();
+            AchievemenInfoManager.GetInstance().AllCheck_AchievementAttainment();
             CheckAlarmnNew();
             NoticeCheck();
 

@@ -51,7 +51,7 @@ public class StageTests
     static bool Result => Scenes.Loaded.Contains("ResultPage");
 
     // D4 and D6: the stick and the attack button clear stage 1; a free draw on the last of its three cards and a 50-gem
-    // draw; stage select opens the chapter's stage map, with the credit shown.
+    // draw; stage select opens the chapter's stage map, with the credit shown; the lobby sends the clear's achievement counts.
     [Fact]
     public void StageOneIsClearedByHandAndItsDrawsAreCredited()
     {
@@ -93,6 +93,11 @@ public class StageTests
         s.Run("click BtnGotoStageSelect");
         Assert.True(s.WaitUntil(() => PopupMgr.IsInstance && PopupMgr.Instance.IsOpenWindow(E_UI_Index.STAGEMAP), 30), s.Screen);
         Assert.Contains("szGold \"" + gold + "\"", s.Screen);
+
+        // Back in the lobby, the counts the clear held back reach the server: a stage cleared (500), the gold earned (115).
+        s.Run("click StageMap_0(Clone)/BackBtn");
+        s.Run("click UI_WorldMap(Clone)/UIBtn/BackBtn");
+        Assert.True(s.WaitUntil(() => On(s, () => (h.Account.Achieve[500].count, h.Account.Achieve[115].count)) == (1, (int)gold - 10000)), s.Screen);
     }
 
     // D5: a death opens the revival; OK pays 30 gems on the server and brings the character back at full health.
