@@ -266,17 +266,19 @@ public class CardsTests
     public void BookShowsEveryCardDimmingTheOnesNotCollected()
     {
         using GameSession s = new GameSession();
-        Lobby(s, x => x.Collection.Add(11020));
+        Lobby(s, x => { x.Collection.Add(11020); x.Collection.Add(11050); });
         s.Run("press UI_Lobby.OnButtonUp 9");
         UI_MonsterBook book = GameSession.Find<UI_MonsterBook>();
         Assert.NotNull(book);
-        // One row of six: Slime, Goblin, Stone Golem ...; the character holds Slime (its first card) and Stone Golem.
-        bool[] bright = Enumerable.Range(0, 6).Select(j => book.TransMonsterGroub[1].GetChild(j).GetComponent<UnityEngine.UI.Image>().color.Equals(Color.white)).ToArray();
-        Assert.Equal(new[] { true, false, true, false, false, false }, bright);
-        s.Run("press UI_MonsterBook.OnSelectButtonUp 8");
-        Assert.Equal("Stone Golem", book.LeftViewText[0].text);
+        // Two rows of six, every card of the table: Rabbit, Slime, Goblin, Stone Golem ..., then the Skeleton in its
+        // six attributes; the character holds Slime (its first card), Stone Golem and the first Skeleton.
+        bool[] bright = Enumerable.Range(6, 12).Select(k => book.TransMonsterGroub[k / 6].GetChild(k % 6).GetComponent<UnityEngine.UI.Image>().color.Equals(Color.white)).ToArray();
+        Assert.Equal(new[] { false, true, false, true, false, false, true, false, false, false, false, false }, bright);
+        Assert.Equal(("Rabbit", "Skeleton"), (book.TransMonsterGroub[1].GetComponentInChildren<UnityEngine.UI.Text>().text, book.TransMonsterGroub[2].GetComponentInChildren<UnityEngine.UI.Text>().text));
+        s.Run("press UI_MonsterBook.OnSelectButtonUp 6");
+        Assert.Equal("Rabbit", book.LeftViewText[0].text);
         s.Run("press UI_MonsterBook.SkillButtonUp");
-        Assert.True(s.WaitUntil(() => PopupMgr.Instance.IsEventEnable(), 5));   // the card skill plays and ends
+        Assert.True(s.WaitUntil(() => PopupMgr.Instance.IsEventEnable(), 5));   // the rabbit's card skill plays, ends and gives input back
         Assert.Null(Engine.LastException);   // clear of the preview model
         s.Run("press UI_MonsterBook.OnBaseButtonUp 1");
         Assert.True(PopupMgr.Instance.IsOpenWindow(E_UI_Index.CARD));
