@@ -310,6 +310,8 @@ namespace Player
             Transform win = window.transform;
             mgr.Window = win;
             mgr.MonsterCard = new Transform[4];   // MonsterSummons walks four view slots
+            mgr.cardSkillPos = Obj("cardSkillPos", pop).transform;
+            mgr.cardSkillPos.localPosition = new Vector3(0, -65, 0);   // the card skill previews play mid-window, clear of the showcase monsters at the origin
 
             mgr.puTopPlayerInfo = Add<TopPlayerInfo>("TopPlayerInfo", pop);
             GameObject go = Obj("Pop_CharacterSlotBuy", pop);
