@@ -89,7 +89,7 @@ public partial class TutorialMgr : MonoBehaviour
         // five hours from now.
         DungeonInfo.current.Upgrading(10, lTime_5_hour);
 
-        PopupMgr.Instance.ShowPopup(E_UI_Index.DUNGEONCREATE);
+        PopupMgr.Instance.ShowPopup(E_UI_Index.DUNGEONCREATE, false);
 
         yield return PopupMgr.Instance.SetTalk("던전을 건설하려면 시간이 좀 필요해요.", TalkBox.BoxType.Big);
 

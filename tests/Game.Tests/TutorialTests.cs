@@ -284,6 +284,7 @@ public class TutorialTests
         Through(s, 33);
         Assert.True(s.WaitUntil(() => !CharacterStorage.IsProgressTutorial()), s.Screen);
         Assert.Contains("open windows and popups: LOBBY\n", s.Screen);
+        Assert.DoesNotContain("Pop_DungeonNewCreate", s.Screen);   // no build popup left behind
         Assert.Null(Engine.LastException);
         Hero h = s.Server.Heroes.Single();
         lock (s.Server.Sync)
