@@ -14,7 +14,8 @@
 //                               `Field =` leaves them unassigned (null), as an inspector slot left empty
 //   Field[n]                    the length of the arrays and lists named Field (see below)
 //   ... Type {name=value ...}   the component's properties or fields set so (a number, true/false, an enum name,
-//                               `x,y` for a vector), and `layer=N` / `tag=T` / `active=false` of its object
+//                               `x,y` for a vector, a name for an art field: a blank placeholder of that name), and
+//                               `layer=N` / `tag=T` / `active=false` of its object
 //   Child/Path.event -> Type.Method(arg)   a persistent call (see Wire): arg a number, true/false or text;
 //                               `-> Type.Method` without parentheses passes the event's own value (dynamic)
 //   blank and `#` lines are ignored.
@@ -197,6 +198,7 @@ namespace UnityHost
                 }
                 string[] xy = kv[1].Split(',');
                 object v = vt == typeof(Vector2) ? new Vector2(Parse(xy[0]), Parse(xy[1])) : vt.IsEnum ? Enum.Parse(vt, kv[1])
+                    : IsAsset(vt) ? Resources.LoadOf(kv[1], vt)
                     : Convert.ChangeType(kv[1], vt, System.Globalization.CultureInfo.InvariantCulture);
                 if (kv[0] == "layer")
                     owner.layer = (int)v;
