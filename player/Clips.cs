@@ -1,7 +1,8 @@
 // The host's part of Unity for this game: the animator controllers of the characters and monsters, as their
 // controller assets hold them (no clip art): the states the scripts test for, the moves between them on the
 // parameters the scripts set, and the clip events that call the scripts. The Animator stand-in times every state
-// at one second (at speed 1); an event fires at 0.3 of its clip, and a clip that ends goes on to Idle.
+// at one second (at speed 1); an event fires at 0.3 of its clip (a boss's later ones at 0.5 and 0.9, Boss), and a
+// clip that ends goes on to Idle.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -39,6 +40,8 @@ namespace Player
                 Character(character, animator, last);
             else if (body is MonsterMovement monster)
                 Monster(monster, last);
+            if (body is MonsterMovement)
+                Boss(last);
         }
 
         bool At(float last, float t) => last < t && time >= t;
@@ -108,6 +111,39 @@ namespace Player
             if (time >= 1f)
                 Ended();
         }
+
+        // The bosses' clip events (AI_Chimera, AI_RockHound, AI_DraKan, AI_Blok, AI_Blon; no other monster has these
+        // methods): an attack's CameraEffect with its hit, Attack1_Sub and Attack4_Sub, Attack4SubRoutine and CameraShake
+        // after Attack1's and Attack4's; DownEffect as a knock-down starts, WakeEffect as it stands up and WakeAttack when it
+        // has stood; DeathEffect as it dies; StopEffect as it comes to Idle.
+        void Boss(float last)
+        {
+            if (Attacks.ContainsKey(state) && At(last, 0.3f))
+                Send("CameraEffect");
+            if (state == HashIDs.Attack1 && At(last, 0.5f))
+                Send("Attack1_Sub");
+            if (state == HashIDs.Attack4 && At(last, 0.5f))
+            {
+                Send("Attack4_Sub");
+                Send("Attack4SubRoutine");
+                Send("CameraShake");
+            }
+            if (last < 0f)
+            {
+                if (state == HashIDs.KnockDown)
+                    Send("DownEffect");
+                else if (state == HashIDs.Stand)
+                    Send("WakeEffect");
+                else if (state == HashIDs.Death)
+                    Send("DeathEffect");
+                else if (state == HashIDs.Idle)
+                    Send("StopEffect");
+            }
+            if (state == HashIDs.Stand && At(last, 0.9f))
+                Send("WakeAttack");
+        }
+
+        void Send(string message) => SendMessage(message, SendMessageOptions.DontRequireReceiver);
 
         // A clip that ends: Death stays, a knock-down stands up, the rest go back to Idle.
         void Ended()
