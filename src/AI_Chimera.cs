@@ -9,13 +9,12 @@ public class AI_Chimera : AI_Original
     public MonsterRegion Arm;
 
     /// <summary>
-    /// Awake this instance.
+    /// Init this instance.
     /// </summary>
-    public override void Awake()
+    protected override void Init()
     {
-        base.Awake();
+        base.Init();
 
-        // This is set in Awake, whereas the other bosses set it in Init.
         Movement.SelectAttackCall = SelectAttack;
     }
 
