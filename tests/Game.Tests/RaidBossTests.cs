@@ -232,6 +232,65 @@ public class RaidBossTests
         Assert.Contains("Txt_ClearReward_2 \"10000\"", s.Screen);
     }
 
+    // The bosses' own code (AI_Original's five): each boss half of a chapter's last stage, and boss combat's second
+    // stage with the twins, fought by auto-hunt to the clear. The boss picks its attacks with its own SelectAttack
+    // (from its skills; Blok's subs too), its regions break with the AI's change, the twins both die, and the clear
+    // comes as for any stage or boss combat.
+    [Theory]
+    [InlineData(10, typeof(AI_Chimera))]
+    [InlineData(11, typeof(AI_RockHound))]
+    [InlineData(12, typeof(AI_DraKan))]
+    [InlineData(10002, typeof(AI_Blok))]
+    public void EachBossFightsWithItsOwnCodeToTheClear(int stage, Type boss)
+    {
+        using GameSession s = new GameSession();
+        Hero h = Ready(s, false, x =>
+        {
+            x.Cleared.Add(1);
+            x.PvbClear.Add(1);   // boss combat's second stage opens selected
+        });
+        if (stage > 10000)
+        {
+            Window(s, 21, E_UI_Index.PVBLOBBY);
+            s.Run("click BvpStart");
+            Assert.True(s.WaitUntil(() => Open(E_UI_Index.BOSSCOMBATSTAGEMAP)), s.Screen);
+            s.Run("click Pop_BossStageMap(Clone)/Btn_Start");
+            Assert.True(s.WaitUntil(() => GameSession.Find<GameController>() != null && GlobalController.LoadStage == stage), s.Screen);
+            Live(s);
+        }
+        else
+            StageTests.Enter(s, stage);
+        long gold = Locked(s, () => h.Account.Gold);
+        if (!InterfaceMgr.Instance.AutoBtnToggle.isOn)
+            s.Run("click AutoBtnToggle");
+
+        AI_Original[] ais = null;
+        Assert.True(s.WaitUntil(() => (ais = boss == typeof(AI_Blok) ? new AI_Original[] { GameSession.Find<AI_Blok>(), GameSession.Find<AI_Blon>() } : new[] { GameSession.Find<AI_Original>() }).All(a => a != null), 120), s.Screen);
+        Assert.IsType(boss, ais[0]);
+        MonsterMovement[] mons = ais.Select(a => a.GetComponent<MonsterMovement>()).ToArray();
+        Assert.All(ais, a => Assert.Same(a, a.GetComponent<MonsterMovement>().SelectAttackCall.Target));
+        MonsterRegion[] regions = ais.SelectMany(a => a.GetComponentsInChildren<MonsterRegion>()).ToArray();
+        SpriteRenderer[] parts = ais.OfType<AI_DraKan>().SelectMany(d => new[] { d.CoreCover_1, d.Feeler_1 }).ToArray();
+        Assert.All(parts, p => Assert.NotNull(p.sprite));
+        HashSet<int> used = new HashSet<int>();
+        Assert.True(s.WaitUntil(() =>
+        {
+            foreach (MonsterMovement m in mons)
+                used.UnionWith(m.ActiveSkill.Select(k => k.StSkillData.nUID));
+            return mons.All(m => m.IsDeath());
+        }, 180), s.Screen);
+        int[] skills = mons.SelectMany(m => m.Data.nProcureID).Concat(boss == typeof(AI_Blok) ? new[] { 1464, 1468 } : new int[0]).ToArray();
+        Assert.NotEmpty(used);
+        Assert.Subset(skills.ToHashSet(), used);
+        Assert.Equal(boss == typeof(AI_DraKan) ? 2 : 1, regions.Length);
+        Assert.All(regions, r => Assert.True(r.IsDeath));
+        Assert.All(regions.Where(r => r.name == "CoreCover" && !(r.GetMother().GetComponent<AI_Original>() is AI_DraKan)), r => Assert.False(r.gameObject.activeSelf));
+        Assert.All(parts, p => Assert.Null(p.sprite));
+
+        Cleared(s);
+        Assert.True(s.WaitUntil(() => Locked(s, () => h.Account.Gold) > gold && (stage < 10000 || Locked(s, () => h.PvbClear[1]) == 1)), s.Screen);
+    }
+
     // The top ranking from the server and the friends by PvB score; a ranker's row opens the info popup. Without a
     // PvB point the start asks; a stage with every difficulty cleared (mask 7) can't be selected.
     [Fact]

@@ -14,16 +14,17 @@ public class StageTests
             return read();
     }
 
-    // The world map's first chapter, the stage's button, start.
-    static void Enter(GameSession s, int stage)
+    // The world map's chapter of the stage, the stage's button, start.
+    internal static void Enter(GameSession s, int stage)
     {
+        ChapterData.WhereIsStage(stage, out int area, out int chapter);
         s.WaitUntil(() => GameSession.Shown("Pop_AttendanceCheck(Clone)"), 2);   // the day's attendance comes first
         if (GameSession.Shown("Pop_AttendanceCheck(Clone)"))
             s.Run("click btn_Ok");
         s.Run("press UI_Lobby.OnButtonUp 0");
-        s.Run("click WorldBtn0");
+        s.Run("click WorldBtn" + chapter);
         Assert.True(s.WaitUntil(() => PopupMgr.Instance.IsOpenWindow(E_UI_Index.STAGEMAP)), s.Screen);
-        s.Run("click Stage" + (stage - 1));
+        s.Run("click Stage" + (ChapterData.GetStageInfo(stage).chapterInNumber - 1));
         Assert.True(s.WaitUntil(() => GameSession.Find<Pop_StageMap>() != null), s.Screen);
         s.Run("click Pop_StageMap(Clone)/Btn_Start");
         Playing(s);
