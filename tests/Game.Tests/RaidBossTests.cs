@@ -284,8 +284,11 @@ public class RaidBossTests
         Assert.Subset(skills.ToHashSet(), used);
         Assert.Equal(boss == typeof(AI_DraKan) ? 2 : 1, regions.Length);
         Assert.All(regions, r => Assert.True(r.IsDeath));
-        Assert.All(regions.Where(r => r.name == "CoreCover" && !(r.GetMother().GetComponent<AI_Original>() is AI_DraKan)), r => Assert.False(r.gameObject.activeSelf));
+        Assert.All(regions.Where(r => boss != typeof(AI_DraKan)), r => Assert.Equal(boss == typeof(AI_Chimera), r.gameObject.activeSelf));   // the helmets go
         Assert.All(parts, p => Assert.Null(p.sprite));
+        // The death clip's DeathEffect: the Rock Hound's dust (Blon's too), Drakan's own.
+        string death = boss == typeof(AI_DraKan) ? "Boss125_Drakhan_death_1" : boss == typeof(AI_Chimera) ? null : "Boss119_RockHound_death_1";
+        Assert.True(death == null || s.WaitUntil(() => GameObject.Find(death + "(Clone)") != null, 5), s.Screen);
 
         Cleared(s);
         Assert.True(s.WaitUntil(() => Locked(s, () => h.Account.Gold) > gold && (stage < 10000 || Locked(s, () => h.PvbClear[1]) == 1)), s.Screen);
