@@ -286,7 +286,7 @@ public class RaidBossTests
         Assert.All(regions, r => Assert.True(r.IsDeath));
         Assert.All(regions.Where(r => boss != typeof(AI_DraKan)), r => Assert.Equal(boss == typeof(AI_Chimera), r.gameObject.activeSelf));   // the helmets go
         Assert.All(parts, p => Assert.Null(p.sprite));
-        // The death clip's DeathEffect: the Rock Hound's dust (Blon's too), Drakan's own.
+        // The death clip's DeathEffect: the Rock Hound's death effect (Blon plays it too), Drakan's own.
         string death = boss == typeof(AI_DraKan) ? "Boss125_Drakhan_death_1" : boss == typeof(AI_Chimera) ? null : "Boss119_RockHound_death_1";
         Assert.True(death == null || s.WaitUntil(() => GameObject.Find(death + "(Clone)") != null, 5), s.Screen);
 
