@@ -1,7 +1,8 @@
 // The host's part of Unity for this game: the animator controllers of the characters and monsters, as their
 // controller assets hold them (no clip art): the states the scripts test for, the moves between them on the
 // parameters the scripts set, and the clip events that call the scripts. The Animator stand-in times every state
-// at one second (at speed 1); an event fires at 0.3 of its clip, and a clip that ends goes on to Idle.
+// at one second (at speed 1); an event fires at 0.3 of its clip (a monster's hit at 0.5), and a clip that ends
+// goes on to Idle.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -103,7 +104,9 @@ namespace Player
 
         void Monster(MonsterMovement m, float last)
         {
-            if (Attacks.ContainsKey(state) && At(last, 0.3f))
+            if (last < 0f && Attacks.ContainsKey(state))
+                m.SettingNotMove();
+            if (Attacks.ContainsKey(state) && At(last, 0.5f))
                 m.CreateSkill();
             if (time >= 1f)
                 Ended();
