@@ -59,6 +59,7 @@ public class TutorialTests
         Assert.True(s.WaitUntil(() => GameSession.Find<UI_CharacterSelect>() != null), s.Screen);
         s.Run("press UI_CharacterSelect.OnSelectUp 0");
         Assert.True(s.WaitUntil(() => GameSession.Find<UI_CharacterCreate>() != null), s.Screen);
+        s.Run("press UI_CharacterCreate.OnCharacterRadioUp 1");   // an Archer
         s.Run("type CharacterCreateName Tester");
         s.Run("press UI_CharacterCreate.OnButtonUp 1");
         Assert.True(s.WaitUntil(() => CharacterStorage.MyCharacter.Count > 0 && CharacterMovement.Gamer != null), s.Screen);
@@ -80,9 +81,9 @@ public class TutorialTests
         TapUntil(s, "공격버튼을 눌러");
         s.Run("up touchRect");
         s.Run("down AttackBtn");
-        TapUntil(s, "방어 버튼을 누르면");
+        TapUntil(s, "회피 버튼을 누르면");
         s.Wait(1);
-        Assert.Contains("방어 버튼을 누르면", Line);
+        Assert.Contains("회피 버튼을 누르면", Line);
         s.Run("down AvoidBtn");
         s.Run("up AvoidBtn");
         Assert.Equal("", Line);
@@ -108,6 +109,18 @@ public class TutorialTests
             s.Wait(0.2);
         }
         Assert.True(giant != null && giant.Hp > 0 && giant.Hp < giant.MaxHp * 0.7f, s.Screen);
+
+        // The counter lesson: the giant's hit has not landed yet at the evade prompt, and the Archer's counter kills it.
+        int hp = CharacterMovement.Gamer.Hp;
+        s.Run("up touchRect");
+        TapUntil(s, "방어 버튼을 누르세요");
+        Assert.Equal(hp, CharacterMovement.Gamer.Hp);
+        s.Run("down AvoidBtn");
+        s.Run("up AvoidBtn");
+        TapUntil(s, "공격 버튼을 누르세요");
+        s.Run("down AttackBtn");
+        s.Run("up AttackBtn");
+        Assert.True(s.WaitUntil(() => giant.Hp <= 0, 3), s.Screen);
 
         s.Run("click UI_btnSkip(Clone)");
         Assert.True(s.WaitUntil(() => GlobalController.IsOpenPopup(SystemPopUp.E_Type.StageTutorialSkip)), s.Screen);
