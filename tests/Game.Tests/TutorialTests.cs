@@ -88,7 +88,7 @@ public class TutorialTests
         s.Run("up AvoidBtn");
         Assert.Equal("", Line);
 
-        // Played on as the guide asks (else walking right and attacking), Block_2-1's giant outlives the first hits
+        // Played on as the guide asks (else walking to the nearest monster and attacking), Block_2-1's giant outlives the first hits
         // until Tuto_5 makes it invincible under 70 % for the counter lesson.
         MonsterMovement giant = null;
         for (int i = 0; i < 300 && !Line.Contains("방어력이 높은"); i++)
@@ -99,7 +99,11 @@ public class TutorialTests
             string pad = line.Contains("점프를") ? "JumpBtn" : line.Contains("하단이동") ? "DownJumpBtn" : line.Contains("누르세요") ? "AvoidBtn" : null;
             if (pad != null || line == "")
             {
-                s.Run(pad != null ? "up touchRect" : "down touchRect 50 0");
+                float x = CharacterMovement.Gamer.MyTransform.position.x;
+                MonsterMovement near = new[] { "Block_1", "Block_2", "Block_2-1" }.Select(b => UnityEngine.GameObject.Find(b))
+                    .Where(b => b != null).SelectMany(b => b.GetComponent<BlockController>().MonsterList)
+                    .Where(m => m.gameObject.activeSelf && !m.IsDeath()).OrderBy(m => Math.Abs(m.MyTransform.position.x - x)).FirstOrDefault();
+                s.Run(pad != null ? "up touchRect" : near != null && near.MyTransform.position.x < x ? "down touchRect -50 0" : "down touchRect 50 0");
                 s.Run("down " + (pad ?? "AttackBtn"));
                 s.Wait(0.3);
                 s.Run("up " + (pad ?? "AttackBtn"));
