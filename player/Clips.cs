@@ -1,8 +1,8 @@
 // The host's part of Unity for this game: the animator controllers of the characters and monsters, as their
 // controller assets hold them (no clip art): the states the scripts test for, the moves between them on the
 // parameters the scripts set, and the clip events that call the scripts. The Animator stand-in times every state
-// at one second (at speed 1); an event fires at 0.3 of its clip (a boss's later ones at 0.5 and 0.9, Boss), and a
-// clip that ends goes on to Idle.
+// at one second (at speed 1); an event fires at 0.3 of its clip (a monster's hit and a boss's later events at 0.5, its
+// WakeAttack at 0.9), and a clip that ends goes on to Idle.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -106,7 +106,9 @@ namespace Player
 
         void Monster(MonsterMovement m, float last)
         {
-            if (Attacks.ContainsKey(state) && At(last, 0.3f))
+            if (last < 0f && Attacks.ContainsKey(state))
+                m.SettingNotMove();
+            if (Attacks.ContainsKey(state) && At(last, 0.5f))
                 m.CreateSkill();
             if (time >= 1f)
                 Ended();
@@ -118,7 +120,7 @@ namespace Player
         // has stood; DeathEffect as it dies; StopEffect as it comes to Idle.
         void Boss(float last)
         {
-            if (Attacks.ContainsKey(state) && At(last, 0.3f))
+            if (Attacks.ContainsKey(state) && At(last, 0.5f))
                 Send("CameraEffect");
             if (state == HashIDs.Attack1 && At(last, 0.5f))
                 Send("Attack1_Sub");
