@@ -340,10 +340,17 @@ namespace GameServer
                     lock (Sync)
                         HttpRequests.Add(context.Request.Url.PathAndQuery);
                 byte[] bytes = file != null && File.Exists(file) ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes(text);
-                context.Response.StatusCode = 200;
-                context.Response.ContentLength64 = bytes.Length;
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
+                try
+                {
+                    context.Response.StatusCode = 200;
+                    context.Response.ContentLength64 = bytes.Length;
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+                catch (Exception) when (!running)
+                {
+                    return;   // stopped while answering
+                }
             }
         }
     }
