@@ -39,9 +39,10 @@ namespace Player
             if (body is CharacterMovement character)
                 Character(character, animator, last);
             else if (body is MonsterMovement monster)
+            {
                 Monster(monster, last);
-            if (body is MonsterMovement)
                 Boss(last);
+            }
         }
 
         bool At(float last, float t) => last < t && time >= t;
