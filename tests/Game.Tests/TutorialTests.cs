@@ -88,8 +88,8 @@ public class TutorialTests
         s.Run("up AvoidBtn");
         Assert.Equal("", Line);
 
-        // Played on as the guide asks (else walking to the nearest monster and attacking), Block_2-1's giant outlives the first hits
-        // until Tuto_5 makes it invincible under 70 % for the counter lesson.
+        // Played on as the guide asks (else walking to the nearest monster and attacking), Block_2-1's giant outlives
+        // the first hits until Tuto_5 makes it invincible under 70 % for the counter lesson.
         MonsterMovement giant = null;
         for (int i = 0; i < 300 && !Line.Contains("방어력이 높은"); i++)
         {
