@@ -277,11 +277,11 @@ public class AchievemenInfoManager : MonoBehaviour
 				return;
 			}
 
-			// With _bSend the amount goes straight to the server and the local count is changed
-			// only when the reply arrives. Otherwise the amount is held as pending.
+			// With _bSend the amount goes straight to the server, with the pending amount, and the
+			// local count is changed only when the reply arrives. Otherwise the amount is held as pending.
 			if( true == _bSend )
 			{
-				NetworkScript.Instance.SendAchieveUpdate( nUID , nAddCount );
+				NetworkScript.Instance.SendAchieveUpdate( nUID , nAddCount + Dic_InProgressAchievementsList[ nUID ].nAddFinshedCount );
 			}
 			else
 			{

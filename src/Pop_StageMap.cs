@@ -555,6 +555,7 @@ public class Pop_StageMap : UI_Root
 						}
 						else
 						{
+							CharacterStorage.Current.AddContents(list);
 							Pop_ObtainItem pop_ObtainItem = GlobalController.Instance.CreateObtainPopup();
 							pop_ObtainItem.Init("스테이지 클리어", iconMgr, list);
 						}

@@ -52,13 +52,16 @@ public class StageTests
     static bool Result => Scenes.Loaded.Contains("ResultPage");
 
     // D4 and D6: the stick and the attack button clear stage 1; a free draw on the last of its three cards and a 50-gem
-    // draw; stage select opens the chapter's stage map, with the credit shown; the lobby sends the clear's achievement counts.
+    // draw; a retry's sweep credited at once; stage select opens the chapter's stage map, with the credit shown; the
+    // played clear's achievement counts go with the sweep's, the gold earned when the lobby opens.
     [Fact]
     public void StageOneIsClearedByHandAndItsDrawsAreCredited()
     {
         using GameSession s = new GameSession();
         s.ToLobby();
         Hero h = On(s, () => s.Server.Heroes.Single());
+        On(s, () => h.Account.Destruction = 1);   // a clear ticket, read at the next login
+        LobbyTests.Again(s);
         Enter(s, 1);
         Assert.Contains("stageName \"Old Road\"", s.Screen);
         // The stats (CharacterInfo.CalculateFinalStat): the job's base, the worn weapon on attack, the rest on defence.
@@ -91,6 +94,15 @@ public class StageTests
         Assert.Equal((gold, 50L), On(s, () => (h.Account.Gold, h.Account.Cash)));
         Assert.Equal(On(s, () => (h.Account.Soul, h.Items.Count(i => i.partNum == 0))), (CharacterStorage.CharacSoul, CharacterStorage.Current.InvanItemData.Count));
 
+        s.Run("click BtnRetry");
+        Assert.True(s.WaitUntil(() => GameSession.Find<Pop_StageMap>() != null), s.Screen);
+        s.Run("click Btn_FastClear");
+        Assert.True(s.WaitUntil(() => GameSession.Find<Pop_ObtainItem>() != null), s.Screen);
+        gold = On(s, () => h.Account.Gold);
+        Assert.Equal((gold, On(s, () => h.Items.Count(i => i.partNum == 0))), (CharacterStorage.CharacGold, CharacterStorage.Current.InvanItemData.Count));
+        s.Run("press Pop_ObtainItem.OnBackPressed");
+        s.Run("click Pop_StageMap(Clone)/Btn_Back");
+
         s.Run("click BtnGotoStageSelect");
         Assert.True(s.WaitUntil(() => PopupMgr.IsInstance && PopupMgr.Instance.IsOpenWindow(E_UI_Index.STAGEMAP), 30), s.Screen);
         Assert.Contains("szGold \"" + gold + "\"", s.Screen);
@@ -98,7 +110,7 @@ public class StageTests
         // Back in the lobby, the counts the clear held back reach the server: a stage cleared (500), the gold earned (115).
         s.Run("click StageMap_0(Clone)/BackBtn");
         s.Run("click UI_WorldMap(Clone)/UIBtn/BackBtn");
-        Assert.True(s.WaitUntil(() => On(s, () => (h.Account.Achieve[500].count, h.Account.Achieve[115].count)) == (1, (int)gold - 10000)), s.Screen);
+        Assert.True(s.WaitUntil(() => On(s, () => (h.Account.Achieve[500].count, h.Account.Achieve[115].count)) == (2, (int)gold - 10000)), s.Screen);
     }
 
     // D5: a death opens the revival; OK pays 30 gems on the server and brings the character back at full health.
