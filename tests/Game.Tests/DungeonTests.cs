@@ -115,6 +115,42 @@ public class DungeonTests
     }
 
     [Fact]
+    public void PagesThePlotsByDragAndBuildsOnTheThirdPlot()
+    {
+        using GameSession s = new GameSession();
+        Hero h = Lobby(s, x =>
+        {
+            x.Exp = Level15;
+            x.Account.Gold = 10000;
+            Mine(x, 10, 1);
+            Mine(x, 120, 1);
+            Card(x, 11000, 0);
+        });
+        Viewer(s);
+        SoaScrollView view = GameSession.Find<UI_DungeonViewer>().view;
+        Assert.True(!Shown("Block_0") && Shown("Block_2/MonsterSetting"), s.Screen);   // the core, the gold mine beside it
+        s.Run("drag ScrollRect/ScrollView -300 0");   // a plot on: the core, the gold mine, the third plot
+        Assert.True(Shown("Block_0/Title") && Shown("Block_1/MonsterSetting") && !Shown("Block_2/Title"), s.Screen);
+        s.Run("drag ScrollRect/ScrollView -300 0");
+        s.Run("drag ScrollRect/ScrollView -300 0");   // the third plot is the last
+        Assert.Equal(2, view.StandIndex);
+        Assert.True(Shown("Block_0/MonsterSetting") && !Shown("Block_2"), s.Screen);
+
+        s.Run("click Block_1/NewCreateBtn");
+        s.Run("click RadioBtn/Gold");
+        s.Run("click DungeonInfoBtn_1");
+        Assert.True(s.WaitUntil(() => Shown("SystemPopUp(Clone)/Btn_Ok"), 3), s.Screen);
+        s.Run("click SystemPopUp(Clone)/Btn_Ok");
+        Assert.True(s.WaitUntil(() => Locked(s, () => h.Mines.Count) == 3), s.Screen);
+        Assert.Equal((220, (int)DungeonState.Upgrade, 0L), Locked(s, () => (h.Mines[2].id, h.Mines[2].state, h.Account.Gold)));   // plot 2, a gold mine
+
+        s.Run("drag ScrollRect/ScrollView 300 0");
+        s.Run("drag ScrollRect/ScrollView 300 0");   // back at the core
+        Assert.Equal(0, view.StandIndex);
+        Assert.True(!Shown("Block_0") && Shown("Block_1/Title") && !Shown("Block_1/MonsterSetting"), s.Screen);
+    }
+
+    [Fact]
     public void LevelsUpTheCoreAndAGoldMineForSoulGoldAndCards()
     {
         using GameSession s = new GameSession();
