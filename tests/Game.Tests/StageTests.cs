@@ -107,7 +107,8 @@ public class StageTests
         Assert.True(s.WaitUntil(() => PopupMgr.IsInstance && PopupMgr.Instance.IsOpenWindow(E_UI_Index.STAGEMAP), 30), s.Screen);
         Assert.Contains("szGold \"" + gold + "\"", s.Screen);
 
-        // Back in the lobby, the counts the clear held back reach the server: a stage cleared (500), the gold earned (115).
+        // Back in the lobby the server holds two stage clears (500: the played one went with the sweep's) and the gold
+        // earned (115), which the lobby sends.
         s.Run("click StageMap_0(Clone)/BackBtn");
         s.Run("click UI_WorldMap(Clone)/UIBtn/BackBtn");
         Assert.True(s.WaitUntil(() => On(s, () => (h.Account.Achieve[500].count, h.Account.Achieve[115].count)) == (2, (int)gold - 10000)), s.Screen);
