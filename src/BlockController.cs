@@ -188,8 +188,8 @@ public class BlockController : MonoBehaviour, IDisposable
                 SealWall[0].Active();
             }
 
-            // Reads index 1 whenever the array is non-empty, so a one-element array throws here.
-            if (SealWall[1] != null)
+            // Reads index 1 only when the array holds a second wall.
+            if (SealWall.Length > 1 && SealWall[1] != null)
             {
                 SealWall[1].Active();
             }
