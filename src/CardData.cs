@@ -154,16 +154,14 @@ public static class CardData
 
 			Data.stRuneData = new stIngameItemData[4];
 			// Each rune lands in the slot given by its own position; when no runes arrive all four
-			// slots stay empty, and rune data must hold at least four entries otherwise.
+			// slots stay empty.
 			for(int i = 0; i < 4; i++)
 			{
 				Data.stRuneData[i] = new stIngameItemData();
 				Data.stRuneData[i].stOption = new stItemOption[3];
-				if(_ReceiveData.rune.Count == 0)
-				{
-					continue;
-				}
-
+			}
+			for(int i = 0; i < _ReceiveData.rune.Count; i++)
+			{
 				Data.stRuneData[_ReceiveData.rune[i].position].nUID = _ReceiveData.rune[i].runeID;
 				Data.stRuneData[_ReceiveData.rune[i].position].stOption[0].eOptionType = CardData.ConverOptionType(_ReceiveData.rune[i].runeID);
 				Data.stRuneData[_ReceiveData.rune[i].position].stOption[0].fOptionValue = _ReceiveData.rune[i].value;

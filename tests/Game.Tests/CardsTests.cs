@@ -262,6 +262,17 @@ public class CardsTests
         Assert.Equal(1, Locked(s, () => goblin.rune[0].number));
     }
 
+    // A card that the server holds with one rune, not all four slots, comes at login with that rune in its slot.
+    [Fact]
+    public void ACardWithOneRuneComesWithItInItsSlot()
+    {
+        using GameSession s = new GameSession();
+        Lobby(s, x => Card(x, 11010, 1, 3).rune.Add(new M.Rune { position = 0, runeID = 60001, number = 2, value = 0.02f }));
+        Cards(s, 4);
+        s.Run("press Ui_MonsterCard.OnButtonUpBottomIcon 1");
+        Assert.Equal((60001, 2, 0), (Selected.stRuneData[0].nUID, Selected.stRuneData[0].nBundleCnt, Selected.stRuneData[1].nUID));
+    }
+
     [Fact]
     public void BookShowsEveryCardDimmingTheOnesNotCollected()
     {
