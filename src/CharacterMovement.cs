@@ -1440,7 +1440,7 @@ public class CharacterMovement : Character
                     SummonReturnPos = MyTransform.position;
                     SummonReturnPos.y += 0.4f;
 
-                    cInterfaceMgr.SetCoolTime(i, MonsterCard[i].GetCoolTime(), true);
+                    cInterfaceMgr.SetCoolTime(byPosition, MonsterCard[i].GetCoolTime(), true);
                     MonsterCardBuffFunc(i);
                     effect.SetFollow(SummonReturnPos, ExcuteCardSkill, i);
 
