@@ -773,6 +773,9 @@ public class ClearWindow : IconMgr {
 			#endregion
 			#region PVB_CLEAR_RESULT
 			case Type.PVB_CLEAR_RESULT:
+				if(!message.result.Equals(ResultCode.RESULT_SUCCESS)) {
+					break;
+				}
 				CharacterStorage.Current.AddPVBPoint (message.pvbClearResult.score);
 				CharacterStorage.Current.pvbMyRanking = message.pvbClearResult.rank;
 				CharacterStorage.AddGold(message.pvbClearResult.gold);
@@ -799,9 +802,9 @@ public class ClearWindow : IconMgr {
 				// slot.
 				int nBossStageIndex = GlobalController.LoadStage - 10001;
 
-				// Adds LODValue into the entry for this boss, so the entry accumulates the
+				// Sets the LODValue bit in the entry for this boss, so the entry records the
 				// difficulty values cleared.
-				CharacterStorage.Current.BossCombatList [nBossStageIndex] += GlobalController.LODValue;
+				CharacterStorage.Current.BossCombatList [nBossStageIndex] |= GlobalController.LODValue;
 
 				if (CharacterStorage.Current.BossCombatList.Count == nBossStageIndex + 1) {
 						CharacterStorage.Current.BossCombatList.Add (0);
