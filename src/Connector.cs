@@ -180,8 +180,6 @@ public class Connector
         {
             if (socket.Available <= 0)
             {
-                remainLength = 0;
-                readLength = 0;
                 return null;
             }
 
@@ -211,13 +209,21 @@ public class Connector
 
             if (remainLength > reciveBuffSize)
             {
-                readLength += (int)socket.Receive(readBuff, readLength, reciveBuffSize, SocketFlags.None);
-                remainLength -= reciveBuffSize;
+                int received = (int)socket.Receive(readBuff, readLength, reciveBuffSize, SocketFlags.None);
+                readLength += received;
+                remainLength -= received;
                 return null;
             }                            
             else
             {
-                readLength += (int)socket.Receive(readBuff, readLength, remainLength, SocketFlags.None);
+                int received = (int)socket.Receive(readBuff, readLength, remainLength, SocketFlags.None);
+                readLength += received;
+                remainLength -= received;
+
+                if (remainLength > 0)
+                {
+                    return null;
+                }
                 
                 byte[] readArray;
                 

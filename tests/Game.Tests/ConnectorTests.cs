@@ -32,6 +32,41 @@ public class ConnectorTests
         }
     }
 
+    // A frame larger than the read buffer, whose rest arrives after the client has read what was there, is
+    // read whole once the rest is in.
+    [Fact]
+    public void AFrameInPiecesIsReadWholeOnceItsRestArrives()
+    {
+        TestHost.Boot();
+        System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        try
+        {
+            List<OneMessage> replies = new List<OneMessage>();
+            Connector connector = new Connector("127.0.0.1", ((System.Net.IPEndPoint)listener.LocalEndpoint).Port, replies.Add);
+            using System.Net.Sockets.Socket server = listener.AcceptSocket();
+            OneMessage sent = new OneMessage { type = OneMessage.Type.SERVER_LIST_RESULT, serverListResult = new OneMessage.ServerListResult() };
+            sent.serverListResult.latest.AddRange(Enumerable.Range(1000, 1000));
+            MemoryStream body = new MemoryStream();
+            ProtoBuf.Serializer.Serialize(body, sent);
+            byte[] frame = new byte[] { 0, 0, (byte)(body.Length >> 8), (byte)body.Length, 0 }.Concat(body.ToArray()).ToArray();
+
+            server.Send(frame, 0, 1500, System.Net.Sockets.SocketFlags.None);
+            for (int i = 0; i < 20; i++)
+            {
+                connector.PopMessage();
+                Thread.Sleep(10);
+            }
+            server.Send(frame, 1500, frame.Length - 1500, System.Net.Sockets.SocketFlags.None);
+            Assert.True(Receive(connector, replies, 1));
+            Assert.Equal(sent.serverListResult.latest, replies[0].serverListResult.latest);
+        }
+        finally
+        {
+            listener.Stop();
+        }
+    }
+
     static bool Receive(Connector connector, List<OneMessage> replies, int count)
     {
         for (int i = 0; i < 500 && replies.Count < count; i++)
