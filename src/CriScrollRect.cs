@@ -62,10 +62,10 @@ public class CriScrollRect : MonoBehaviour
         // 0.5, Limit is 600, max is 300 and min is -300.
         Vector2 Limit = content.sizeDelta - ((RectTransform)transform).sizeDelta;
         Vector2 center = new Vector2(Limit.x * content.pivot.x, Limit.y * content.pivot.y);
-        // If content is smaller than the view, Limit goes negative and min ends up above max, so
-        // Mathf.Clamp has an inverted range.
-        min = center - Limit;
-        max = center;
+        // If content is smaller than the view, Limit goes negative, so min and max are ordered
+        // explicitly to keep Mathf.Clamp's range valid.
+        min = Vector2.Min(center - Limit, center);
+        max = Vector2.Max(center - Limit, center);
 
         //스크롤바 사이즈
         if (horizontalScroll != null)
@@ -155,7 +155,7 @@ public class CriScrollRect : MonoBehaviour
         if (verticalScroll)
             verticalScroll.value = Ratio.y / Size.y;
         if (horizontalScroll)
-            horizontalScroll.value = Ratio.x / Size.x;
+            horizontalScroll.value = 1 - Ratio.x / Size.x;
     }
 
     //감속 연산
