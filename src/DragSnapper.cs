@@ -62,8 +62,8 @@ public class DragSnapper : UIBehaviour, IBeginDragHandler, IEndDragHandler
         // 드래그한 포지션으로 코루틴 이동
         if (itemCount == 0)
             return;
-        // With itemCount 0 there are no pages; itemCount 1 still divides by zero when the target
-        // is computed.
+        // With itemCount 0 there are no pages; with itemCount 1 the target
+        // is position 0.
         StartCoroutine("SnapRect");
     }
 
@@ -90,7 +90,7 @@ public class DragSnapper : UIBehaviour, IBeginDragHandler, IEndDragHandler
         index = Mathf.Clamp(index, 0, itemCount - 1);
 
         //정지해야할 좌표
-        float targetNormal = (1f / (itemCount - 1f)) * index;
+        float targetNormal = itemCount > 1 ? (1f / (itemCount - 1f)) * index : 0f;
         //정지까지 걸리는 시간
         float duration = Mathf.Abs((EndNormal - targetNormal) / speed);
         float timer = 0f;
