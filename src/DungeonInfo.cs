@@ -198,7 +198,7 @@ public class DungeonInfo
 			if (state == DungeonState.Upgrade)
 			{
 				if (RemainTime.TotalSeconds <= 0)
-					UpgradeComplete(needTimeWork);
+					UpgradeComplete(GlobalController.CurrentTimeMillis() + (long)TimeSpan.FromSeconds(needTimeWork).TotalMilliseconds);
 
 				else
 					return state;
