@@ -1768,7 +1768,9 @@ public class EffectManager:MonoBehaviour
                                 }
                         }
                 }
-                EffectCommonInit (go, Subject, Key);
+                if (go != null) {
+                        EffectCommonInit (go, Subject, Key);
+                }
                 return go;
         }
 
