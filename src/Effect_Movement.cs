@@ -66,6 +66,7 @@ public class Effect_Movement : CObjectSound
         MyTransform.position = (Vector2)Subject.position+OffSet; 
 		// InitPos is taken before the random offset, so that jitter counts toward MoveDistance.
 		InitPos = MyTransform.localPosition;
+		bDistanceOver = false;
 
 		if( fRandomPos != 0)
             RandomPosition();
@@ -82,7 +83,7 @@ public class Effect_Movement : CObjectSound
 	{
 		Vector2 RandomPos = new Vector2(Random.Range(-fRandomPos, fRandomPos),Random.Range (-fRandomPos, fRandomPos));
 
-		MyTransform.position = (Vector2)MyTransform.position + RandomPos+OffSet;
+		MyTransform.position = (Vector2)MyTransform.position + RandomPos;
 	}
 
 	public void SetFollow(Vector2 TargetPos, System.Action<Vector2,int,bool> EndMove = null, int Key = 0)
