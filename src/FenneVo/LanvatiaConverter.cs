@@ -81,7 +81,7 @@ namespace FenneVo
       IntPtr buffer = Marshal.AllocHGlobal(size);
       // The marshalled layout of obj sets the byte order; the buffer is freed on every normal
       // return.
-      Marshal.StructureToPtr(obj, buffer, true);
+      Marshal.StructureToPtr(obj, buffer, false);
 
       byte[] bytes = new byte[size];
       Marshal.Copy(buffer, bytes, 0, size);
@@ -95,7 +95,7 @@ namespace FenneVo
     {
       int size = Marshal.SizeOf(obj);
       IntPtr BytePtr = Marshal.AllocHGlobal(size);
-      Marshal.StructureToPtr(obj, BytePtr, true);
+      Marshal.StructureToPtr(obj, BytePtr, false);
 
       // The destination buffer must have size bytes free from nOffset; nOffset then moves past the
       // written bytes.
