@@ -72,10 +72,10 @@ using global::ProtoBuf.Meta;
         [MarshalAs(UnmanagedType.I4)]
         public int nScore;
 
-        [MarshalAs(UnmanagedType.I4)]
+        [MarshalAs(UnmanagedType.I8)]
         public long uid1;
         
-        [MarshalAs(UnmanagedType.I4)]
+        [MarshalAs(UnmanagedType.I8)]
         public long uid2;
     };
 
