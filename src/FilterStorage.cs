@@ -46,9 +46,9 @@ public static class FilterStorage
             ///맨앞의 단어가 끝난후엔
             strCell = t_Strig.ReadLine();
 
-            if(strCell != null)
+            if(!string.IsNullOrEmpty(strCell))
             {
-                // An empty line throws here, because index 0 does not exist.
+                // Empty lines are skipped, because index 0 does not exist for them.
                 char ch = strCell[0];
                 if(Dic_Filter.ContainsKey(ch))
                 {
