@@ -741,7 +741,7 @@ public class GameController : MonoBehaviour, IDisposable
         
         while (true)
         {
-            if (Target.IsDeath() == true)
+            if (Target == null || Target.IsDeath() == true)
             {
                 PlayerMovement.RemoteAttack = false;
                 break;
