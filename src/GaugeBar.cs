@@ -197,11 +197,11 @@ public class GaugeBar : MonoBehaviour, IDisposable
                     {
                         if (Bar_Rect.anchoredPosition.x > GaugePos.x)
                         {
-                            BarPos.x -= Bar_Rect.rect.width * SmoothSpeed * Time.deltaTime;
+                            BarPos.x = Mathf.Max(BarPos.x - Bar_Rect.rect.width * SmoothSpeed * Time.deltaTime, GaugePos.x);
                         }
                         else if (Bar_Rect.anchoredPosition.x < GaugePos.x)
                         {
-                            BarPos.x += Bar_Rect.rect.width * SmoothSpeed * Time.deltaTime;
+                            BarPos.x = Mathf.Min(BarPos.x + Bar_Rect.rect.width * SmoothSpeed * Time.deltaTime, GaugePos.x);
                         }
                         Bar_Rect.anchoredPosition = BarPos;
                         // Snaps to the target within 2 units, since per-frame steps rarely land on
