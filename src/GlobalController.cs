@@ -287,9 +287,8 @@ public class GlobalController : MonoBehaviour {
 	{
 		get{
 			// This is local wall-clock ticks moved onto server time by the offset TimeSync sets.
-			// The offset is in milliseconds but is added to 100 ns ticks here, so a 2 s offset
-			// (2000) shifts this value by only 0.2 ms.
-			return DateTime.Now.Ticks + gapTimeOfServer;
+			// The offset is in milliseconds and is converted to 100 ns ticks before it is added.
+			return DateTime.Now.Ticks + gapTimeOfServer * TimeSpan.TicksPerMillisecond;
 		}
 	}
 
@@ -298,7 +297,7 @@ public class GlobalController : MonoBehaviour {
 		get{
 			// 100000000 ticks is 10 seconds, so this is the server-adjusted "now" pushed 10 s into
 			// the past.
-			return DateTime.Now.Ticks + gapTimeOfServer - 100000000;
+			return DateTime.Now.Ticks + gapTimeOfServer * TimeSpan.TicksPerMillisecond - 100000000;
 		}
 	}
 
@@ -797,7 +796,7 @@ public class GlobalController : MonoBehaviour {
 	{
 		// 180000000000 ticks is 5 hours, so this is today's 05:00. If that has already passed, one
 		// day (864000000000 ticks) is added and the result is the next 05:00.
-		long refreshTicks = DateTime.Today.Ticks + gapTimeOfServer + 180000000000; // 오늘 05:00
+		long refreshTicks = DateTime.Today.Ticks + gapTimeOfServer * TimeSpan.TicksPerMillisecond + 180000000000; // 오늘 05:00
 
 		if (NowTicks > refreshTicks)
 			refreshTicks += 864000000000;
@@ -809,7 +808,7 @@ public class GlobalController : MonoBehaviour {
 		// 684000000000 ticks is 19 hours. Midnight minus 19 h is 05:00 of the previous day, and it
 		// moves forward a day once now is past it. The result is therefore always the most recent
 		// 05:00 at or before now plus one day, which can be a time still ahead of now.
-		long refreshTicks = DateTime.Today.Ticks + gapTimeOfServer - 684000000000; // 전날 05:00
+		long refreshTicks = DateTime.Today.Ticks + gapTimeOfServer * TimeSpan.TicksPerMillisecond - 684000000000; // 전날 05:00
 
 		if (NowTicks > refreshTicks)
 			refreshTicks += 864000000000;
@@ -820,10 +819,10 @@ public class GlobalController : MonoBehaviour {
     public static int GetNowEventTime_PlayPoint()
     {
         int nCurTime = -1;
-        long PlayPoint01 = DateTime.Today.Ticks + gapTimeOfServer + 324000000000; //  09:00
-        long PlayPoint02 = DateTime.Today.Ticks + gapTimeOfServer + 432000000000; //  12:00
-        long PlayPoint03 = DateTime.Today.Ticks + gapTimeOfServer + 648000000000; //  18:00
-        long PlayPoint04 = DateTime.Today.Ticks + gapTimeOfServer + 756000000000; //  21:00
+        long PlayPoint01 = DateTime.Today.Ticks + gapTimeOfServer * TimeSpan.TicksPerMillisecond + 324000000000; //  09:00
+        long PlayPoint02 = DateTime.Today.Ticks + gapTimeOfServer * TimeSpan.TicksPerMillisecond + 432000000000; //  12:00
+        long PlayPoint03 = DateTime.Today.Ticks + gapTimeOfServer * TimeSpan.TicksPerMillisecond + 648000000000; //  18:00
+        long PlayPoint04 = DateTime.Today.Ticks + gapTimeOfServer * TimeSpan.TicksPerMillisecond + 756000000000; //  21:00
 
         // Each play-point window lasts one hour (36000000000 ticks) after 09:00, 12:00, 18:00 or
         // 21:00. Both bounds are strict, and outside all four windows the result is -1.
