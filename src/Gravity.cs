@@ -77,7 +77,7 @@ public class Gravity : MonoBehaviour {
                 Collider2D hit = Physics2D.OverlapCircle(vGroundCheck, 0.1f, nGroundLayerMask);
                 // Platforms FallingCheck has set to ignore are not counted as ground, so the
                 // character can drop through them.
-                if (Physics2D.GetIgnoreCollision(FootCollider, hit))
+                if (hit != null && Physics2D.GetIgnoreCollision(FootCollider, hit))
                     hit = null;
                 if (hit != null)
                 {
