@@ -121,13 +121,17 @@ public class MainScript : CObjectSound
                 string[] appVersion = Application.version.Split(dot, System.StringSplitOptions.RemoveEmptyEntries);
                 string[] upVersion  = split[4].Split(dot, System.StringSplitOptions.RemoveEmptyEntries);
 
-                // The update flag is set if any one of the first three parts is larger, compared
+                // The first of the first three parts that differs decides the update flag, compared
                 // part by part. So 1.2.0 against an app at 1.1.9 sets it at the second part.
-                for (int i = 0; i < 3; i++)
+                bool decided = false;
+                for (int i = 0; i < 3 && !decided; i++)
                 {
-                    if (int.Parse(upVersion[i]) > int.Parse(appVersion[i]))
+                    int upPart = int.Parse(upVersion[i]);
+                    int appPart = int.Parse(appVersion[i]);
+                    if (upPart != appPart)
                     {
-                        update = true;
+                        update = upPart > appPart;
+                        decided = true;
                     }
                 }
 
@@ -135,7 +139,7 @@ public class MainScript : CObjectSound
                 // number. For example "b12" becomes 12.
                 string upBuildNumber = upVersion[3].Substring(1, upVersion[3].Length - 1);
                 string appBuildNumber = appVersion[3].Substring(1, appVersion[3].Length - 1);
-                if (int.Parse(upBuildNumber) > int.Parse(appBuildNumber))
+                if (!decided && int.Parse(upBuildNumber) > int.Parse(appBuildNumber))
                 {
                     update = true;
                 }
