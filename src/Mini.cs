@@ -167,6 +167,7 @@ public class Mini : MonoBehaviour
 
     public void StartGame()
     {
+        StopAllCoroutines();
         gameState = GameState.Start;
         Init();
         Replace();
