@@ -955,9 +955,9 @@ public class MonsterMovement : Monster
 			fStat_CP_Slow = efSlow;
 		}
 		
-		// Attack speed is kept in 0..2; move speed only scales the buff part by the slow.
+		// Attack speed is kept in 0..2; move speed, base plus buff, is scaled by the slow.
 		fAttackSpeed = Mathf.Clamp( (Data.fAttackSpeed + cBuff.fBufAttackSpeed) * fStat_CP_Slow, 0.0f, 2.0f);
-		fMoveSpeed = Data.fMoveSpeed + (Data.fMoveSpeed * cBuff.fBufMoveSpeed) * fStat_CP_Slow;
+		fMoveSpeed = (Data.fMoveSpeed + Data.fMoveSpeed * cBuff.fBufMoveSpeed) * fStat_CP_Slow;
 		fAnimationSpeed = 1.0f * fStat_CP_Slow;
 		
 		if (cGravity)
@@ -1004,9 +1004,8 @@ public class MonsterMovement : Monster
 		if (nChangeHP < 0)
 			hitTime = Time.time;
 		
-		// Integer division: (nMaxHp - nHp) / nMaxHp is 0 until HP reaches 0, then 1, so this
-		// yields 0 or 400 and nothing in between. Example: max 1000, hp 1 gives 999/1000 = 0.
-		nEP_HP = ((nMaxHp - nHp) / nMaxHp) * 100 * 4;
+		// The lost HP fraction scales to 0..400. Example: max 1000, hp 1 gives 999/1000 * 400 = 399.
+		nEP_HP = (int)((float)(nMaxHp - nHp) / nMaxHp * 100 * 4);
 		EmotionPointChange(nEP_HP);
 		
 		SetInterface();
@@ -1020,7 +1019,7 @@ public class MonsterMovement : Monster
 		nHp += nChangeHP;
 		nHp = Mathf.Clamp(nHp, 0, nMaxHp);
 		
-		nEP_HP = ((nMaxHp - nHp) / nMaxHp) * 100 * 4;
+		nEP_HP = (int)((float)(nMaxHp - nHp) / nMaxHp * 100 * 4);
 		EmotionPointChange(nEP_HP);
 		SetInterface(true);
 	}

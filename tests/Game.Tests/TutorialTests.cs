@@ -100,7 +100,7 @@ public class TutorialTests
             if (pad != null || line == "")
             {
                 float x = CharacterMovement.Gamer.MyTransform.position.x;
-                MonsterMovement near = new[] { "Block_1", "Block_2", "Block_2-1" }.Select(b => UnityEngine.GameObject.Find(b))
+                MonsterMovement near = new[] { "Block_1", "Block_1-1", "Block_2", "Block_2-1" }.Select(b => UnityEngine.GameObject.Find(b))
                     .Where(b => b != null).SelectMany(b => b.GetComponent<BlockController>().MonsterList)
                     .Where(m => m.gameObject.activeSelf && !m.IsDeath()).OrderBy(m => Math.Abs(m.MyTransform.position.x - x)).FirstOrDefault();
                 s.Run(pad != null ? "up touchRect" : near != null && near.MyTransform.position.x < x ? "down touchRect -50 0" : "down touchRect 50 0");
