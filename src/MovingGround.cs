@@ -20,6 +20,7 @@ public class MovingGround : MonoBehaviour
     {
 
         MyTransform = transform;
+        TempPos = MyTransform.position;
     }
     /**
      * 인식된 오브젝트를 이동시킨다.
