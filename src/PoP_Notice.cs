@@ -47,6 +47,7 @@ public class PoP_Notice : MonoBehaviour
             case 0://X
                    //닫기
                 gameObject.SetActive(false);
+                bActive = false;
                 break;
         }
     }
