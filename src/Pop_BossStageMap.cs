@@ -229,7 +229,7 @@ public class Pop_BossStageMap : UI_Root
         {
             // The stored value acts as a 3-bit mask of cleared difficulties, with bit n lighting
             // LevelIcon[n]. The starting tab is the lowest uncleared difficulty, so 5 (tabs 0 and
-            // 2 cleared) starts on tab 1. When all three are cleared (7), the tab becomes -1.
+            // 2 cleared) starts on tab 1. When all three are cleared (7), the tab becomes 0.
             switch (CharacterStorage.Current.BossCombatList[_nSelectStage])
             {
                 case 0:
@@ -275,7 +275,7 @@ public class Pop_BossStageMap : UI_Root
                     LevelIcon[2].enabled = true;
                     break;
                 case 7:
-                    nSelectTab = -1;
+                    nSelectTab = 0;
                     LevelIcon[0].enabled = true;
                     LevelIcon[1].enabled = true;
                     LevelIcon[2].enabled = true;
