@@ -321,7 +321,7 @@ public class Pop_DungeonCardPlace : UI_Root
 			// front card.
 			for (int i = 0; i < SendCardInfo.Count; i++)
 			{
-				if (item.nUID == SendCardInfo[i].CardInfo.nUID)
+				if (SendCardInfo[i].CardInfo != null && item.nUID == SendCardInfo[i].CardInfo.nUID)
 				{
 					SendCardInfo[i].CardInfo = item;
 				}
