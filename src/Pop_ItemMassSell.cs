@@ -118,6 +118,11 @@ public class Pop_ItemMassSell : UI_Root
             return;
         }
 
+        // The reply may arrive after the popup is destroyed, so the picked indexes are kept here.
+        List<int> deleteList = new List<int>(ItemDeleteList);
+        bool bStorage = bStorageFlag;
+        var popupMgr = cPopupMgr;
+
         NetworkScript.Instance.SendItemSell(ItemSellList);
         
         // The handler is registered after the send; it clears itself after any reply, so a second
@@ -132,27 +137,30 @@ public class Pop_ItemMassSell : UI_Root
 
                 CharacterStorage.AddGold(tmpGood);
 
-                if (false == bStorageFlag)
+                if (false == bStorage)
                 {
                     // Removes from the highest index down so earlier removals do not shift indexes
                     // still to be removed, e.g. removing 2 then 5 would drop the wrong item.
-                    for (int i = ItemDeleteList.Count - 1; i >= 0; --i)
+                    for (int i = deleteList.Count - 1; i >= 0; --i)
                     {
-                        CharacterStorage.Current.InvanItemData.RemoveAt(ItemDeleteList[i]);
+                        CharacterStorage.Current.InvanItemData.RemoveAt(deleteList[i]);
                     }
 
                 }
-                else if (true == bStorageFlag)
+                else if (true == bStorage)
                 {
-                    for (int i = ItemDeleteList.Count - 1; i >= 0; --i)
+                    for (int i = deleteList.Count - 1; i >= 0; --i)
                     {
-                        CharacterStorage.Current.StorageItemData.RemoveAt(ItemDeleteList[i]);
+                        CharacterStorage.Current.StorageItemData.RemoveAt(deleteList[i]);
                     }
                 }
 
-                OnBackPressed();
+                if (this != null)
+                {
+                    OnBackPressed();
+                }
                 // Refreshes the equipment screen so it no longer shows the sold items.
-                cPopupMgr.ui_Equipment.Replace();
+                popupMgr.ui_Equipment.Replace();
             }
 
             NetworkScript.Instance.RegisterCallMethod(com.zalronix.p2.OneMessage.Type.ITEM_SELL_RESULT, null);
