@@ -147,7 +147,7 @@ public class Pop_Navigation : UI_Root
 
 	/// <summary>
 	/// Five row slots show the list from StandIndex-1 on, so slot 0 sits one entry above the stand
-	/// index; slots before the start of the list are skipped and keep their old contents.
+	/// index; slots before the start of the list are skipped with their button disabled.
 	/// </summary>
 	private void ReplaceTrigger(int StandIndex)
 	{
@@ -156,6 +156,7 @@ public class Pop_Navigation : UI_Root
 			int num = StandIndex + i - 1;
 			if (num < 0)
 			{
+				BtnMov[i].interactable = false;
 				continue;
 			}
 			if (num < list_Navigation.Count)
