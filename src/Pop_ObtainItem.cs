@@ -201,7 +201,7 @@ public class Pop_ObtainItem : UI_Root
 		screenTouch.SetActive(value: false);
 		StopCoroutine("OpenCard");
 		// Opens only slots past those the coroutine has already reached.
-		for (int i = lineCout + animateCount; i < cardViewers.Length; i++)
+		for (int i = animateCount - (scrollView.StandIndex - 1) * lineCout; i < cardViewers.Length; i++)
 		{
 			int num = i + (scrollView.StandIndex - 1) * lineCout;
 			if (num < 0)
