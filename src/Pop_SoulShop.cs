@@ -322,11 +322,13 @@ public class Pop_SoulShop : UI_Root
             }
             else if (soulShopItemData[ndx].Content.id == 59924)
             {
+                ItemIcon[i].gameObject.SetActive(true);
                 ItemIcon[i].SetItemIcon(cPopupMgr.GetRatingImg(E_Rating.D, IconMgr.RatingImgType.Background), cPopupMgr.GetItemImg(soulShopItemData[ndx].Content.id), -1);
                 ArrName[i].text = "플레이 코스트 최대 충전";
             }
             else if (soulShopItemData[ndx].Content.id == 58004)
             {
+                ItemIcon[i].gameObject.SetActive(true);
                 ItemIcon[i].SetItemIcon(cPopupMgr.GetRatingImg(E_Rating.D, IconMgr.RatingImgType.Background), cPopupMgr.GetItemImg(soulShopItemData[ndx].Content.id), -1);
                 ArrName[i].text = "레이드 포인트 충전";
             }
@@ -523,6 +525,7 @@ public class Pop_SoulShop : UI_Root
             transObj.SetParent(ScrollView.transform.GetChild(message.soulShopBuyResult.index).transform);
             transObj.localScale = new Vector3(1, 1, 1);
             transObj.localPosition = Vector2.zero;
+            selectItemInfo = soulShopItemData[message.soulShopBuyResult.index];
             CharacterStorage.AddSoul(-selectItemInfo.nCost, false);
             TransBuyPopup.gameObject.SetActive(false);
             SelectObj.SetActive(false);

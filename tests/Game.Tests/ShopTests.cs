@@ -124,6 +124,9 @@ public class ShopTests
         });
         Do(s, "press UI_Lobby.OnButtonUp 13");
         Assert.Contains("RefreshMoney \"30\"", s.Screen);
+        Pop_SoulShop shop = GameSession.Find<Pop_SoulShop>();
+        int stamina = Array.FindIndex(shop.ArrName, t => t.text == "플레이 코스트 최대 충전");
+        Assert.True(stamina >= 0 && shop.ItemIcon[stamina].gameObject.activeSelf, s.Screen);   // the stamina row has its icon
         string[] warnings = { "인벤토리가 가득 찼습니다.", "스테미너가 가득 찼습니다.", "소울이 부족 합니다." };
         for (int i = 0; i < 3; i++)
         {
