@@ -785,6 +785,10 @@ public class Pop_StageMap : UI_Root
 					AssetManager.LoadLevel("InGameUI");
 				}
 			}
+			else if (PopupMgr.Instance == null)
+			{
+				GlobalController.Instance.SetLoadingProgress(false, true);
+			}
 			break;
 		}
 	}
