@@ -314,13 +314,14 @@ public class Pop_VIP : UI_Root
             case (int)E_BtnState.ACCEPT:
                 {
                     //네트워크 송신
-                    NetworkScript.Instance.Send_AcceptVipGiftBox(nCurrectPage);
+                    int nAcceptPage = nCurrectPage;
+                    NetworkScript.Instance.Send_AcceptVipGiftBox(nAcceptPage);
                     NetworkScript.Instance.RegisterCallMethod(OneMessage.Type.VIP_GIFTBOX_RECEIVE_RESULT, message => 
                     {
                         if (message.result.Equals(com.zalronix.p2.OneMessage.ResultCode.RESULT_SUCCESS))
                         {
-                            cPopupMgr.SetObtainItem(message.vipGiftboxReceiveResult.baseContent, VipData.GetVipName(nCurrectPage));
-                            CharacterStorage.SetVipPresentFlagFunc(nCurrectPage);
+                            cPopupMgr.SetObtainItem(message.vipGiftboxReceiveResult.baseContent, VipData.GetVipName(nAcceptPage));
+                            CharacterStorage.SetVipPresentFlagFunc(nAcceptPage);
                             Refresh();
                         }
 
