@@ -93,6 +93,7 @@ public class PopupIngameCommon : CWindowSound {
 			var cacheImage = MoneyBG.transform.GetChild(0).GetComponent<Image>();
             var coinImage = MoneyBG.transform.GetChild(1).GetComponent<Image>();
 			BtnOk.targetGraphic.enabled = true;
+			BtnOk.interactable = true;
 			BtnCancel.targetGraphic.enabled = true;
 
             // Tickets take priority: with at least one the cost is 1 ticket, otherwise 30 gems.
@@ -108,8 +109,7 @@ public class PopupIngameCommon : CWindowSound {
     			szMoneyText.text = 30.ToString();
                 cacheImage.enabled = true;
                 coinImage.enabled = false;
-    			// Too few gems disables OK; nothing here sets it back to interactable on a later
-    			// open.
+    			// Too few gems disables OK; each open resets it to interactable first.
     			if(CharacterStorage.CharacCache < 30)
     			{
     				BtnOk.interactable = false;
