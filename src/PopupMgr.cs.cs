@@ -291,7 +291,8 @@ public class PopupMgr : IconMgr {
 				// null.
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_ItemUpGrade")).GetComponent<Pop_ItemUpGrade>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -299,7 +300,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_PostPopup")).GetComponent<Pop_PostPopup>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -307,7 +309,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_Chating")).GetComponent<Pop_Chating>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -315,7 +318,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = GlobalController.Instance.CreateStageMapPopup();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -323,7 +327,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_AttendanceCheck")).GetComponent<Pop_AttendanceCheck>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -331,7 +336,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_BossStageMap")).GetComponent<Pop_BossStageMap>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -339,7 +345,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_Option")).GetComponent<Pop_Option>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -347,7 +354,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_Event")).GetComponent<Pop_Event>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -355,7 +363,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_CouponInput")).GetComponent<Pop_CouponInput>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -363,7 +372,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_Secession")).GetComponent<Pop_Secession>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -371,7 +381,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/UI_Dungeon/Pop_DungeonCardView")).GetComponent<Pop_DungeonCardView>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -379,7 +390,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/UI_Dungeon/Pop_DungeonNewCreate")).GetComponent<Pop_DungeonNewCreate>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -387,7 +399,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/UI_Dungeon/Pop_DungeonCoreLevelUp")).GetComponent<Pop_DungeonCoreLevelUp>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -395,7 +408,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/UI_Dungeon/Pop_DungeonCardPlace")).GetComponent<Pop_DungeonCardPlace>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -403,7 +417,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_Navigation")).GetComponent<Pop_Navigation>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -411,7 +426,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_ItemMassSell")).GetComponent<Pop_ItemMassSell>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -419,7 +435,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_VIP")).GetComponent<Pop_VIP>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -427,7 +444,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_TermsAndConditions")).GetComponent<PoP_TermsandConditions>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -435,7 +453,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = GlobalController.Instance.CreateObtainPopup();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -443,7 +462,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_Help")).GetComponent<Pop_Help>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -451,7 +471,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_VIP_Notice")).GetComponent<Pop_VIP_Notice>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -459,7 +480,8 @@ public class PopupMgr : IconMgr {
 			if (indexToUI[Index] == null) {
 				popup = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/Pop_RankerInfomation")).GetComponent<Pop_RankerInfomation>();
 			} else {
-				indexToUI[Index].SetActive(bShow);
+				popup = indexToUI[Index];
+				popup.SetActive(bShow);
 			}
 			indexToUI[Index] = popup;
 			break;
@@ -549,6 +571,7 @@ public class PopupMgr : IconMgr {
 					ui = Instantiate(AssetManager.Load<GameObject>("UI_Prefab/UI_CharacterCreate")).GetComponent<UI_CharacterCreate>();
 					indexToUI[Index] = ui;
 				}
+				ui = indexToUI[Index];
 				ui.SetActive(bActive);
 			} else {
 				if (indexToUI[Index] != null) {
