@@ -107,9 +107,13 @@ public class PvpAutoBot : MonoBehaviour
             // playing a damage animation.
             thisMovement.AMTSetValue(HashIDs.bAvoidBtn, true);
             _motion = Motion.Rutine_Defend;
-            // Stops all running routines, including any pending cooldown timers, then restarts the
-            // loop so Rutine_Defend runs next.
-            EndPvpAutoBot();
+            // Stops the switching loop and its motion routines, leaving cooldown timers running,
+            // then restarts the loop so Rutine_Defend runs next.
+            StopCoroutine("AI_Switching");
+            StopCoroutine("Rutine_Moving");
+            StopCoroutine("Rutine_Defend");
+            StopCoroutine("Rutine_Attack");
+            StopPlayer();
             StartCoroutine("AI_Switching");
         } 
     }
@@ -442,8 +446,8 @@ public class PvpAutoBot : MonoBehaviour
     /// </summary>
     private void SetCoolTime(int nBtnIndex, float coolTime)
     {
-        // Started as an untracked coroutine, so StopAllCoroutines cancels it and leaves the slot
-        // flagged as cooling forever.
+        // Started unnamed, so the dodge's StopCoroutine calls leave it running; only
+        // StopAllCoroutines in EndPvpAutoBot cancels it.
         StartCoroutine(CheckCoolTime(nBtnIndex, coolTime));
     }
     private IEnumerator CheckCoolTime(int index, float coolTime)
