@@ -35,6 +35,8 @@ public class RadeAutoBot : MonoBehaviour
     public void EndRadeAutoHunting()
     {
         StopAllCoroutines();
+        for (int i = 0; i < _coolTime.Length; ++i)
+            _coolTime[i] = false;
         StopPlayer();
     }
 
@@ -43,8 +45,9 @@ public class RadeAutoBot : MonoBehaviour
     /// </summary>
     private void StopPlayer()
     {
-        // Clears DirMove, while PvpAutoBot clears RemoteDirMove.
+        // Clears DirMove and the RemoteDirMove steering used by the bot.
         thisMovement.DirMove = Vector2.zero;
+        thisMovement.RemoteDirMove.x = 0;
         thisMovement.RemoteAttack = false;
         thisMovement.RemoteJump = false;
     }
