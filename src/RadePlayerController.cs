@@ -15,7 +15,7 @@ public class RadePlayerController : MonoBehaviour
 	InterfaceMgr 	cInterfaceMgr;
 	CharacterMovement PlayerMovement;
 	Dictionary<int, CharacterMovement> RadeOther = new Dictionary<int, CharacterMovement>();               // 파티원 저장(보유캐릭터 0~2, 랜더링용 0~2), 최대 3명
-	Dictionary<int, MonsterMovement> dicMonster = new Dictionary<int, MonsterMovement>();                  // 몬스터 테이블(레이드전투중 계속 상태 업데이트, 호스트는 죽으면 삭제) ※카드는 추가 관리 리스트 존재
+	Dictionary<int, MonsterMovement> dicMonster = new Dictionary<int, MonsterMovement>();                  // 몬스터 테이블(레이드전투중 계속 상태 업데이트, 죽으면 삭제) ※카드는 추가 관리 리스트 존재
 	Dictionary<int, MonsterRegion> dicRegion = new Dictionary<int, MonsterRegion>();                  // 몬스터 테이블(레이드전투중 계속 상태 업데이트, 호스트는 죽으면 삭제) ※카드는 추가 관리 리스트 존재
 
 	List<MonsterMovement> Monster = new List<MonsterMovement>();                                       // 몬스터 기획이 입력한 원본 데이터, 상태업데이트안함. 직접검사 및 조작 불가
@@ -244,9 +244,9 @@ public class RadePlayerController : MonoBehaviour
 	// 몬스터가 사망했을 때 호출됨.
 	void DeathCall(MonsterMovement DeathMonster, bool Boss = false)
 	{
+		dicMonster.Remove(DeathMonster.GetRadeIndex());
 		if (CharacterStorage.radeHost)// 방장인경우에
 		{
-			dicMonster.Remove(DeathMonster.GetRadeIndex());
 			NetworkScript.Instance.SendPveDeath(DeathMonster.GetRadeIndex());
 			if (dicMonster.Count <= 0)
 			{
