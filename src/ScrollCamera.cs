@@ -378,7 +378,7 @@ public class ScrollCamera : MonoBehaviour
                 Info.Size = fBasicSize;
                 if (fScreenSize > fBasicSize)
                 {
-                    Info.Speed = -Mathf.Abs(Info.Speed);
+                    Info.Speed = Mathf.Abs(Info.Speed);
                     yield return StartCoroutine("ExcuteZoomIn", Info);
                 }
                 else
