@@ -35,9 +35,9 @@ public class ShadowBackGround : MonoBehaviour
             transform.SetSiblingIndex(2);
         }
         else {
-            // Placed just under the subject so it darkens everything behind it; a subject at index
-            // 0 gives -1.
-            transform.SetSiblingIndex(subject.GetSiblingIndex() - 1);
+            // Placed just under the subject so it darkens everything behind it.
+            int subjectIndex = subject.GetSiblingIndex();
+            transform.SetSiblingIndex(transform.GetSiblingIndex() < subjectIndex ? subjectIndex - 1 : subjectIndex);
         }
     }
 
