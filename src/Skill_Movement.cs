@@ -801,7 +801,7 @@ public class Skill_Movement : Skill_Root
         if (Damage.fDamage < 1.0F)
             Damage.fDamage = 1.0F;
 
-        CharacterMovement.HPChange((int)(Damage.fDamage * Character.PercentState.HpAbsorbUp));
+        CharacterMovement.HPChange((int)(Damage.fDamage * CharacterMovement.PercentState.HpAbsorbUp));
 
         Character.AngerChange(100, true, false);
 
