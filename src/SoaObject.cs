@@ -333,6 +333,7 @@ public class SoaObject : CObjectSound
 
     public IEnumerator CalculateBuffTime(int nUID , float BeginTime , float BuffTime)
     {
+        Buff_Node Owner = ListBuff.Find(item => item.nUID == nUID);
         while (true)
         {
             yield return new WaitForSeconds(BuffTime);
@@ -346,9 +347,9 @@ public class SoaObject : CObjectSound
                 }
             }
             
-            // Node already removed by DelBuff, CP_DeleteAll or ClearBuff, so the coroutine just
-            // ends; nothing is reversed twice.
-            if (null == Node) break;
+            // Node already removed by DelBuff, CP_DeleteAll or ClearBuff, or replaced by a newer
+            // node with its own timer, so the coroutine just ends; nothing is reversed twice.
+            if (null == Node || Node != Owner) break;
             
             // A re-added stat buff only resets Node.BeginTime; this loop extends the wait by the
             // gap. Example: started at 10 with 5s, refreshed at 12, so at 15 it waits 2 more and
@@ -407,17 +408,16 @@ public class SoaObject : CObjectSound
                 // Resistance r shortens the time linearly: 4s with r = 0.25 gives 3s, r = 1 gives
                 // 0s.
                 stData.fBuffTime = stData.fBuffTime - (stData.fBuffTime * GetResistance(stData.eBuffType1));
-                ApplyBuff(stData.eBuffType1, stData.BuffValue1, false, stData.fBuffTime);
-                // With zero or negative time the effect is still applied but never stored or
-                // timed, so nothing here reverses it.
+                // With zero or negative time the effect is not applied, stored or timed.
                 if (0 < stData.fBuffTime)
                 {
+                    ApplyBuff(stData.eBuffType1, stData.BuffValue1, false, stData.fBuffTime);
                     ListBuff.Add(new Buff_Node(nUID, Time.time, stData.fBuffTime, stData.eBuffType1, stData.BuffValue1, E_Buff_Type.NONE, 0.0f, StatRating));
                     StartCoroutine(CalculateBuffTime(nUID, Time.time, stData.fBuffTime));
                 }
             }
-            // Second effect of the same skill runs the same steps; Node may still hold the node
-            // removed above, and DelBuff on it again reverses its values a second time.
+            // Second effect of the same skill runs the same steps; Node is cleared first so only
+            // a node found here is removed.
             if (!stData.eBuffType2.Equals(E_Buff_Type.NONE))
             {
                 nUID = (int)stData.eBuffType2;
@@ -428,6 +428,7 @@ public class SoaObject : CObjectSound
                 }
                 else
                 {
+                    Node = null;
                     for (int i = 0; i < ListBuff.Count; ++i)
                     {
                         if (ListBuff[i].nStatRating >= 3)
@@ -443,9 +444,9 @@ public class SoaObject : CObjectSound
                     // Shortens the already shortened time again, so the second effect gets
                     // resistance from both types applied in turn.
                     stData.fBuffTime = stData.fBuffTime - (stData.fBuffTime * GetResistance(stData.eBuffType2));
-                    ApplyBuff(stData.eBuffType2, stData.BuffValue2, false, stData.fBuffTime);
                     if (0 < stData.fBuffTime)
                     {
+                        ApplyBuff(stData.eBuffType2, stData.BuffValue2, false, stData.fBuffTime);
                         ListBuff.Add(new Buff_Node(nUID, Time.time, stData.fBuffTime, stData.eBuffType2, stData.BuffValue2, E_Buff_Type.NONE, 0.0f, StatRating));
                         StartCoroutine(CalculateBuffTime(nUID, Time.time, stData.fBuffTime));
                     }
@@ -510,9 +511,9 @@ public class SoaObject : CObjectSound
                     DelBuff(ref Node);
 
                 BuffData.fBuffTime = BuffData.fBuffTime - (BuffData.fBuffTime * GetResistance(BuffData.eBuffType1));
-                ApplyBuff(BuffData.eBuffType1, BuffData.BuffValue1, false, BuffData.fBuffTime);
                 if (0 < BuffData.fBuffTime)
                 {
+                    ApplyBuff(BuffData.eBuffType1, BuffData.BuffValue1, false, BuffData.fBuffTime);
                     ListBuff.Add(new Buff_Node(nUID, Time.time, BuffData.fBuffTime, BuffData.eBuffType1, BuffData.BuffValue1, E_Buff_Type.NONE, 0.0f, StatRating));
                     StartCoroutine(CalculateBuffTime(nUID, Time.time, BuffData.fBuffTime));
                 }
@@ -527,6 +528,7 @@ public class SoaObject : CObjectSound
                 }
                 else
                 {
+                    Node = null;
                     for (int i = 0; i < ListBuff.Count; ++i)
                     {
                         if (ListBuff[i].nStatRating >= 3)
@@ -540,9 +542,9 @@ public class SoaObject : CObjectSound
                         DelBuff(ref Node);
 
                     BuffData.fBuffTime = BuffData.fBuffTime - (BuffData.fBuffTime * GetResistance(BuffData.eBuffType2));
-                    ApplyBuff(BuffData.eBuffType2, BuffData.BuffValue2, false, BuffData.fBuffTime);
                     if (0 < BuffData.fBuffTime)
                     {
+                        ApplyBuff(BuffData.eBuffType2, BuffData.BuffValue2, false, BuffData.fBuffTime);
                         ListBuff.Add(new Buff_Node(nUID, Time.time, BuffData.fBuffTime, BuffData.eBuffType2, BuffData.BuffValue2, E_Buff_Type.NONE, 0.0f, StatRating));
                         StartCoroutine(CalculateBuffTime(nUID, Time.time, BuffData.fBuffTime));
                     }
@@ -763,7 +765,8 @@ public class SoaObject : CObjectSound
             case E_Buff_Type.HPRecover:
                 {
                     // HPRecover is a share of MaxHp: 0.1 on 500 max restores 50.
-                    HPChange((int)(MaxHp * BuffValue), false, true);
+                    if (!bReverse)
+                        HPChange((int)(MaxHp * BuffValue), false, true);
                 }break;
             case E_Buff_Type.AngerCharge:
                 {
@@ -771,7 +774,8 @@ public class SoaObject : CObjectSound
                 }break;
             case E_Buff_Type.ResetCoolTime:
             {
-                ResetCoolTime();
+                if (!bReverse)
+                    ResetCoolTime();
             }break;
             //----------------------------------------------------------------
             case E_Buff_Type.CP_POISON:
