@@ -249,11 +249,10 @@ public class SoaScrollView : MonoBehaviour
             Vector2 DragPos = ((PointerEventData)Data).position;
             Gap = DragPos - PrevDragPos;
 
-            if (!MaxClipping(ref Gap.x))
-            {
-                ViewPos.x += Gap.x;
-                View.anchoredPosition = ViewPos;
-            }
+            float nextX = ViewPos.x + Gap.x;
+            MaxClipping(ref nextX);
+            ViewPos.x = nextX;
+            View.anchoredPosition = ViewPos;
 
             PrevDragPos = DragPos;
         }
