@@ -73,9 +73,9 @@ public class SoundMgr : MonoBehaviour {
 			return;
 
 		AudioPoolNode node = getSourceFromPool();
-		// Stored on a struct copy, so the pooled entry's InstanceID is not changed and Cancel
-		// cannot match it.
+		// Set on the struct copy, then written back to the pooled entry so Cancel can match it.
 		node.InstanceID = InstanceID+Clip.GetInstanceID();
+		SetPoolInstanceID(node);
 		node.Source.volume = FenneVo.Define.sfxVolume;
 		node.Source.clip = Clip;
 		node.Source.Play ();
@@ -101,10 +101,21 @@ public class SoundMgr : MonoBehaviour {
 		
 		AudioPoolNode node = getSourceFromPool();
 		node.InstanceID = 0;
+		SetPoolInstanceID(node);
 		// Unlike the clip overload, this applies the _sfxVolume multiplier.
 		node.Source.volume = FenneVo.Define.sfxVolume * _sfxVolume;
 		node.Source.clip = ArrClip[nSoundNum];
 		node.Source.Play ();
+	}
+
+	// The pool holds structs, so the id is written to the pooled entry of the node's source.
+	void SetPoolInstanceID(AudioPoolNode node)
+	{
+		for(int i = 0; i < AudioSourcePool.Length; i++)
+		{
+			if(AudioSourcePool[i].Source == node.Source)
+				AudioSourcePool[i].InstanceID = node.InstanceID;
+		}
 	}
 
 	public void	Cancel(int InstanceID)
