@@ -211,7 +211,7 @@ public class Sword : CharacterMovement
 			
 			// The front trail starts 0.17 s into the move and only draws once a full block has
 			// been recorded past the current start index.
-			if(recodTime >= 0.17f && trailList.Count > standIndex)
+			if(recodTime >= 0.17f && trailList.Count >= standIndex + trail_0.Length)
 			{
                 if (!show_0)
                 {
