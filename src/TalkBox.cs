@@ -81,9 +81,10 @@ public class TalkBox : MonoBehaviour
 			SetActive( true );
 		}
 
-		// This toggles the component rather than interactable, while OnButtonUp clears
-		// interactable, and neither call restores the other flag.
+		// This sets both the component and interactable, since OnButtonUp clears
+		// interactable.
 		btnSkip.enabled = bSkip;
+		btnSkip.interactable = bSkip;
 
 		switch( boxType )
 		{
