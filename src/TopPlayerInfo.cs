@@ -140,6 +140,7 @@ public class TopPlayerInfo : UI_Root
 		{
 			MyTransform.position = basePosition;
 			isSlied = false;
+			timerExecute = false;
 		}
 	}
 
