@@ -67,9 +67,12 @@ public partial class TutorialMgr : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		// This clears the static even when a duplicate is destroyed, which the Awake branch above
-		// can trigger.
-		s_Instance = null;
+		// Only the live instance clears the static; a duplicate destroyed by the Awake branch
+		// above leaves it untouched.
+		if (s_Instance == this)
+		{
+			s_Instance = null;
+		}
 	}
 
 	private void Update()
