@@ -80,6 +80,7 @@ public class UI_ADs : UI_Root
         else
         {
             ShopItemIconSetting(true);
+            bColFlag = false;
         }
     }
  
@@ -179,7 +180,7 @@ public class UI_ADs : UI_Root
             return;
         }
 
-        if (AdvertisingShopData.GetDataCount() <= nSelectIndex)
+        if (nSelectIndex < 0 || AdvertisingShopData.GetDataCount() <= nSelectIndex)
         {
             return;
         }
