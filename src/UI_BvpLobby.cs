@@ -278,9 +278,9 @@ public class UI_BvpLobby : UI_Root
                 OnBackPressed();
                 break;
             case 1:
-                // nSelectStage stays -1 until a stage is chosen, and the map cannot open while it
-                // is -1. The map popup takes a 0-based stage index.
-                if (nSelectStage >= 0)
+                // nSelectStage is the chosen 1-based stage; it is below 1 until a stage is chosen,
+                // and the map cannot open then. The map popup takes a 0-based stage index.
+                if (nSelectStage > 0)
                 {
                     if (cPopupMgr.IsOpenPopup(E_UI_Index.RANKERINFOMATION))
                     {
@@ -303,9 +303,9 @@ public class UI_BvpLobby : UI_Root
     public void StageButtonUp(int nBtn)
     {
         // nBtn is the slot within the visible window. StandIndex is the scroll offset, and their
-        // sum is the 1-based stage number. Slot 0 at StandIndex 0 gives 0, so BossCombatList[-1]
-        // would be read.
+        // sum is the 1-based stage number. Slot 0 at StandIndex 0 gives 0, which is no stage.
         int nSelectIndex = nBtn + ScrollViewStage.StandIndex;
+        if (nSelectIndex < 1) return;
         if (CharacterStorage.Current.BossCombatList.Count == 0) return;
         // nSelectIndex is a 1-based stage number, so the list entry is index - 1. Values above
         // Count are rejected, which means Count itself is the last selectable stage.
