@@ -25,6 +25,7 @@ public class UI_CharacterSelect : UI_Root
     CharacterMovement[] HaveCharacter = new CharacterMovement[ 6 ];
 
     bool bActive;
+    bool bSelectFailed;
 
     /// <summary>
     /// These are static so the scroll position and the chosen slot survive when the screen is
@@ -266,7 +267,9 @@ public class UI_CharacterSelect : UI_Root
 		}
 
 		// With sendSelect, the lobby opens from the select reply, which calls MoveLobby. Otherwise
-		// it opens right away. Either way, the loop below waits for the lobby window.
+		// it opens right away. Either way, the loop below waits for the lobby window, or returns
+		// to the character select screen if the select reply fails.
+		bSelectFailed = false;
 		if( sendSelect )
             NetworkScript.Instance.SendCharacterSelect( nSelectIndex );
         else
@@ -274,6 +277,15 @@ public class UI_CharacterSelect : UI_Root
 
         while (!cPopupMgr.IsOpenWindow(FenneVo.E_UI_Index.LOBBY))
 		{
+			if( bSelectFailed )
+			{
+				GameObject loading = GameObject.FindWithTag("LobbyLoading");
+				if( loading != null )
+					loading.SendMessage("SelfDestroy", SendMessageOptions.DontRequireReceiver);
+				cPopupMgr.SetActiveWindow( FenneVo.E_UI_Index.CHARACTERSELECT, true );
+				cPopupMgr.EventEnable( true );
+				yield break;
+			}
 			yield return null;
 		}
 
@@ -692,6 +704,7 @@ public class UI_CharacterSelect : UI_Root
                             MoveLobby();
                     }
                 }
+                else bSelectFailed = true;
                 break;
 
             case OneMessage.Type.CHARACTER_DELETE_RESULT:
