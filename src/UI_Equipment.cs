@@ -401,6 +401,7 @@ public class UI_Equipment : UI_Root
 			{
 				this.Btn_CostumePage.SetActive(false);
 				this.AutoEquipBtn.enabled = true;
+				this.ItemMassSellBtn.enabled = true;
 			}
 			break;
 		case 7:
@@ -575,9 +576,8 @@ public class UI_Equipment : UI_Root
 		stIngameItemData stIngameItemData = null;
 		if (this.bShowEquipCostume)
 		{
-			// The guard compares the button index with the total costume count, not with the count
-			// left on the current page.
-			if (CharacterStorage.Current.InvanCostumeData.Count > nBtn)
+			// The guard compares this page's list index with the total costume count.
+			if (CharacterStorage.Current.InvanCostumeData.Count > this.nCurrentCostumePage * 24 + nBtn)
 			{
 				// Costume slots are paged 24 per page. On page 1, button 3 maps to list index 27.
 				int index = this.nCurrentCostumePage * 24 + nBtn;
@@ -861,7 +861,7 @@ public class UI_Equipment : UI_Root
 	/// <summary>
 	/// Server replies are matched to requests by order: each equip, move or upgrade request appends
 	/// its item id to workItems, and each success reply consumes workItems[0]. A failed reply
-	/// consumes nothing, so the head entry stays and the next reply is matched against it.
+	/// also consumes the head entry, so the next reply is matched against the following request.
 	/// </summary>
 	private void ReceiveUI_Equipment(OneMessage message)
 	{
@@ -873,6 +873,10 @@ public class UI_Equipment : UI_Root
 		{
 			if (!message.result.Equals(OneMessage.ResultCode.RESULT_SUCCESS))
 			{
+				if (0 < this.workItems.Count)
+				{
+					this.workItems.RemoveAt(0);
+				}
 				break;
 			}
 			stIngameItemData stIngameItemData = null;
@@ -926,6 +930,7 @@ public class UI_Equipment : UI_Root
 						}
 						CharacterStorage.Current.WearItemData[num2] = stIngameItemData;
 						CharacterStorage.Current.InvanItemData.Remove(stIngameItemData);
+						CharacterMovement.Gamer.SetEquipItem();
 					}
 				}
 				// Removed only after a match attempt, so a reply whose item is not found in either
@@ -1015,6 +1020,10 @@ public class UI_Equipment : UI_Root
 					transform.localScale = new Vector3(1f, 1f, 1f);
 				}
 			}
+			else if (0 < this.workItems.Count)
+			{
+				this.workItems.RemoveAt(0);
+			}
 			break;
 		case OneMessage.Type.ITEM_MOVE_RESULT:
 			if (message.result.Equals(OneMessage.ResultCode.RESULT_SUCCESS) && 0 < this.workItems.Count)
@@ -1034,6 +1043,10 @@ public class UI_Equipment : UI_Root
 					CharacterStorage.Current.InvanItemData.Remove(stIngameItemData);
 					CharacterStorage.Current.StorageItemData.Add(stIngameItemData);
 				}
+				this.workItems.RemoveAt(0);
+			}
+			else if (0 < this.workItems.Count)
+			{
 				this.workItems.RemoveAt(0);
 			}
 			break;
