@@ -243,14 +243,13 @@ public partial class UI_Event : UI_Root
 					}
 					if (AchievemenInfoManager.GetInstance().bDisplayKindNewEventImage[AchievemenInfoManager.GetInstance().list_ActiveEventList[nListIndex]])
 					{
-						// Indexed by list position, not row, so only the first seven active events
-						// can be recorded.
-						this.nRealEventKindListNumber[nListIndex] = AchievemenInfoManager.GetInstance().list_ActiveEventList[nListIndex];
+						// Indexed by visible row, matching the row that shows the badge.
+						this.nRealEventKindListNumber[i] = AchievemenInfoManager.GetInstance().list_ActiveEventList[nListIndex];
 						this.ImgNewEvent[i].enabled = true;
 					}
 					else
 					{
-						this.nRealEventKindListNumber[nListIndex] = 0;
+						this.nRealEventKindListNumber[i] = 0;
 						this.ImgNewEvent[i].enabled = false;
 					}
 				}
@@ -279,16 +278,16 @@ public partial class UI_Event : UI_Root
 	public void OnSelectEventKindButton(int _nBtnIndex)
 	{
 		this.nSelectKindBtn = _nBtnIndex;
-		// Input is disabled while the detail list is rebuilt; the early return below leaves it
-		// disabled.
+		// Input is disabled while the detail list is rebuilt; the early return below enables it
+		// again.
 		this.cPopupMgr.EventEnable(false);
-		// Selection index from scroll offset: StandIndex 0 with button 1 gives list index 0; the
-		// same value also indexes buttons, so it must stay within 0..6.
+		// Selection index from scroll offset: StandIndex 0 with button 1 gives list index 0.
 		int nListIndex = this.ScrollViewEventKind.StandIndex + _nBtnIndex - 1;
 		// Rows past the active event count were made non-interactable in SetActive, so clicking
 		// them changes nothing beyond disabling and re-enabling input.
-		if (!this.buttons[nListIndex].GetComponent<Button>().interactable)
+		if (!this.buttons[_nBtnIndex].GetComponent<Button>().interactable)
 		{
+			this.cPopupMgr.EventEnable(true);
 			return;
 		}
 		for (int i = 0; i < this.nMaskInEventKindScollCount; i++)
@@ -298,9 +297,9 @@ public partial class UI_Event : UI_Root
 		this.Image_EventKindBackGround[_nBtnIndex].sprite = this.Sprite_SelectedImage;
 		// nRealEventKindListNumber holds the event kind only while its "new" badge is showing and
 		// 0 otherwise, so this reads the badge flag of kind 0 once the badge is cleared.
-		if (AchievemenInfoManager.GetInstance().bDisplayKindNewEventImage[this.nRealEventKindListNumber[nListIndex]])
+		if (AchievemenInfoManager.GetInstance().bDisplayKindNewEventImage[this.nRealEventKindListNumber[_nBtnIndex]])
 		{
-			AchievemenInfoManager.GetInstance().bDisplayKindNewEventImage[this.nRealEventKindListNumber[nListIndex]] = false;
+			AchievemenInfoManager.GetInstance().bDisplayKindNewEventImage[this.nRealEventKindListNumber[_nBtnIndex]] = false;
 			this.ImgNewEvent[_nBtnIndex].enabled = false;
 		}
 		this.nSelect_EventKind = nListIndex;
@@ -420,7 +419,7 @@ public partial class UI_Event : UI_Root
 			// The remaining span is stored as a DateTime from year 1, so Day counts from 1: 2 days
 			// 3 hours left gives Day 3, shown as "02" after subtracting 1. Spans of a month or
 			// more wrap.
-			DateTime TimeCalculate = new DateTime(EventEndDateTime.Ticks - DateTime.Now.Ticks);
+			DateTime TimeCalculate = new DateTime(Math.Max(0L, EventEndDateTime.Ticks - DateTime.Now.Ticks));
 			StringBuilder strBuilder = new StringBuilder();
 			strBuilder.AppendFormat("이벤트 종료 시간: {0}일 {1}:{2}:{3}", new object[]
 			{
