@@ -327,7 +327,7 @@ public class UI_Friend : UI_Root
         // same formula, so a button and the row it sits on stay paired.
         int nIndex = _nBtnIndex + ScrollViewGameFriendList.StandIndex - 1;
 
-        if (nIndex > CharacterStorage.Current.List_Firend.Count)
+        if (nIndex >= CharacterStorage.Current.List_Firend.Count)
         {
             return;
         }
@@ -341,7 +341,7 @@ public class UI_Friend : UI_Root
     {
         int nIndex = _nBtnIndex + ScrollViewGameFriendList.StandIndex - 1;
 
-        if (nIndex > CharacterStorage.Current.List_Firend.Count)
+        if (nIndex >= CharacterStorage.Current.List_Firend.Count)
         {
             return;
         }
@@ -361,7 +361,7 @@ public class UI_Friend : UI_Root
     {
         int nIndex = _nBtnIndex + ScrollViewRequestWaitingFriendList.StandIndex - 1;
 
-        if (nIndex > List_RequestWaitingFriend.Count)
+        if (nIndex >= List_RequestWaitingFriend.Count)
         {
             return;
         }
@@ -374,7 +374,7 @@ public class UI_Friend : UI_Root
     {
         int nIndex = _nBtnIndex + ScrollViewRequestWaitingFriendList.StandIndex - 1;
 
-        if (nIndex > List_RequestWaitingFriend.Count)
+        if (nIndex >= List_RequestWaitingFriend.Count)
         {
             return;
         }
@@ -392,7 +392,7 @@ public class UI_Friend : UI_Root
     {
         int nIndex = _nBtnIndex + ScrollViewRecommendationFriendList.StandIndex - 1;
 
-        if (nIndex > List_RecommendationFriend.Count)
+        if (nIndex >= (0 != List_SearchFriend.Count ? List_SearchFriend.Count : List_RecommendationFriend.Count))
         {
             return;
         }
