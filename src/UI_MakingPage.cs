@@ -120,18 +120,21 @@ public class UI_MakingPage : MonoBehaviour
 	{
 		if (this.selectMP != null && this.AllBet >= this.needMakeCout)
 		{
-			NetworkScript.Instance.SendMonsterCreate(this.selectMP.GetMakeCardID());
+			IngameMPData makeMP = this.selectMP;
+			int makePiece = this.betPiece;
+			int makeSoul = this.betSoul;
+			NetworkScript.Instance.SendMonsterCreate(makeMP.GetMakeCardID());
 			NetworkScript.Instance.RegisterCallMethod(OneMessage.Type.MONSTERCARD_CREATE_RESULT, delegate(OneMessage messeage)
 			{
-				// Reads selectMP inside the callback, so the selection must not change before the
-				// reply comes back.
-				IngameCardData ingameCardData = CardData.MakeData(this.selectMP.GetMakeCardID(), messeage.monsterCardCreateResult.uid1, messeage.monsterCardCreateResult.uid2);
+				// Uses the stack and bets captured when the request was sent, so a later change of
+				// selection does not affect the result.
+				IngameCardData ingameCardData = CardData.MakeData(makeMP.GetMakeCardID(), messeage.monsterCardCreateResult.uid1, messeage.monsterCardCreateResult.uid2);
 				CharacterStorage.Current.MonsterCardData.Add(ingameCardData);
 				CharacterStorage.Current.SortCardData();
 				// Only the bet is taken from the bundle, and the soul bet is subtracted from the
 				// player's total. Both bets are then reset so the next creation starts from zero.
-				this.selectMP.bundle -= this.betPiece;
-				CharacterStorage.AddSoul(-this.betSoul, false);
+				makeMP.bundle -= makePiece;
+				CharacterStorage.AddSoul(-makeSoul, false);
 				this.selectMP = null;
 				this.betPiece = 0;
 				this.betSoul = 0;
