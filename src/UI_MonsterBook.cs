@@ -69,9 +69,9 @@ public class UI_MonsterBook : UI_Root
         if (bActive)
         {
             book = CardData.GetList();
-            // Integer division drops a trailing partial row: 20 cards give 3 rows and the last 2
-            // cards never show.
-            monsterGroubCount = book.Count / nKindMaxCount;
+            // Rounded up so a trailing partial row is kept: 20 cards give 4 rows, the last holding
+            // 2 cards.
+            monsterGroubCount = (book.Count + nKindMaxCount - 1) / nKindMaxCount;
             ScrollView.SetMaxItemCount(monsterGroubCount);
             ScrollView.ResetIndex(0);
             Vector3 pos = new Vector3(transform.position.x, transform.position.y, -10);
@@ -191,6 +191,12 @@ public class UI_MonsterBook : UI_Root
                 for (int j = 0; j < nKindMaxCount; ++j)
                 {
                     int k = i * nKindMaxCount + j;
+                    if (nMonsterIndex + j >= book.Count)
+                    {
+                        MonsterGroubIcon[k].sprite = cPopupMgr.GetCardImg(0);
+                        MonsterGroubIcon[k].color = new Color(0.3f, 0.3f, 0.3f);
+                        continue;
+                    }
                     MonsterGroubIcon[k].sprite = cPopupMgr.GetCardImg(book[nMonsterIndex + j].nUID);
 
                     // Monsters the player has not collected are drawn at 30% brightness.
