@@ -221,7 +221,7 @@ public class Ui_MonsterCard :UI_Root
         // StandIndex is offset by one so bottom slot 0 is the cell left of the scroll's standing
         // index.
         int CalcBtn = nBtn + ScrollView.StandIndex - 1;
-        if (CharacterStorage.Current.ViewCardData.Count <= CalcBtn) return;
+        if (CalcBtn < 0 || CharacterStorage.Current.ViewCardData.Count <= CalcBtn) return;
         if (selectCard == CharacterStorage.Current.ViewCardData[CalcBtn]) return;
 
         selectCard = CharacterStorage.Current.ViewCardData[CalcBtn];
