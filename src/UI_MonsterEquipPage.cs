@@ -197,8 +197,9 @@ public class UI_MonsterEquipPage : CWindowSound
             return;
         }
 
-        long uid1 = selectCard.LIndex1;
-        long uid2 = selectCard.LIndex2;
+        IngameCardData card = selectCard;
+        long uid1 = card.LIndex1;
+        long uid2 = card.LIndex2;
         
         NetworkScript.Instance.SendMonsterCardEquip(uid1, uid2, pos);
 
@@ -210,8 +211,8 @@ public class UI_MonsterEquipPage : CWindowSound
             {
                 // Local state changes only after the server confirms. The order below is position,
                 // slot, resort, summon refresh, then redraw.
-                selectCard.byPosition = pos;
-                equipCards[pos - 1] = selectCard;
+                card.byPosition = pos;
+                equipCards[pos - 1] = card;
                 CharacterStorage.Current.SortCardData();
 
                 cPopupMgr.MonsterSummons();
@@ -219,6 +220,8 @@ public class UI_MonsterEquipPage : CWindowSound
                 Replace();
                 ExtensionMethods.Call(OnSort);
             }
+            else
+                Replace();
 
             NetworkScript.Instance.RegisterCallMethod(OneMessage.Type.MONSTERCARD_EQUIP_RESULT, null);
         });
