@@ -119,6 +119,9 @@ public class UI_MonsterLevelPage : CWindowSound
         switch (nBtn)
         {
             case 0: // 강화하기
+                if (selectCard == null || Target == null)
+                    return;
+
                 // The gold check runs before the empty-selection check, so the cost is computed
                 // from the current selection size.
                 if (CharacterStorage.CharacGold < EnchantMoneyCalculate())
