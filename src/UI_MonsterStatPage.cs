@@ -99,7 +99,7 @@ public class UI_MonsterStatPage : CWindowSound
             }
 
             Gauge_Bar.SetGauge(selectCard.GetExpPercent(), false, 0);
-            LevelText.text = "5";
+            LevelText.text = selectCard.byLevel.ToString();
             AttributeText.text = COptionFunction.AttributeFunction(selectCard.eCardAttribute);
             AttackText.text = selectCard.nAttack.ToString();
 
@@ -110,12 +110,15 @@ public class UI_MonsterStatPage : CWindowSound
             SkillNameText.text = stData.szName;
             CoolTimeText.text = stData.fCoolTime.ToString();
             DiscriptText.text = SkillDescriptData.GetDescript(selectCard.nCardSkillUID);
-            // SubSkillDescript is only written when a buff exists; otherwise it keeps the text
-            // from the last card shown.
+            // SubSkillDescript is filled when a buff exists; otherwise it is cleared.
             if (selectCard.BuffUID > 0)
             {
                 SkillData.GetData(selectCard.BuffUID, out stData);
                 SubSkillDescript.text = COptionFunction.CardSubSkillDescript(stData.eBuffType1, stData.BuffValue1);
+            }
+            else
+            {
+                SubSkillDescript.text = string.Empty;
             }
         }
     }
