@@ -142,25 +142,36 @@ public class UI_RatingUpPage : MonoBehaviour
 			return;
 		}
 
+		IngameCardData card = this.selectCard;
+		IngameMPData mpData = this.needMPData;
+		int piece = this.betPiece;
+		int soul = this.betSoul;
 		NetworkScript.Instance.SendMonsterCardRatingUp(this.selectCard.LIndex1, selectCard.LIndex2);
 		NetworkScript.Instance.RegisterCallMethod(com.zalronix.p2.OneMessage.Type.MONSTERCARD_RATINGUP_RESULT, delegate(OneMessage messeage)
 		{
 			// Attack is computed for the next rating before eRating is incremented. This order
 			// must hold because both lines read the old rating.
-			this.selectCard.nAttack = CardData.GetCardAttackCalculate(this.selectCard.nUID, (byte)this.selectCard.eRating + 1, 1);
-			this.selectCard.eRating = (E_Rating)((byte)((byte)this.selectCard.eRating + 1));
-			this.selectCard.byLevel = 1;
+			card.nAttack = CardData.GetCardAttackCalculate(card.nUID, (byte)card.eRating + 1, 1);
+			card.eRating = (E_Rating)((byte)((byte)card.eRating + 1));
+			card.byLevel = 1;
 			// After a rating-up the level is 1 and the exp becomes the cumulative exp for the new
 			// rating at that level.
-			this.selectCard.nCardExp = CardData.GetItemCumulativeExp(this.selectCard.eRating, this.selectCard.byLevel);
+			card.nCardExp = CardData.GetItemCumulativeExp(card.eRating, card.byLevel);
 
 			CharacterStorage.Current.SortCardData();
-			// betPiece and betSoul are still the bet amounts here. OnSelect below resets them, so
-			// it has to run after these deductions.
-			this.needMPData.bundle -= this.betPiece;
-			CharacterStorage.AddSoul(-betSoul, false);
-			this.EndAnimation();
-			this.OnSelect(this.selectCard);
+			// The pieces and soul bet when the request was sent are deducted; OnSelect below resets
+			// the page's bets.
+			mpData.bundle -= piece;
+			CharacterStorage.AddSoul(-soul, false);
+			if (this.selectCard == card)
+			{
+				this.EndAnimation();
+				this.OnSelect(card);
+			}
+			else
+			{
+				this.Replace();
+			}
 
 			ExtensionMethods.Call(OnSort);
 			// The handler unregisters itself, so each send receives exactly one result.
@@ -384,12 +395,15 @@ public class UI_RatingUpPage : MonoBehaviour
 			this.SkillNameText.text = stClientSkillData.szName;
 			this.CoolTimeText.text = stClientSkillData.fCoolTime.ToString();
 			this.DiscriptText.text = SkillDescriptData.GetDescript(this.selectCard.nCardSkillUID);
-			// The sub-skill text is written only when BuffUID > 0. Otherwise it keeps whatever the
-			// last card set.
+			// The sub-skill text is written only when BuffUID > 0. Otherwise it is cleared.
 			if (this.selectCard.BuffUID > 0)
 			{
 				SkillData.GetData(this.selectCard.BuffUID, out stClientSkillData);
 				this.SubSkillDescript.text = COptionFunction.CardSubSkillDescript(stClientSkillData.eBuffType1, stClientSkillData.BuffValue1);
+			}
+			else
+			{
+				this.SubSkillDescript.text = string.Empty;
 			}
 		}
 	}
