@@ -531,8 +531,7 @@ public class UI_Skill : UI_Root
                 {
                         // The level is raised locally only after the server reports success, using
                         // whatever tab and slot are selected now. On any other result the buttons
-                        // hidden by CalculateSkillUp stay hidden, because nothing here turns them
-                        // back on.
+                        // hidden by CalculateSkillUp are shown again.
                         if (message.result.Equals(com.zalronix.p2.OneMessage.ResultCode.RESULT_SUCCESS))
                         {
                             FenneVo.E_Skill_Classify skillTabIdx;
@@ -548,6 +547,13 @@ public class UI_Skill : UI_Root
                             SkillAniSmall.localPosition = new Vector2(-250, 0);
                             SkillAniSmall.localScale = new Vector3(100, 100, 1);
                             Replace();
+                        }
+                        else
+                        {
+                            for (int i = 0; i < ButtonCollection.Length; ++i)
+                            {
+                                ButtonCollection[i].SetActive(true);
+                            }
                         }
                 }
                 break;
