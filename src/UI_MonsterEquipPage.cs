@@ -232,8 +232,9 @@ public class UI_MonsterEquipPage : CWindowSound
     void UnEquip(int pos)
     {
         int index = pos - 1;
-        long uid1 = equipCards[index].LIndex1;
-        long uid2 = equipCards[index].LIndex2;
+        IngameCardData card = equipCards[index];
+        long uid1 = card.LIndex1;
+        long uid2 = card.LIndex2;
 
         NetworkScript.Instance.SendMonsterCardUnEquip(uid1, uid2);
 
@@ -243,7 +244,7 @@ public class UI_MonsterEquipPage : CWindowSound
             {
                 // Clears the card's position before the slot drops its reference. Otherwise
                 // nothing else could reach that card to reset it.
-                equipCards[index].byPosition = 0;
+                card.byPosition = 0;
                 equipCards[index] = null;
                 CharacterStorage.Current.SortCardData();
 
