@@ -62,8 +62,7 @@ public class DragSnapper : UIBehaviour, IBeginDragHandler, IEndDragHandler
         // 드래그한 포지션으로 코루틴 이동
         if (itemCount == 0)
             return;
-        // With itemCount 0 there are no pages; with itemCount 1 the target
-        // is position 0.
+        // With itemCount 0 there are no pages; with itemCount 1 the target is position 0.
         StartCoroutine("SnapRect");
     }
 
@@ -131,7 +130,7 @@ public class DragSnapper : UIBehaviour, IBeginDragHandler, IEndDragHandler
     public IEnumerator SetIndex(int index)
     {
         this.index = index;
-        float targetNormal = (1f / (itemCount - 1f)) * index;
+        float targetNormal = itemCount > 1 ? (1f / (itemCount - 1f)) * index : 0f;
         // Waiting one frame lets layout settle before the position is set.
         yield return new WaitForEndOfFrame();
         if (direction == SnapDirection.Horizontal)
