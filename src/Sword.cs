@@ -245,11 +245,9 @@ public class Sword : CharacterMovement
                     show_1 = !show_1;
                     StartCoroutine(ShownHide(trail_1[0].transform, show_1));
                 }
-                // This reads and removes trail_1.Length entries from the front of the list.
-                // trailList must therefore hold at least that many entries, which holds while
-                // recording runs every frame at spRender.Length per frame, provided
-                // spRender.Length is at least trail_1.Length.
-                for (int i = 0; i < trail_1.Length; i++)
+                // This reads and removes up to trail_1.Length entries from the front of the list,
+                // and stops early when fewer remain.
+                for (int i = 0; i < trail_1.Length && trailList.Count > 0; i++)
 				{
                     trail_1[i].sprite = trailList[0].sprite;
                     if (i != 0)
