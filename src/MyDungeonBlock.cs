@@ -119,7 +119,7 @@ public class MyDungeonBlock : MonoBehaviour
 			WallOpen(true);
 			buildObj.SetActive(false);
 			CreateDungeon();
-			myInfo.UpgradeComplete(myInfo.needTimeWork);
+			myInfo.UpgradeComplete(GlobalController.CurrentTimeMillis() + (long)TimeSpan.FromSeconds(myInfo.needTimeWork).TotalMilliseconds);
 		}
 	}
 	private void WorkTimeCheck()

@@ -41,16 +41,18 @@ namespace GameServer
             return NowMs + MyDungeonCaculate.DungeonWorkTime(TypeOf(mine.id), mine.level, Workers(h, mine).Count) * 1000L;
         }
 
-        /// <summary> As DungeonInfo.detailState: a finished upgrade raises the level and the workers go on. </summary>
+        /// <summary>
+        /// As DungeonInfo.detailState: a finished upgrade raises the level and the workers go on for the work
+        /// time of the level it had, from now.
+        /// </summary>
         static void Settle(Hero h)
         {
             foreach (M.Mine mine in h.Mines.Where(x => x.state == (int)DungeonState.Upgrade && x.endTime <= NowMs))
             {
-                mine.level++;
                 bool work = Workers(h, mine).Count > 0 && TypeOf(mine.id) != DungeonType.Core;
+                mine.endTime = work ? WorkEnd(h, mine) : 0;
+                mine.level++;
                 mine.state = (int)(work ? DungeonState.Work : DungeonState.None);
-                if (!work)
-                    mine.endTime = 0;
             }
         }
 
