@@ -247,7 +247,7 @@ public class Pop_DungeonCoreLevelUp : UI_Root
 
                 for (int i = 0; i < SendCardInfo.Count; ++i)
                 {
-                    if(chg.nUID == SendCardInfo[i].CardInfo.nUID)
+                    if(SendCardInfo[i].CardInfo != null && chg.nUID == SendCardInfo[i].CardInfo.nUID)
                     {
                         SendCardInfo[i].CardInfo = chg;
                     }
