@@ -162,7 +162,7 @@ public class Pop_MonsterSelect : UI_Root
         // StandIndex is 1-based, so row r puts the first button on card (r-1)*5.
         int n2 = nBtn + ((ScrollView.StandIndex - 1) * 5);
 
-        if ( n2 >= freeCard.Count)
+        if ( n2 < 0 || n2 >= freeCard.Count)
         {
             return;
         }

@@ -207,7 +207,7 @@ public class Pop_SoulShop : UI_Root
 
         int nIndex = nBtn + ScrollView.StandIndex - 1;
 
-        if (nIndex >= soulShopItemData.Count)
+        if (nIndex < 0 || nIndex >= soulShopItemData.Count)
             return;
 
         if (soulShopItemData[nIndex].bSuccess == false)
