@@ -34,7 +34,7 @@ namespace GameServer
             On(T.PING, T.PING, (s, m) => Ok(), false);
         }
 
-        /// <summary> MainScript's rule: an app older than MinAppVersion in any part must update. </summary>
+        /// <summary> MainScript's rule: an app older than MinAppVersion (the first part that differs decides) must update. </summary>
         M VersionCheck(Session s, M m)
         {
             string[] need = MinAppVersion.Split('.'), have = (m.versionCheck != null ? m.versionCheck.version ?? string.Empty : string.Empty).Split('.');
@@ -47,6 +47,8 @@ namespace GameServer
                     return Fail(R.RESULT_VERSION_MISMATCH);
                 if (a > b)
                     return Fail(R.RESULT_VERSION_MISMATCH);
+                if (a < b)
+                    break;
             }
             M reply = Push(T.VERSION_CHECK_RESULT);
             reply.versionCheckResult = new M.VersionCheckResult { decodeKey = NewKey() };

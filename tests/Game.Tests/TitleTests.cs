@@ -158,6 +158,20 @@ public class TitleTests
         Assert.True(s.WaitUntil(() => Popup != null && Popup.StartsWith("업데이트 사항이")), s.Screen);
         s.Wait(0.5);
         Assert.False(Shown("CollectLoginBtn") || GameSession.Find<PoP_TermsandConditions>() != null);
+
+        // An app newer in an earlier part (1.1.0.b1 against 1.0.1.b2) goes on to the login.
+        string version = Engine.Version;
+        Engine.Version = "1.1.0.b1";
+        s.Server.MinAppVersion = "1.0.1.b2";
+        try
+        {
+            s.Boot();
+            Assert.True(s.WaitUntil(() => Shown("CollectLoginBtn")), "popup: " + Popup);
+        }
+        finally
+        {
+            Engine.Version = version;
+        }
     }
 
     [Fact]
