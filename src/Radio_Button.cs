@@ -57,6 +57,9 @@ public class Radio_Button : CWindowSound
 
     public void SetButton(bool On)
     {
+        // The group may select before this button's Awake has run.
+        if (RadioImg == null)
+            RadioImg = GetComponent<Image>();
         if (On) {
             RadioImg.sprite = Image_On;
         }
