@@ -806,11 +806,11 @@ public class GlobalController : MonoBehaviour {
 	public static long GetNowRefreshTicks()
 	{
 		// 684000000000 ticks is 19 hours. Midnight minus 19 h is 05:00 of the previous day, and it
-		// moves forward a day once now is past it. The result is therefore always the most recent
-		// 05:00 at or before now plus one day, which can be a time still ahead of now.
+		// moves forward a day once now is past today's 05:00. The result is therefore always the
+		// most recent 05:00 at or before now.
 		long refreshTicks = DateTime.Today.Ticks + gapTimeOfServer * TimeSpan.TicksPerMillisecond - 684000000000; // 전날 05:00
 
-		if (NowTicks > refreshTicks)
+		if (NowTicks > refreshTicks + 864000000000)
 			refreshTicks += 864000000000;
 		return refreshTicks;
 	}
