@@ -211,7 +211,7 @@ public class Sword : CharacterMovement
 			
 			// The front trail starts 0.17 s into the move and only draws once a full block has
 			// been recorded past the current start index.
-			if(recodTime >= 0.17f && trailList.Count > standIndex)
+			if(recodTime >= 0.17f && trailList.Count >= standIndex + trail_0.Length)
 			{
                 if (!show_0)
                 {
@@ -245,11 +245,9 @@ public class Sword : CharacterMovement
                     show_1 = !show_1;
                     StartCoroutine(ShownHide(trail_1[0].transform, show_1));
                 }
-                // This reads and removes trail_1.Length entries from the front of the list.
-                // trailList must therefore hold at least that many entries, which holds while
-                // recording runs every frame at spRender.Length per frame, provided
-                // spRender.Length is at least trail_1.Length.
-                for (int i = 0; i < trail_1.Length; i++)
+                // This reads and removes up to trail_1.Length entries from the front of the list,
+                // and stops early when fewer remain.
+                for (int i = 0; i < trail_1.Length && trailList.Count > 0; i++)
 				{
                     trail_1[i].sprite = trailList[0].sprite;
                     if (i != 0)

@@ -197,8 +197,9 @@ public class UI_MonsterEquipPage : CWindowSound
             return;
         }
 
-        long uid1 = selectCard.LIndex1;
-        long uid2 = selectCard.LIndex2;
+        IngameCardData card = selectCard;
+        long uid1 = card.LIndex1;
+        long uid2 = card.LIndex2;
         
         NetworkScript.Instance.SendMonsterCardEquip(uid1, uid2, pos);
 
@@ -210,8 +211,8 @@ public class UI_MonsterEquipPage : CWindowSound
             {
                 // Local state changes only after the server confirms. The order below is position,
                 // slot, resort, summon refresh, then redraw.
-                selectCard.byPosition = pos;
-                equipCards[pos - 1] = selectCard;
+                card.byPosition = pos;
+                equipCards[pos - 1] = card;
                 CharacterStorage.Current.SortCardData();
 
                 cPopupMgr.MonsterSummons();
@@ -219,6 +220,8 @@ public class UI_MonsterEquipPage : CWindowSound
                 Replace();
                 ExtensionMethods.Call(OnSort);
             }
+            else
+                Replace();
 
             NetworkScript.Instance.RegisterCallMethod(OneMessage.Type.MONSTERCARD_EQUIP_RESULT, null);
         });
@@ -229,8 +232,9 @@ public class UI_MonsterEquipPage : CWindowSound
     void UnEquip(int pos)
     {
         int index = pos - 1;
-        long uid1 = equipCards[index].LIndex1;
-        long uid2 = equipCards[index].LIndex2;
+        IngameCardData card = equipCards[index];
+        long uid1 = card.LIndex1;
+        long uid2 = card.LIndex2;
 
         NetworkScript.Instance.SendMonsterCardUnEquip(uid1, uid2);
 
@@ -240,7 +244,7 @@ public class UI_MonsterEquipPage : CWindowSound
             {
                 // Clears the card's position before the slot drops its reference. Otherwise
                 // nothing else could reach that card to reset it.
-                equipCards[index].byPosition = 0;
+                card.byPosition = 0;
                 equipCards[index] = null;
                 CharacterStorage.Current.SortCardData();
 
