@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityHost;
 using M = com.zalronix.p2.OneMessage;
 
-// The monster card jobs (F1-F8): the card window UI_Lobby.OnButtonUp(6) opens, its pages by OnTabButtonUp, and the book.
+// The monster card jobs: the card window UI_Lobby.OnButtonUp(6) opens, its pages by OnTabButtonUp, and the book.
 [Collection("engine")]
 public class CardsTests
 {

@@ -3,7 +3,7 @@ using GameServer;
 using M = com.zalronix.p2.OneMessage;
 using static CardsTests;
 
-// My dungeon (L1-L4): UI_Lobby.OnButtonUp(14) opens UI_DungeonViewer, whose plots Block_0..2 show the dungeons
+// My dungeon: UI_Lobby.OnButtonUp(14) opens UI_DungeonViewer, whose plots Block_0..2 show the dungeons
 // around the scroll's index (at the start: Block_1 the core, Block_2 the next).
 [Collection("engine")]
 public class DungeonTests

@@ -3,7 +3,7 @@ using FenneVo;
 using static SocialTests;
 using T = com.zalronix.p2.OneMessage.Type;
 
-// Achievements, events and daily attendance (jobs M1-M3), through the player's commands; the progress the
+// Achievements, events and daily attendance, through the player's commands; the progress the
 // server holds is set in its own state where no screen of these jobs counts it.
 [Collection("engine")]
 public class EventTests

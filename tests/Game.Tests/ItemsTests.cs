@@ -3,7 +3,7 @@ using GameServer;
 using UnityHost;
 using M = com.zalronix.p2.OneMessage;
 
-// Items and skills (jobs E1-E6) through the player's commands; what the screen and the server hold afterwards.
+// Items and skills through the player's commands; what the screen and the server hold afterwards.
 [Collection("engine")]
 public class ItemsTests
 {
@@ -136,7 +136,7 @@ public class ItemsTests
         Assert.Equal((0, 1), On(s, () => (kept.partNum, stored[0].partNum)));
     }
 
-    // E5: expansions add five slots (a second page) for the gem ladder 30, 30, 50 ...; without the gems, CASH_LACK.
+    // Expansions add five slots (a second page) for the gem ladder 30, 30, 50 ...; without the gems, CASH_LACK.
     [Fact]
     public void StorageExpandsForGemsAndPages()
     {
@@ -159,7 +159,7 @@ public class ItemsTests
         Assert.Equal(40, Me.storageMax);
     }
 
-    // E2: materials picked by tapping the inventory, 100 gold each for a D item; the level and the
+    // Materials picked by tapping the inventory, 100 gold each for a D item; the level and the
     // 2% a level agree on both sides, and the materials are gone.
     [Fact]
     public void EnhanceWithMaterials()
@@ -207,7 +207,7 @@ public class ItemsTests
         Assert.Equal((5, 110, 3), (Me.InvanItemData[0].nItemEnchantLevel, Me.InvanItemData[0].BasicAbility, Me.InvanItemData.Count));
     }
 
-    // E3: at level 5 the rating goes up for soul (C: 20), the level back to 0.
+    // At level 5 the rating goes up for soul (C: 20), the level back to 0.
     [Fact]
     public void UpgradeRaisesTheRatingForSoul()
     {
@@ -235,7 +235,7 @@ public class ItemsTests
         Assert.Equal((0, 10L), On(s, () => (blade.@class, h.Account.Soul)));
     }
 
-    // E4: one item for COptionFunction.ItemSellMoney, then every D item at once; no bulk sale while enhancing.
+    // One item for COptionFunction.ItemSellMoney, then every D item at once; no bulk sale while enhancing.
     [Fact]
     public void SellOneItemThenEveryItemOfARating()
     {
@@ -259,7 +259,7 @@ public class ItemsTests
         Assert.False(PopupMgr.Instance.IsOpenPopup(E_UI_Index.POPITEMMASSSELL));
     }
 
-    // E6: an active skill for level + 2 points, a passive for one; a reset gives them back for 100 gems, the next costs 300.
+    // An active skill for level + 2 points, a passive for one; a reset gives them back for 100 gems, the next costs 300.
     [Fact]
     public void SkillsLevelUpForPointsAndResetForGems()
     {

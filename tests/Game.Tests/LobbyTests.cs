@@ -3,7 +3,7 @@ using GameServer;
 using UnityEngine.UI;
 using static CardsTests;
 
-// The lobby hub (C1) and the world map (D1): UI_Lobby's windows, the top bar from the server, the notices on
+// The lobby hub and the world map: UI_Lobby's windows, the top bar from the server, the notices on
 // entry, and the chapters the world map opens by progress and difficulty (chapter 0 has ten stages, 1 and 2 one).
 [Collection("engine")]
 public class LobbyTests

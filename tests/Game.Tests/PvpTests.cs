@@ -5,7 +5,7 @@ using static CardsTests;
 using M = com.zalronix.p2.OneMessage;
 using T = com.zalronix.p2.OneMessage.Type;
 
-// PvP (I1, I2): UI_PvpLobby's matching, the fight in PvP_1 against the opponent the server pairs a lone player
+// PvP: UI_PvpLobby's matching, the fight in PvP_1 against the opponent the server pairs a lone player
 // with (PvpAutoBot plays it), the give-up and the time-over that end it, and PvpResultWindow's buttons.
 [Collection("engine")]
 public class PvpTests

@@ -5,8 +5,8 @@ using static CardsTests;
 using M = com.zalronix.p2.OneMessage;
 using T = com.zalronix.p2.OneMessage.Type;
 
-// Raid (J1, J2): UI_RadeLobby's points, purchase, boss and join; the fight in Rade_n where the host drives the
-// bots the server fills the party with; the result's 4-card draw. Boss combat (K1, K2): UI_BvpLobby's stages
+// Raid: UI_RadeLobby's points, purchase, boss and join; the fight in Rade_n where the host drives the
+// bots the server fills the party with; the result's 4-card draw. Boss combat: UI_BvpLobby's stages
 // and rankings, Pop_BossStageMap and the fight to PVB_CLEAR.
 [Collection("engine")]
 public class RaidBossTests

@@ -4,7 +4,7 @@ using UnityEngine;
 using M = com.zalronix.p2.OneMessage;
 using static ItemsTests;
 
-// Shops, ads and VIP (jobs G1-G4) through the player's commands; what the screen and the server hold afterwards.
+// Shops, ads and VIP through the player's commands; what the screen and the server hold afterwards.
 [Collection("engine")]
 public class ShopTests
 {
@@ -13,7 +13,7 @@ public class ShopTests
 
     static CharacterInfo Me => CharacterStorage.Current;
 
-    // G1: equipment for gold, a rune for friendship points, a costume for gems; the server's totals reach the screen.
+    // Equipment for gold, a rune for friendship points, a costume for gems; the server's totals reach the screen.
     [Fact]
     public void TheShopSellsForGoldFriendshipPointsAndGems()
     {
@@ -76,7 +76,7 @@ public class ShopTests
         Assert.False(PopupMgr.Instance.IsOpenPopup(E_UI_Index.OPENCARD));
     }
 
-    // G2: the day's stock comes from the server; a buy spends soul and hands over that very item; a refresh costs gems.
+    // The day's stock comes from the server; a buy spends soul and hands over that very item; a refresh costs gems.
     [Fact]
     public void TheSoulShopSellsItsStockAndRefreshesForGems()
     {
@@ -150,7 +150,7 @@ public class ShopTests
         Assert.Contains("ArrName1 \"" + ItemData.GetName(On(s, () => h.ShopStock[0].id)) + "\"", s.Screen);
     }
 
-    // G3: an ad (the stand-in reports Finished) earns a point, five make a star; the first star box gives 5000 gold.
+    // An ad (the stand-in reports Finished) earns a point, five make a star; the first star box gives 5000 gold.
     [Fact]
     public void AdsEarnStarsForTheStarShop()
     {
@@ -196,7 +196,7 @@ public class ShopTests
         Assert.Equal((100L, 11), On(s, () => (h.Account.Cash, h.Account.AdPoint)));
     }
 
-    // G4: paid gems (the test's own store answer) raise the VIP level on both sides; its popup opens, and the
+    // Paid gems (the test's own store answer) raise the VIP level on both sides; its popup opens, and the
     // level's gift box is claimed once.
     [Fact]
     public void PaidGemsRaiseTheVipLevelAndItsGiftBoxIsClaimedOnce()

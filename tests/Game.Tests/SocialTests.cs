@@ -2,7 +2,7 @@ using com.zalronix.p2;
 using FenneVo;
 using T = com.zalronix.p2.OneMessage.Type;
 
-// Friends, chat and notices, and the mailbox (jobs H1-H3): the player under test goes through the game's own
+// Friends, chat and notices, and the mailbox: the player under test goes through the game's own
 // screens by the player's commands; a second player is a raw connection with the project's Connector.
 [Collection("engine")]
 public class SocialTests

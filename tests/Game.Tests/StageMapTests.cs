@@ -3,7 +3,7 @@ using GameServer;
 using M = com.zalronix.p2.OneMessage;
 using static CardsTests;
 
-// The stage popup (D2) and the navigation to it (D3): Pop_StageMap opened from the world map's chapter, its
+// The stage popup and the navigation to it: Pop_StageMap opened from the world map's chapter, its
 // start, purchases and sweep, and what the character can't pay; the stamina clock behind it.
 [Collection("engine")]
 public class StageMapTests
@@ -165,7 +165,7 @@ public class StageMapTests
         Assert.True(string.IsNullOrEmpty(top.szPlayPointTime.text));
     }
 
-    // D3: the card making page short of Slime pieces lists Hard stage 1 (its Hell drop is the same piece), and
+    // The card making page short of Slime pieces lists Hard stage 1 (its Hell drop is the same piece), and
     // the row leads back through the lobby to the world map on Hard and that stage's popup.
     [Fact]
     public void NavigationLeadsFromAMissingPieceToTheStageThatDropsIt()

@@ -3,7 +3,7 @@ using GameServer;
 using UnityEngine;
 using UnityHost;
 
-// Playing a stage (D4), reviving (D5) and the result (D6) through the player's commands: the stick and the in-game
+// Playing a stage, reviving and the result through the player's commands: the stick and the in-game
 // buttons held down and let go, the result's cards; what the screen and the server hold afterwards.
 [Collection("engine")]
 public class StageTests
@@ -51,7 +51,7 @@ public class StageTests
 
     static bool Result => Scenes.Loaded.Contains("ResultPage");
 
-    // D4 and D6: the stick and the attack button clear stage 1; a free draw on the last of its three cards and a 50-gem
+    // The stick and the attack button clear stage 1; a free draw on the last of its three cards and a 50-gem
     // draw; a retry's sweep credited at once; stage select opens the chapter's stage map, with the credit shown; the
     // played clear's achievement counts go with the sweep's, the gold earned when the lobby opens.
     [Fact]
@@ -114,7 +114,7 @@ public class StageTests
         Assert.True(s.WaitUntil(() => On(s, () => (h.Account.Achieve[500].count, h.Account.Achieve[115].count)) == (2, (int)gold - 10000)), s.Screen);
     }
 
-    // D5: a death opens the revival; OK pays 30 gems on the server and brings the character back at full health.
+    // A death opens the revival; OK pays 30 gems on the server and brings the character back at full health.
     // Revival is once a stage: the next death fails the stage, and the give-up (nothing killed) pays nothing.
     [Fact]
     public void ADeathIsRevivedOnceFor30GemsThenTheStageFails()
@@ -165,7 +165,7 @@ public class StageTests
         Assert.Equal((20L, false), On(s, () => (h.Account.Cash, h.Play.Revived)));
     }
 
-    // D4 with the archer: auto-hunt fights by itself; stage 3's only block gone, its boss half loads with the same
+    // With the archer: auto-hunt fights by itself; stage 3's only block gone, its boss half loads with the same
     // character; the boss's block gone, the stage is cleared on the server.
     [Fact]
     public void AutoHuntClearsBothHalvesOfABossStage()

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityHost;
 using Object = UnityEngine.Object;
 
-// The title jobs (A1-A3, B1-B3): boot, terms and login, the server, character select, create, delete and slot buy.
+// The title jobs: boot, terms and login, the server, character select, create, delete and slot buy.
 [Collection("engine")]
 public class TitleTests
 {

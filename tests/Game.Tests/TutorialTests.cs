@@ -1,7 +1,7 @@
 using GameServer;
 using UnityHost;
 
-// The tutorial (D7): a new character's first stage is the Tutorial, whose steps talk, wait for the control they
+// The tutorial: a new character's first stage is the Tutorial, whose steps talk, wait for the control they
 // teach and can be skipped; the server then holds step 10, and the lobby's own tutorials (11, 12) run. What the
 // guide gives in steps 27 (a rune) and 33 (the dungeon) the server holds too.
 [Collection("engine")]

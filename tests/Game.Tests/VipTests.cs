@@ -3,7 +3,7 @@ using GameServer;
 using static ItemsTests;
 using T = com.zalronix.p2.OneMessage.Type;
 
-// VIP benefits (job G4) as a VIP account logs in: the running gift's notice after the day's attendance (M3), the
+// VIP benefits as a VIP account logs in: the running gift's notice after the day's attendance, the
 // day's gift by mail, the free product once a day.
 [Collection("engine")]
 public class VipTests
