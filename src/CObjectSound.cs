@@ -22,8 +22,8 @@ public class CObjectSound : MonoBehaviour, System.IDisposable
     
     public void SoundCancel(int nIndex)
     {
-        // The cancel key is the sum of this object's id and the clip's id, while SoundPlay passes
-        // only this object's id.
+        // The cancel key is this object's id plus the clip's id, as SoundMgr.Play stores it for
+        // SoundPlay.
         SoundMgr.Instance.Cancel(GetInstanceID() + audioClip[nIndex].GetInstanceID());
     }
 
