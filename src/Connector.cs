@@ -209,14 +209,14 @@ public class Connector
 
             if (remainLength > reciveBuffSize)
             {
-                int received = (int)socket.Receive(readBuff, readLength, reciveBuffSize, SocketFlags.None);
+                int received = socket.Receive(readBuff, readLength, reciveBuffSize, SocketFlags.None);
                 readLength += received;
                 remainLength -= received;
                 return null;
             }                            
             else
             {
-                int received = (int)socket.Receive(readBuff, readLength, remainLength, SocketFlags.None);
+                int received = socket.Receive(readBuff, readLength, remainLength, SocketFlags.None);
                 readLength += received;
                 remainLength -= received;
 
