@@ -120,8 +120,6 @@ public class Pop_ItemMassSell : UI_Root
 
         // The reply may arrive after the popup is destroyed, so the picked indexes are kept here.
         List<int> deleteList = new List<int>(ItemDeleteList);
-        bool bStorage = bStorageFlag;
-        var popupMgr = cPopupMgr;
 
         NetworkScript.Instance.SendItemSell(ItemSellList);
         
@@ -137,7 +135,7 @@ public class Pop_ItemMassSell : UI_Root
 
                 CharacterStorage.AddGold(tmpGood);
 
-                if (false == bStorage)
+                if (false == bStorageFlag)
                 {
                     // Removes from the highest index down so earlier removals do not shift indexes
                     // still to be removed, e.g. removing 2 then 5 would drop the wrong item.
@@ -147,7 +145,7 @@ public class Pop_ItemMassSell : UI_Root
                     }
 
                 }
-                else if (true == bStorage)
+                else if (true == bStorageFlag)
                 {
                     for (int i = deleteList.Count - 1; i >= 0; --i)
                     {
@@ -160,7 +158,7 @@ public class Pop_ItemMassSell : UI_Root
                     OnBackPressed();
                 }
                 // Refreshes the equipment screen so it no longer shows the sold items.
-                popupMgr.ui_Equipment.Replace();
+                cPopupMgr.ui_Equipment.Replace();
             }
 
             NetworkScript.Instance.RegisterCallMethod(com.zalronix.p2.OneMessage.Type.ITEM_SELL_RESULT, null);
