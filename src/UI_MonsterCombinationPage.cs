@@ -162,9 +162,10 @@ public class UI_MonsterCombinationPage : CWindowSound
 				pop_CommonWarning.Replace(E_Warning_Type.SOUL_LACK);
 				break;
 			}
+			IngameCardData card = selectCard;
 			IngameCardData ingameCardData = Pop_MonsterSelect.selection[0];
-			long lindex = selectCard.LIndex1;
-			long lindex2 = selectCard.LIndex2;
+			long lindex = card.LIndex1;
+			long lindex2 = card.LIndex2;
 			long lindex3 = ingameCardData.LIndex1;
 			long lindex4 = ingameCardData.LIndex2;
 			NetworkScript.Instance.SendMonsterUpgrade(lindex, lindex2, lindex3, lindex4);
@@ -176,20 +177,20 @@ public class UI_MonsterCombinationPage : CWindowSound
 					AchievemenInfoManager.GetInstance().AddCount(8, 4, 1, true);
 					cPopupMgr.EventEnable(false);
 					CombiSoulText.text = string.Empty;
-					// The cost is computed from selectCard's rating before Copy applies the
+					// The cost is computed from the sent card's rating before Copy applies the
 					// upgraded rating, so the old rating's price is what gets charged.
-					CharacterStorage.AddSoul(-(CombinationSoulCheck(selectCard.eRating) / (GlobalController.Instance.IsEvent(5, 2) ? 2 : 1)), false);
-					selectCard.Copy(CardData.MixClientData(message.monsterCardUpgradeResult.card));
-					selectCard.ResetExp();
-					// The consumed card is removed from storage before the selection is cleared,
-					// because the removal reads it from the selection.
-					CharacterStorage.Current.MonsterCardData.Remove(Pop_MonsterSelect.selection[0]);
+					CharacterStorage.AddSoul(-(CombinationSoulCheck(card.eRating) / (GlobalController.Instance.IsEvent(5, 2) ? 2 : 1)), false);
+					card.Copy(CardData.MixClientData(message.monsterCardUpgradeResult.card));
+					card.ResetExp();
+					// The consumed card is the one picked when the request was sent, whatever is
+					// selected now.
+					CharacterStorage.Current.MonsterCardData.Remove(ingameCardData);
 					CharacterStorage.Current.SortCardData();
 					Pop_MonsterSelect.selection.Clear();
 					// Input is disabled here and the animation is started. EndAnimation,
 					// presumably fired by an animation event, turns input back on and refreshes
 					// the screen.
-					myAnimator.SetInteger("Rating", (int)selectCard.eRating);
+					myAnimator.SetInteger("Rating", (int)card.eRating);
 					myAnimator.SetTrigger("Action");
 					ratingSubject2.SetRatingStar(E_Rating.None);
 				}
