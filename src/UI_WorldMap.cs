@@ -66,14 +66,14 @@ public class UI_WorldMap : UI_Root {
 			rbutton[1].Image_Touch = image[6]; // 누른상태시...
 			rbutton[2].Image_Touch = image[7]; // 누른상태시...
 
-			RadioGroup.RadioButtonUp((int)GlobalController.LevelOfDifficulty);
-
-			SetInitEvent();
-
 			for (int i = 0; i < 3; ++i)
 			{
 				Vec3RadioBtnEventImgPos[i] = GoEvent[i+2].transform.localPosition ;
 			}
+
+			RadioGroup.RadioButtonUp((int)GlobalController.LevelOfDifficulty);
+
+			SetInitEvent();
 
 			if (TutorialMgr.Instance != null)
 			{

@@ -162,6 +162,9 @@ public class LobbyTests
         Assert.Equal("11000", Chapters());
         s.Run("click Level1");
         Assert.Equal("10000", Chapters());
+        // The picked difficulty's event image is raised by 20 over where the window found it, the others go back.
+        UnityEngine.GameObject[] events = GameSession.Find<UI_WorldMap>().GoEvent;
+        Assert.Equal((0f, 20f), (events[2].transform.localPosition.y, events[3].transform.localPosition.y));
         s.Run("click Level2");
         Assert.Equal("00000", Chapters());
 
