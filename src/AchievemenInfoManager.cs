@@ -481,21 +481,12 @@ public class AchievemenInfoManager : MonoBehaviour
 			nthirdCounter += nAddCounter;
 		}
 
+		// An entry that is completed or maxed is skipped; the higher tiers are still checked.
 		int nUID = ( 0 * nMagnification ) + 0;
-		if( true == Dic_InProgressAchievementsList.ContainsKey( nUID ) )
+		if( ( true == Dic_InProgressAchievementsList.ContainsKey( nUID ) ) &&
+			( false == Dic_InProgressAchievementsList[ nUID ].bCompleted ) &&
+			( Dic_InProgressAchievementsList[ nUID ].nCurrrntAchievementStep != Dic_InProgressAchievementsList[ nUID ].Dic_Step.Count ) )
 		{
-			if( true == Dic_InProgressAchievementsList[ nUID ].bCompleted )
-			{
-				// A return in any block leaves the whole method, so an entry that is completed or
-				// maxed for a lower tier also skips the checks for the higher tiers.
-				return;
-			}
-
-			if( Dic_InProgressAchievementsList[ nUID ].nCurrrntAchievementStep == Dic_InProgressAchievementsList[ nUID ].Dic_Step.Count )
-			{
-				return;
-			}
-
 			// Tier totals are absolute, so only the rise over the stored count is sent.
 			int nAdd = ( nFirstCounter - Dic_InProgressAchievementsList[ nUID ].nCurrrntFinishedCount );
 			if( 0 < nAdd )
@@ -505,18 +496,10 @@ public class AchievemenInfoManager : MonoBehaviour
 		}
 
 		nUID = ( 0 * nMagnification ) + 1;
-		if( true == Dic_InProgressAchievementsList.ContainsKey( nUID ) )
+		if( ( true == Dic_InProgressAchievementsList.ContainsKey( nUID ) ) &&
+			( false == Dic_InProgressAchievementsList[ nUID ].bCompleted ) &&
+			( Dic_InProgressAchievementsList[ nUID ].nCurrrntAchievementStep != Dic_InProgressAchievementsList[ nUID ].Dic_Step.Count ) )
 		{
-			if( true == Dic_InProgressAchievementsList[ nUID ].bCompleted )
-			{
-				return;
-			}
-
-			if( Dic_InProgressAchievementsList[ nUID ].nCurrrntAchievementStep == Dic_InProgressAchievementsList[ nUID ].Dic_Step.Count )
-			{
-				return;
-			}
-
 			int nAdd = ( nSecondCounter - Dic_InProgressAchievementsList[ nUID ].nCurrrntFinishedCount );
 			if( 0 < nAdd )
 			{
@@ -811,7 +794,7 @@ public class AchievemenInfoManager : MonoBehaviour
 			int _nKind = _nUID / nMagnification;
 			int _NDetailsKind = _nUID % nMagnification;
 
-			Dic_InProgressAchievementsList[ _nUID ].bRequestOfCompensation = false;
+			Dic_InProgressAchievementsList[ _nUID ].bRequestOfCompensation = true;
 
 			NetworkScript.Instance.SendAchieveCompensation( _nUID , _nStep );
 		}
@@ -920,7 +903,7 @@ public class AchievemenInfoManager : MonoBehaviour
 			{
 				// These three UIDs (503, 707 and 1008) accept a negative amount as a reset signal.
 				// Their count is set back to the threshold of the step before the current one, or
-				// to 0 when there is only one step. For example, with thresholds 5 and 10 and
+				// to 0 when there is only one step or none is reached yet. For example, with thresholds 5 and 10 and
 				// current step 1, the count returns to 5.
 				if( ( ( 3 == _nDetailsKind ) && ( 5 == _nKind ) ) ||
 					( ( 7 == _nDetailsKind ) && ( 7 == _nKind ) ) ||
@@ -930,14 +913,12 @@ public class AchievemenInfoManager : MonoBehaviour
 					{
 						_nRecvAddCount = 0;
 						//resetting
-						if( 1 == m_AchievementInfo_DetailsKind.Dic_Step.Count )
+						if( ( 1 == m_AchievementInfo_DetailsKind.Dic_Step.Count ) || ( 0 == m_AchievementInfo_DetailsKind.nCurrrntAchievementStep ) )
 						{
 							m_AchievementInfo_DetailsKind.nCurrrntFinishedCount = 0;
 						}
 						else
 						{
-							// Indexes step nCurrrntAchievementStep - 1, so this path expects the
-							// current step to be at least 1 when there is more than one step.
 							m_AchievementInfo_DetailsKind.nCurrrntFinishedCount = m_AchievementInfo_DetailsKind.Dic_Step[ m_AchievementInfo_DetailsKind.nCurrrntAchievementStep - 1 ].nFinishedCount;
 						}
 					}
@@ -2286,8 +2267,7 @@ public class AchievemenInfoManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns one entry to a fresh state. The claimed mask becomes -1, which has every bit set, so
-	/// GetCompletionSearch reports every step as claimed.
+	/// Returns one entry to a fresh state, with an empty claimed mask as Reset_Achievements gives.
 	/// </summary>
 	public void InitAchievementInfo( int _nUID )
 	{
@@ -2298,7 +2278,7 @@ public class AchievemenInfoManager : MonoBehaviour
 			Dic_InProgressAchievementsList[ _nUID ].nCurrrntAchievementStep = 0;
 			Dic_InProgressAchievementsList[ _nUID ].nCurrrntFinishedCount = 0;
 			Dic_InProgressAchievementsList[ _nUID ].nAddFinshedCount = 0;
-			Dic_InProgressAchievementsList[ _nUID ].nReceivingCompensationStep = -1;
+			Dic_InProgressAchievementsList[ _nUID ].nReceivingCompensationStep = 0;
 		}
 	}
 

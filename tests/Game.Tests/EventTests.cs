@@ -30,7 +30,8 @@ public class EventTests
         s.Run("press UI_Lobby.OnButtonUp 4");
         s.Run("click UI_AchieveMent/Tab4");
         Assert.True(s.WaitUntil(() => s.Screen.Contains("\"Reaching Out\"") && s.Screen.Contains("\"1 / 1\"")), s.Screen);
-        s.Run("click Row1/Reward");
+        Player.Commands.Run("click Row1/Reward");   // until the reply the claim is in flight (kind 3), not claimable again
+        Assert.Equal(3, AchievemenInfoManager.GetInstance().GetAllAchievementInfo_Key(600)[0].nProgressKind);
         Assert.True(s.WaitUntil(() => CharacterStorage.PostList.Any(p => p.Title == "Achievement reward")), s.Screen);
         lock (s.Server.Sync)
             Assert.Equal((1, 1000), (me.Account.Achieve[600].compensationCount, me.Mails.Single().Content.Single().value));
