@@ -58,35 +58,34 @@ public static class ExtensionMethods
     }
 
     /// <summary>
-    /// Vector3 and Vector2 are value types passed by copy, so these setters change only the local
-    /// copy; the caller's vector keeps its old component.
+    /// Vector3 and Vector2 are value types, so these setters take the caller's vector by reference.
     /// </summary>
-    public static void X(this Vector3 vector, float value)
+    public static void X(this ref Vector3 vector, float value)
     {
         Vector3 v = vector;
         v.x = value;
         vector = v;
     }
-    public static void Y(this Vector3 vector, float value)
+    public static void Y(this ref Vector3 vector, float value)
     {
         Vector3 v = vector;
         v.y = value;
         vector = v;
     }
-    public static void Z(this Vector3 vector, float value)
+    public static void Z(this ref Vector3 vector, float value)
     {
         Vector3 v = vector;
         v.z = value;
         vector = v;
     }
 
-    public static void X(this Vector2 vector, float value)
+    public static void X(this ref Vector2 vector, float value)
     {
         Vector2 v = vector;
         v.x = value;
         vector = v;
     }
-    public static void Y(this Vector2 vector, float value)
+    public static void Y(this ref Vector2 vector, float value)
     {
         Vector2 v = vector;
         v.y = value;
